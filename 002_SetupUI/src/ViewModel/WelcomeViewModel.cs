@@ -1,0 +1,11 @@
+namespace SetupUI.ViewModel
+{
+    public class WelcomeViewModel : SetupViewModelBase
+    {
+        public WelcomeViewModel()
+        {
+            Title = "Hoş Geldiniz";
+        }
+
+    }
+}

@@ -1,0 +1,296 @@
+namespace EFaturaSettings
+{
+    partial class EArchiveSettingsForm
+    {
+        private System.ComponentModel.IContainer components = null;
+
+        protected override void Dispose(bool disposing)
+        {
+            if (disposing && (components != null))
+            {
+                components.Dispose();
+            }
+            base.Dispose(disposing);
+        }
+
+        private void InitializeComponent()
+        {
+            this.grpCompany = new Telerik.WinControls.UI.RadGroupBox();
+            this.ddlIsletme = new Telerik.WinControls.UI.RadDropDownList();
+            this.ddlCompany = new Telerik.WinControls.UI.RadDropDownList();
+            this.lblIsletme = new Telerik.WinControls.UI.RadLabel();
+            this.lblCompany = new Telerik.WinControls.UI.RadLabel();
+            this.grpIntegrator = new Telerik.WinControls.UI.RadGroupBox();
+            this.txtIntegratorVersion = new Telerik.WinControls.UI.RadTextBoxControl();
+            this.lblVersion = new Telerik.WinControls.UI.RadLabel();
+            this.txtIntegratorUser = new Telerik.WinControls.UI.RadTextBoxControl();
+            this.lblIntegratorUser = new Telerik.WinControls.UI.RadLabel();
+            this.txtIntegratorPassword = new Telerik.WinControls.UI.RadTextBoxControl();
+            this.lblIntegratorPassword = new Telerik.WinControls.UI.RadLabel();
+            this.btnSave = new Telerik.WinControls.UI.RadButton();
+            this.btnRefresh = new Telerik.WinControls.UI.RadButton();
+            this.lblAyarlar = new Telerik.WinControls.UI.RadLabel();
+            this.ddlSettings = new Telerik.WinControls.UI.RadDropDownList();
+            this.btnDelete = new Telerik.WinControls.UI.RadButton();
+            this.btnClear = new Telerik.WinControls.UI.RadButton();
+            ((System.ComponentModel.ISupportInitialize)(this.grpCompany)).BeginInit();
+            this.grpCompany.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlIsletme)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlCompany)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIsletme)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblCompany)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grpIntegrator)).BeginInit();
+            this.grpIntegrator.SuspendLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorVersion)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblVersion)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorUser)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIntegratorUser)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorPassword)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIntegratorPassword)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnSave)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnRefresh)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblAyarlar)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlSettings)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnDelete)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnClear)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this)).BeginInit();
+            this.SuspendLayout();
+            // 
+            // grpCompany
+            // 
+            this.grpCompany.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
+            this.grpCompany.Controls.Add(this.ddlIsletme);
+            this.grpCompany.Controls.Add(this.ddlCompany);
+            this.grpCompany.Controls.Add(this.lblIsletme);
+            this.grpCompany.Controls.Add(this.lblCompany);
+            this.grpCompany.HeaderText = "Şirket Bilgileri";
+            this.grpCompany.Location = new System.Drawing.Point(10, 36);
+            this.grpCompany.Name = "grpCompany";
+            this.grpCompany.RootElement.Padding = new System.Windows.Forms.Padding(2, 18, 2, 2);
+            this.grpCompany.Size = new System.Drawing.Size(585, 89);
+            this.grpCompany.TabIndex = 24;
+            this.grpCompany.Text = "Şirket Bilgileri";
+            ((Telerik.WinControls.Primitives.BorderPrimitive)(this.grpCompany.GetChildAt(0).GetChildAt(0).GetChildAt(1))).ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            ((Telerik.WinControls.UI.GroupBoxHeader)(this.grpCompany.GetChildAt(0).GetChildAt(1))).Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            // 
+            // ddlIsletme
+            // 
+            this.ddlIsletme.Location = new System.Drawing.Point(106, 49);
+            this.ddlIsletme.Name = "ddlIsletme";
+            this.ddlIsletme.Size = new System.Drawing.Size(164, 20);
+            this.ddlIsletme.TabIndex = 7;
+            // 
+            // ddlCompany
+            // 
+            this.ddlCompany.Location = new System.Drawing.Point(106, 25);
+            this.ddlCompany.Name = "ddlCompany";
+            this.ddlCompany.Size = new System.Drawing.Size(164, 20);
+            this.ddlCompany.TabIndex = 6;
+            this.ddlCompany.SelectedIndexChanged += new Telerik.WinControls.UI.Data.PositionChangedEventHandler(this.ddlCompany_SelectedIndexChanged);
+            // 
+            // lblIsletme
+            // 
+            this.lblIsletme.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblIsletme.Location = new System.Drawing.Point(5, 51);
+            this.lblIsletme.Name = "lblIsletme";
+            this.lblIsletme.Size = new System.Drawing.Size(45, 18);
+            this.lblIsletme.TabIndex = 5;
+            this.lblIsletme.Text = "İşletme";
+            // 
+            // lblCompany
+            // 
+            this.lblCompany.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblCompany.Location = new System.Drawing.Point(5, 25);
+            this.lblCompany.Name = "lblCompany";
+            this.lblCompany.Size = new System.Drawing.Size(37, 18);
+            this.lblCompany.TabIndex = 4;
+            this.lblCompany.Text = "Şirket";
+            // 
+            // grpIntegrator
+            // 
+            this.grpIntegrator.AccessibleRole = System.Windows.Forms.AccessibleRole.Grouping;
+            this.grpIntegrator.Controls.Add(this.txtIntegratorVersion);
+            this.grpIntegrator.Controls.Add(this.lblVersion);
+            this.grpIntegrator.Controls.Add(this.txtIntegratorUser);
+            this.grpIntegrator.Controls.Add(this.lblIntegratorUser);
+            this.grpIntegrator.Controls.Add(this.txtIntegratorPassword);
+            this.grpIntegrator.Controls.Add(this.lblIntegratorPassword);
+            this.grpIntegrator.HeaderText = "Entegratör Bilgileri";
+            this.grpIntegrator.Location = new System.Drawing.Point(10, 131);
+            this.grpIntegrator.Name = "grpIntegrator";
+            this.grpIntegrator.RootElement.Padding = new System.Windows.Forms.Padding(2, 18, 2, 2);
+            this.grpIntegrator.Size = new System.Drawing.Size(585, 119);
+            this.grpIntegrator.TabIndex = 26;
+            this.grpIntegrator.Text = "Entegratör Bilgileri";
+            ((Telerik.WinControls.Primitives.BorderPrimitive)(this.grpIntegrator.GetChildAt(0).GetChildAt(0).GetChildAt(1))).ForeColor = System.Drawing.SystemColors.ActiveCaptionText;
+            ((Telerik.WinControls.UI.GroupBoxHeader)(this.grpIntegrator.GetChildAt(0).GetChildAt(1))).Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            // 
+            // txtIntegratorVersion
+            // 
+            this.txtIntegratorVersion.Location = new System.Drawing.Point(106, 71);
+            this.txtIntegratorVersion.Name = "txtIntegratorVersion";
+            this.txtIntegratorVersion.Size = new System.Drawing.Size(164, 20);
+            this.txtIntegratorVersion.TabIndex = 53;
+            // 
+            // lblVersion
+            // 
+            this.lblVersion.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblVersion.Location = new System.Drawing.Point(5, 73);
+            this.lblVersion.Name = "lblVersion";
+            this.lblVersion.Size = new System.Drawing.Size(52, 18);
+            this.lblVersion.TabIndex = 52;
+            this.lblVersion.Text = "Versiyon";
+            // 
+            // txtIntegratorUser
+            // 
+            this.txtIntegratorUser.Location = new System.Drawing.Point(106, 19);
+            this.txtIntegratorUser.Name = "txtIntegratorUser";
+            this.txtIntegratorUser.Size = new System.Drawing.Size(164, 20);
+            this.txtIntegratorUser.TabIndex = 50;
+            // 
+            // lblIntegratorUser
+            // 
+            this.lblIntegratorUser.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblIntegratorUser.Location = new System.Drawing.Point(5, 21);
+            this.lblIntegratorUser.Name = "lblIntegratorUser";
+            this.lblIntegratorUser.Size = new System.Drawing.Size(73, 18);
+            this.lblIntegratorUser.TabIndex = 49;
+            this.lblIntegratorUser.Text = "Kullanıcı Adı";
+            // 
+            // txtIntegratorPassword
+            // 
+            this.txtIntegratorPassword.Location = new System.Drawing.Point(106, 45);
+            this.txtIntegratorPassword.Name = "txtIntegratorPassword";
+            this.txtIntegratorPassword.PasswordChar = '*';
+            this.txtIntegratorPassword.Size = new System.Drawing.Size(164, 20);
+            this.txtIntegratorPassword.TabIndex = 51;
+            // 
+            // lblIntegratorPassword
+            // 
+            this.lblIntegratorPassword.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblIntegratorPassword.Location = new System.Drawing.Point(5, 47);
+            this.lblIntegratorPassword.Name = "lblIntegratorPassword";
+            this.lblIntegratorPassword.Size = new System.Drawing.Size(31, 18);
+            this.lblIntegratorPassword.TabIndex = 48;
+            this.lblIntegratorPassword.Text = "Şifre";
+            // 
+            // btnSave
+            // 
+            this.btnSave.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnSave.Location = new System.Drawing.Point(531, 335);
+            this.btnSave.Name = "btnSave";
+            this.btnSave.Size = new System.Drawing.Size(64, 33);
+            this.btnSave.TabIndex = 27;
+            this.btnSave.Text = "Kaydet";
+            this.btnSave.Click += new System.EventHandler(this.btnSave_Click);
+            // 
+            // btnRefresh
+            // 
+            this.btnRefresh.Location = new System.Drawing.Point(308, 10);
+            this.btnRefresh.Name = "btnRefresh";
+            this.btnRefresh.Size = new System.Drawing.Size(62, 20);
+            this.btnRefresh.TabIndex = 30;
+            this.btnRefresh.Text = "Yenile";
+            this.btnRefresh.Click += new System.EventHandler(this.btnRefresh_Click);
+            // 
+            // lblAyarlar
+            // 
+            this.lblAyarlar.Font = new System.Drawing.Font("Segoe UI", 8.25F, System.Drawing.FontStyle.Bold);
+            this.lblAyarlar.Location = new System.Drawing.Point(12, 12);
+            this.lblAyarlar.Name = "lblAyarlar";
+            this.lblAyarlar.Size = new System.Drawing.Size(94, 18);
+            this.lblAyarlar.TabIndex = 29;
+            this.lblAyarlar.Text = "Var Olan Ayarlar";
+            // 
+            // ddlSettings
+            // 
+            this.ddlSettings.Location = new System.Drawing.Point(112, 10);
+            this.ddlSettings.Name = "ddlSettings";
+            this.ddlSettings.Size = new System.Drawing.Size(190, 20);
+            this.ddlSettings.TabIndex = 28;
+            this.ddlSettings.SelectedIndexChanged += new Telerik.WinControls.UI.Data.PositionChangedEventHandler(this.ddlSettings_SelectedIndexChanged);
+            // 
+            // btnDelete
+            // 
+            this.btnDelete.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnDelete.Location = new System.Drawing.Point(461, 335);
+            this.btnDelete.Name = "btnDelete";
+            this.btnDelete.Size = new System.Drawing.Size(64, 33);
+            this.btnDelete.TabIndex = 31;
+            this.btnDelete.Text = "Sil";
+            this.btnDelete.Click += new System.EventHandler(this.btnDelete_Click);
+            // 
+            // btnClear
+            // 
+            this.btnClear.Anchor = ((System.Windows.Forms.AnchorStyles)((System.Windows.Forms.AnchorStyles.Bottom | System.Windows.Forms.AnchorStyles.Right)));
+            this.btnClear.Location = new System.Drawing.Point(391, 335);
+            this.btnClear.Name = "btnClear";
+            this.btnClear.Size = new System.Drawing.Size(64, 33);
+            this.btnClear.TabIndex = 32;
+            this.btnClear.Text = "Temizle";
+            this.btnClear.Click += new System.EventHandler(this.btnClear_Click);
+            // 
+            // EArchiveSettingsForm
+            // 
+            this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
+            this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
+            this.ClientSize = new System.Drawing.Size(607, 380);
+            this.Controls.Add(this.btnClear);
+            this.Controls.Add(this.btnDelete);
+            this.Controls.Add(this.btnRefresh);
+            this.Controls.Add(this.lblAyarlar);
+            this.Controls.Add(this.ddlSettings);
+            this.Controls.Add(this.btnSave);
+            this.Controls.Add(this.grpIntegrator);
+            this.Controls.Add(this.grpCompany);
+            this.Name = "EArchiveSettingsForm";
+            this.RootElement.ApplyShapeToControl = true;
+            this.Text = "E-Arşiv Ayarları";
+            ((System.ComponentModel.ISupportInitialize)(this.grpCompany)).EndInit();
+            this.grpCompany.ResumeLayout(false);
+            this.grpCompany.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlIsletme)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlCompany)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIsletme)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblCompany)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.grpIntegrator)).EndInit();
+            this.grpIntegrator.ResumeLayout(false);
+            this.grpIntegrator.PerformLayout();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorVersion)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblVersion)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorUser)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIntegratorUser)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.txtIntegratorPassword)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblIntegratorPassword)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnSave)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnRefresh)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.lblAyarlar)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.ddlSettings)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnDelete)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.btnClear)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this)).EndInit();
+            this.ResumeLayout(false);
+            this.PerformLayout();
+
+        }
+
+        private Telerik.WinControls.UI.RadGroupBox grpCompany;
+        private Telerik.WinControls.UI.RadDropDownList ddlIsletme;
+        private Telerik.WinControls.UI.RadDropDownList ddlCompany;
+        private Telerik.WinControls.UI.RadLabel lblIsletme;
+        private Telerik.WinControls.UI.RadLabel lblCompany;
+        private Telerik.WinControls.UI.RadGroupBox grpIntegrator;
+        private Telerik.WinControls.UI.RadTextBoxControl txtIntegratorVersion;
+        private Telerik.WinControls.UI.RadLabel lblVersion;
+        private Telerik.WinControls.UI.RadTextBoxControl txtIntegratorUser;
+        private Telerik.WinControls.UI.RadLabel lblIntegratorUser;
+        private Telerik.WinControls.UI.RadTextBoxControl txtIntegratorPassword;
+        private Telerik.WinControls.UI.RadLabel lblIntegratorPassword;
+        private Telerik.WinControls.UI.RadButton btnSave;
+        private Telerik.WinControls.UI.RadButton btnRefresh;
+        private Telerik.WinControls.UI.RadLabel lblAyarlar;
+        private Telerik.WinControls.UI.RadDropDownList ddlSettings;
+        private Telerik.WinControls.UI.RadButton btnDelete;
+        private Telerik.WinControls.UI.RadButton btnClear;
+    }
+}
