@@ -95,11 +95,6 @@ namespace NetSqlBulk
         }
 
 
-        private void Fill(ref Object[] values)
-        {
-            values = this.CurrentRecord.Split(this.FieldTerminator, StringSplitOptions.None);
-        }
-
         public int RecordsAffected { get { return -1; } }
 
         public int FieldCount { get { return fFieldCount; } }
@@ -110,7 +105,7 @@ namespace NetSqlBulk
 
         public string GetDataTypeName(int i) { return "String"; }
 
-        public string GetName(int i) { return Values2[i].ToString(); }
+        public string GetName(int i) { return "Column" + (i + 1).ToString(); }
 
         public string GetString(int i) { return Values2[i].ToString(); }
 
@@ -119,7 +114,7 @@ namespace NetSqlBulk
             // Set before any conversion, so an exception while parsing reports this column.
             CurrentColIndex = i;
 
-            if (fNetSqlBulkInsertOptions.DatabaseType == 2)
+            if (fNetSqlBulkInsertOptions.DatabaseType != 0)
             {
 
                 if (TypeList[i] == typeof(char))
@@ -160,8 +155,8 @@ namespace NetSqlBulk
 
         public int GetValues(object[] values)
         {
-            this.Fill(ref values);
-            Array.Copy(values, Values2, FieldCount);
+            for (int i = 0; i < FieldCount; i++)
+                values[i] = GetValue(i);
             return FieldCount;
         }
 

@@ -1,0 +1,8 @@
+namespace Dorlevel.HR.Entity.Employee
+{
+    public enum GenderEnum
+    {
+        Male,
+        Female
+    }
+}

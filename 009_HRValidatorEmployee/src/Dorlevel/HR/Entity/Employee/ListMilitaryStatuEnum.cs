@@ -1,0 +1,9 @@
+namespace Dorlevel.HR.Entity.Employee
+{
+    public enum ListMilitaryStatuEnum
+    {
+        Done,
+        Exempt,
+        Waiting
+    }
+}
