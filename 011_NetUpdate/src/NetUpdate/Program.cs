@@ -90,7 +90,7 @@ namespace NetUpdate
                 // Summary 0 fills licTemelset and summary 1 fills licPersonel. A missing entry
                 // sets "XXX" instead of failing.
                 var response = Client.GetLicenses("0,2");
-                if (response.ResultCode == Dorlevel.Framework.SsoService.SsoContracts.Enums.ResultCode.Success)
+                if (response.ResultCode == Dorlevel.Framework.SsoService.SsoContracts.Enums.ResultCodes.Success)
                 {
                     try { licTemelset = response.LicenseSummaries[0].ProductName.ToUpperInvariant(); }
                     catch { licTemelset = "XXX"; }
@@ -121,7 +121,7 @@ namespace NetUpdate
                 {
                     SsoClient Client = GetClient();
                     object[] results;
-                    if (Client.LoginToConsole(args[0], args[1], LoginType.Normal, out results).ResultCode == Dorlevel.Framework.SsoService.SsoContracts.Enums.ResultCode.Success)
+                    if (Client.LoginToConsole(args[0], args[1], LoginType.Normal, out results).ResultCode == Dorlevel.Framework.SsoService.SsoContracts.Enums.ResultCodes.Success)
                     {
                         Application.ApplicationExit += new EventHandler(Application_ApplicationExit);
                         Application.Run(new MainForm(true));

@@ -1,0 +1,11 @@
+using System.Runtime.Serialization;
+
+namespace Dorlevel.Framework.SsoService.SsoContracts.DTO
+{
+    [DataContract]
+    public class LicenseModuleDTO
+    {
+        [DataMember]
+        public int ModuleId { get; set; }
+    }
+}

@@ -1,0 +1,9 @@
+using System.Runtime.Serialization;
+
+namespace Dorlevel.Framework.SsoService.SsoContracts.DTO
+{
+    [DataContract]
+    public class UserGroupDTO
+    {
+    }
+}

@@ -1,0 +1,12 @@
+using System.Runtime.Serialization;
+using Dorlevel.Framework.SsoService.SsoContracts.DTO;
+
+namespace Dorlevel.Framework.SsoService.SsoContracts.Request
+{
+    [DataContract]
+    public class GetNewLicenseRequest
+    {
+        [DataMember]
+        public NewLicenseDTO NewLicenseDTO { get; set; }
+    }
+}

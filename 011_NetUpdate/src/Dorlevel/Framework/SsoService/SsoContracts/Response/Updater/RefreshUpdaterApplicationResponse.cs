@@ -1,0 +1,10 @@
+using System.Runtime.Serialization;
+using Dorlevel.Framework.SsoService.SsoContracts.Response;
+
+namespace Dorlevel.Framework.SsoService.SsoContracts.Response.Updater
+{
+    [DataContract]
+    public class RefreshUpdaterApplicationResponse : BaseResponse
+    {
+    }
+}
