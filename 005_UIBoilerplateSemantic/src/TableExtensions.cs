@@ -52,7 +52,7 @@ namespace UIBoilerplate.Semantic
                 }
             }
 
-            return new HtmlTag("p").Text(sb.ToString());
+            return new HtmlTag("p").AppendHtml(sb.ToString());
         }
 
         public static HtmlTag DisplayTableRow<TModel, TValue>(this HtmlHelper<TModel> html,

@@ -14,7 +14,7 @@ using System.Text.RegularExpressions;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Input;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SetupUI.Controls;
 using SetupUI.Services;
 using SetupUI.Setup;
@@ -53,6 +53,7 @@ namespace SetupUI.Views
         {
             InitializeComponent();
             _model = ServiceLocator.Current.GetInstance<ConfigurationViewModel>();
+            DataContext = _model;
             CheckBackedUpSettings();
             SetDbType();
         }
@@ -268,6 +269,7 @@ namespace SetupUI.Views
 
             // All control reads happen here, before the task starts, because WPF controls may only
             // be touched from their own thread.
+            _model.InstallLocation = TxtInstallLocation.Text;
             _model.SsoServiceAddress = TxtSsoServiceAddr.Text;
             _model.ConnectionString = TxtDbConnection.Text;
             _model.PortNumber = TxtPortNumber.Text;

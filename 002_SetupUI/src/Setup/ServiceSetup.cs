@@ -34,7 +34,7 @@ namespace SetupUI.Setup
         public override void OnError(string data, bool fatal, MsiInstallMessage? relatedMessageType = null)
         {
             if (SetupError != null)
-                SetupError(this, new ErrorEventArgs { ErrorDetail = data, IsFatal = fatal });
+                InUiThread(() => SetupError(this, new ErrorEventArgs { ErrorDetail = data, IsFatal = fatal }));
         }
 
         public override void StartInstall(string parameters = null)

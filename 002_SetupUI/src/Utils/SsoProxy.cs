@@ -190,7 +190,7 @@ namespace SetupUI.Utils
             UseChannelFactory(service =>
             {
                 var licenses = service.GetLicences("0");
-                if (licenses.LicenseSummaries.Any())
+                if (licenses.LicenseSummaries != null && licenses.LicenseSummaries.Any())
                 {
                     //sadece arsiv in olabilmesi gerekir.
                     var accounting =

@@ -5,7 +5,7 @@ using System.Text;
 using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Threading;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using Dorlevel.Framework.SsoService.SsoContracts.Security;
 using SetupUI.Services;
 using SetupUI.Setup;

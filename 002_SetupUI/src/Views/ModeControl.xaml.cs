@@ -1,6 +1,6 @@
 using System.Windows;
 using System.Windows.Controls;
-using Microsoft.Practices.ServiceLocation;
+using CommonServiceLocator;
 using SetupUI.Services;
 using SetupUI.Setup;
 using SetupUI.ViewModel;

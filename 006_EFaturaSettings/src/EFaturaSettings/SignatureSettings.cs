@@ -33,7 +33,7 @@ namespace EFaturaSettings
             // Oracle.
             BaseRepository.Configure(registryInfo.ConnectionString,
                 registryInfo.DatabaseType.Equals("MSSQL", StringComparison.InvariantCultureIgnoreCase) ? "" : registryInfo.DatabaseUser,
-                registryInfo.DatabaseType.Equals("MSSQL", StringComparison.InvariantCultureIgnoreCase) ? ProviderType.Mssql : ProviderType.Oracle);
+                registryInfo.DatabaseType.Equals("MSSQL", StringComparison.InvariantCultureIgnoreCase) ? ProviderType.MsSql : ProviderType.Oracle);
 
             MigrateSettings(registryInfo);
         }

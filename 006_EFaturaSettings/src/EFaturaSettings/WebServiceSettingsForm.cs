@@ -259,7 +259,7 @@ namespace EFaturaSettings
                     // the test connection. The caller's connection string is not changed.
                     connstr["password"] = TryDecryptPassword(connstr["password"].ToString());
                     var testRepo = new TestRepository();
-                    testRepo.Configure(connstr.ConnectionString, "", dbType == DbType.Oracle ? ProviderType.Oracle : ProviderType.Sql);
+                    testRepo.Configure(connstr.ConnectionString, "", dbType == DbType.Oracle ? ProviderType.Oracle : ProviderType.MsSql);
 
                     testRepo.TestConnection();
 

@@ -171,7 +171,7 @@ namespace NetUpdate
                     path = localPath + path;
 
                     var progress = new Progres<FtpProgress>() { pb = pb, lbl = lbl, Filename = FileName, FileSize = (int)fileSize };
-                    ftp.DownloadFile(path,FileName, FtpLocalExists.Append, FtpVerify.None, progress);
+                    ftp.DownloadFile(path,FileName, FtpLocalExists.Append, FtpVerify.None, progress.Report);
                     ftp.Disconnect();
                     LogMe.Add("Downloaded " + FileName, LogType.Trace);
                 }

@@ -1,6 +1,3 @@
-using NetUpdate.KSServices.TrialSetup;
-using Dorlevel.LightUpdate.Client;
-using Dorlevel.LightUpdate.Client.Publishers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -363,6 +360,7 @@ namespace NetUpdate
             {
                 MessageBox.Show("Hiç patch klasörü bulunamamıştır.", "Hata", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.DorlevelDirectory = Path.GetDirectoryName(Application.StartupPath);
+                IgnoreFTPForm = false;
                 MainformCall();
             }
             else
@@ -454,7 +452,9 @@ namespace NetUpdate
                         hataVar = true;
                     }
                     // File details read version and date for every file and can be slow, so they
-                    // run on a background thread; UI changes from there go through Invoke.
+                    // run on a background thread; UI changes from there go through Invoke. The
+                    // hidden grid gets its window here, on the UI thread, before that thread uses it.
+                    IntPtr gridHandle = dgFiles.Handle;
                     new System.Threading.Thread(() => { FillFileDetails(); }) { IsBackground = true }.Start();
                 }
 
@@ -479,13 +479,13 @@ namespace NetUpdate
                     nf.IsInUse = false;
                     nf.FileName = Path.GetFileName(FilePath);
                     // Relative folder of the file inside its patch folder, normalised to end with
-                    // a backslash and have no leading one. Example: patch "C:\D\9_0_40", file
+                    // a directory separator and have no leading one. Example: patch "C:\D\9_0_40", file
                     // "C:\D\9_0_40\Ortak\Sub\a.dll" gives "\Ortak\Sub" here and "Ortak\Sub\" after
                     // the next line; a file in the patch root gives "". Target paths and the
                     // always-overwrite list are built by plain concatenation with this value, so
-                    // the trailing backslash is required.
+                    // the trailing separator is required.
                     nf.ShortPath = Path.GetDirectoryName(FilePath).Remove(0, Patch.PatchPath.Length);
-                    nf.ShortPath = nf.ShortPath.StartsWith("\\") ? nf.ShortPath.Substring(1, nf.ShortPath.Length - 1) + "\\" : nf.ShortPath;
+                    nf.ShortPath = nf.ShortPath.StartsWith(Path.DirectorySeparatorChar.ToString()) ? nf.ShortPath.Substring(1, nf.ShortPath.Length - 1) + Path.DirectorySeparatorChar : nf.ShortPath;
                     nf.Selected = true;
                     nf.SourcePath = FilePath;
 
@@ -1510,8 +1510,7 @@ namespace NetUpdate
             if (RegKontrolExists)
                 StartRegKontrol();
 
-            // Computed from the version text of each patch, not from Version objects.
-            DorlevelSetVersionAfterUpdate = this.PatchList.Max(x => x.PatchVersion.ToString());
+            DorlevelSetVersionAfterUpdate = this.PatchList.Max(x => x.PatchVersion).ToString();
 
             // A remote SSO cannot be installed from here; the user is reminded to run the setup on
             // that machine.
@@ -1710,7 +1709,7 @@ namespace NetUpdate
                 if (epheWeb == null && DoThinfityVersionUpdateProcess)
                 {
                     var obj = Program.GetClient(false).ReactivateLicense(0);
-                    if (obj.ResultCode == NetOpenX50.Operation.OperationResultCode.Ok)
+                    if (obj.ResultCode == Dorlevel.Framework.SsoService.SsoContracts.Enums.ResultCodes.Success)
                     {
                         MessageBox.Show(this, "Wings dosyaları ve lisans bilgileri güncellendi.\nWings yeni sürümünü kullanmak için Dorlevel90.exe üzerinden Wings kurulumu yapılmalıdır!!", "Dikkat!", MessageBoxButtons.OK);
                     }
@@ -1760,8 +1759,8 @@ namespace NetUpdate
         /// </summary>
         private void bwSaveLastUpdateInformation_DoWork(object sender, DoWorkEventArgs e)
         {
-            NetUpdateServiceManager.Self.CompressPatches(SelectedPatchListToCompress);
-            NetUpdateServiceManager.Self.SaveLastUpdateInformation(SelectedPatchListToCompress, DorlevelSetVersionBeforeUpdate, DorlevelSetVersionAfterUpdate, lblInfo);
+            NetUpdateServiceManager.Self.CompressPatches(SelectedPatchListToCompress).Wait();
+            NetUpdateServiceManager.Self.SaveLastUpdateInformation(SelectedPatchListToCompress, DorlevelSetVersionBeforeUpdate, DorlevelSetVersionAfterUpdate, lblInfo).Wait();
         }
 
         /// <summary>

@@ -133,7 +133,7 @@ namespace NetUpdate
                         HttpResponseMessage saveServerLastUpdateResponse = await client.PostAsync("api/updates/saveServerLastUpdate", content);
                         if (saveServerLastUpdateResponse.IsSuccessStatusCode)
                         {
-                            await publishPackageResponse.Content.ReadAsStringAsync();
+                            await saveServerLastUpdateResponse.Content.ReadAsStringAsync();
                         }
 
                     }

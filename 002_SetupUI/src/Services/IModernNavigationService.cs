@@ -1,0 +1,7 @@
+namespace SetupUI.Services
+{
+    public interface IModernNavigationService
+    {
+        void NavigateTo(string pageKey);
+    }
+}

@@ -1,0 +1,8 @@
+namespace SetupUI.Utils
+{
+    public enum DbProviderType
+    {
+        SqlServer,
+        Oracle
+    }
+}

@@ -1,0 +1,9 @@
+using UIBoilerplate.HtmlTags.Reflection;
+
+namespace UIBoilerplate
+{
+    public interface ICustomizationKeyStrategy
+    {
+        string GetKey(Accessor accessor);
+    }
+}

@@ -1,0 +1,6 @@
+namespace UIBoilerplate
+{
+    public interface IRenderModeService
+    {
+    }
+}

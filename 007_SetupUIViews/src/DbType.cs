@@ -1,0 +1,8 @@
+namespace SetupUI.Views
+{
+    public enum DbType
+    {
+        SqlServer,
+        Oracle
+    }
+}

@@ -1,0 +1,9 @@
+namespace Dorlevel.EFatura.DataObjects.Enums
+{
+    public enum UsageType : short
+    {
+        All = 0,
+        EDefter = 1,
+        EFatura = 2
+    }
+}

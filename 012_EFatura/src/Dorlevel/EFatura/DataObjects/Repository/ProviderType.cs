@@ -1,0 +1,8 @@
+namespace Dorlevel.EFatura.DataObjects.Repository
+{
+    public enum ProviderType
+    {
+        MsSql,
+        Oracle
+    }
+}

@@ -1,0 +1,70 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using SetupUI.Utils;
+using SetupUI.ViewModel;
+using Xunit;
+
+namespace SetupUI.Tests
+{
+    // SsoProxy is static, so everything that calls it stays in this class, against the SSO stand-in
+    // started on a free local port for each test.
+    public class SsoProxyTests : IDisposable
+    {
+        private readonly Process _service;
+        private readonly string _address;
+
+        public SsoProxyTests()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            _address = "//localhost:" + port + "/DorlevelSsoService";
+            string exe = Path.Combine(Path.GetDirectoryName(typeof(SsoProxyTests).Assembly.Location), "SsoService.exe");
+            _service = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp:" + _address) { UseShellExecute = false, RedirectStandardOutput = true });
+            _service.StandardOutput.ReadLine();
+        }
+
+        public void Dispose()
+        {
+            if (!_service.HasExited)
+                _service.Kill();
+            _service.Dispose();
+        }
+
+        [Fact]
+        public void CheckService_IsTrueOnlyWhileTheServiceAnswers()
+        {
+            SsoProxy.Configure(_address);
+            Assert.True(SsoProxy.CheckService());
+
+            _service.Kill();
+            _service.WaitForExit();
+            Assert.False(SsoProxy.CheckService());
+        }
+
+        [Fact]
+        public void LicenceChecks_AreRefusedWhenTheServiceRefuses()
+        {
+            SsoProxy.Configure(_address);
+            Assert.False(SsoProxy.CheckArchiveVno("1234567890"));
+            Assert.False(SsoProxy.CheckEArchviceLicense());
+        }
+
+        [Fact]
+        public void ConfigurationIsValid_NeedsLocationAndConnection_AndAsksTheSsoService()
+        {
+            var model = new ConfigurationViewModel { ConnectionString = "Data Source=db;Initial Catalog=DORLEVEL", SsoServiceAddress = _address };
+            Assert.True(model.IsValid);
+
+            model.InstallLocation = "";
+            Assert.False(model.IsValid);
+            model.InstallLocation = "/opt/Dorlevel";
+            model.ConnectionString = null;
+            Assert.False(model.IsValid);
+        }
+    }
+}
