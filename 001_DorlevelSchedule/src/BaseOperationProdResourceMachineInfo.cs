@@ -1089,7 +1089,7 @@ namespace Dorlevel.Schedule
                                         else
                                         {
                                             returnValue.StartTime = returnValue.StartTime > tmpAvailableTimeForProdResource.StartTime ? returnValue.StartTime : tmpAvailableTimeForProdResource.StartTime;
-                                            returnValue.EndTime = returnValue.EndTime < tmpAvailableTimeForProdResource.EndTime ? tmpAvailableTimeForMachine.EndTime : tmpAvailableTimeForProdResource.EndTime;
+                                            returnValue.EndTime = returnValue.EndTime < tmpAvailableTimeForProdResource.EndTime ? returnValue.EndTime : tmpAvailableTimeForProdResource.EndTime;
                                         }
 
                                     }
@@ -3151,6 +3151,8 @@ namespace Dorlevel.Schedule
                                     else
                                         throw new BaseAlgorithmException("Makine ve kaynaklar için ortak uygun zaman bulunamadı", "FindCandidateJobUsageAndAvailableTimesForInfinitySubcontractor");
                                 }
+                                else
+                                    throw new BaseAlgorithmException(MachineItem.Machine.MachineInfo.Code + " makinesinin fason lojistik planında gidişe ait dönüş bulunamadı", "FindCandidateJobUsageAndAvailableTimesForInfinitySubcontractor");
                             }
                             else
                             {

@@ -37,6 +37,8 @@ namespace Dorlevel.Schedule
 
         public static double TimeToleranceAsMilliSeconds;
 
+        public List<TAlgorithmSortType> AlgorithmSortTypeList;
+
         static List<BaseAlgorithmWarnings> fErrorList;
         /// <summary>
         /// Created on first access. It is static, and the code here only ever appends to it.
@@ -1947,7 +1949,7 @@ namespace Dorlevel.Schedule
                     result = result.Date + nextDepartureSubContractorLogistic.Time.TimeOfDay;
                 }
             }
-            return result.AddDays(nextDepartureSubContractorLogistic.WeekIndex * 7);
+            return nextDepartureSubContractorLogistic == null ? result : result.AddDays(nextDepartureSubContractorLogistic.WeekIndex * 7);
         }
 
         public static DateTime GetDateFromSubContractorLogisticBeforeTime(ISubcontractorLogistic prevDepartureSubContractorLogistic, DateTime pDate)
@@ -1956,7 +1958,7 @@ namespace Dorlevel.Schedule
             DateTime tmp = GetDateFromSubContractorLogisticAfterTime(prevDepartureSubContractorLogistic, pDate);
             if (DateTime.Compare(tmp, pDate) == 0) result = tmp;
             else result = tmp.AddDays(-7);
-            return result.AddDays(prevDepartureSubContractorLogistic.WeekIndex * 7);
+            return result;
         }
 
         public static ISubcontractorLogistic NextDepartureSubContractorLogisticAfterTime(IMachine pMachine, DateTime pDate)

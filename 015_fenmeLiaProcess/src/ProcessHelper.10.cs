@@ -7,17 +7,12 @@ using System.Linq;
 using System.Net.Http;
 using System.Web;
 
-using DevExpress.Xpo;
-using jalriLioBanking.Common.Configuration;
 using jalriLioBanking.Common.Models;
 using jalriLioBanking.Common.Models.Enums;
 using jalriLioBanking.Common.Services;
 using jalriLioBanking.Common.Utility;
-using fenmeLia.MultiLanguageTexts;
-using fenmeLia.Properties;
 using fenmeLia.Settings;
 
-using NAF;
 
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;

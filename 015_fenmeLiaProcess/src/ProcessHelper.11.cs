@@ -1,6 +1,6 @@
-using welriDor.Common;
-using welriDor.Common.Models;
-using welriDor.Common.Models.Enums;
+using jalriLioBanking.Common;
+using jalriLioBanking.Common.Models;
+using jalriLioBanking.Common.Models.Enums;
 using Newtonsoft.Json;
 using System;
 using System.Collections.Generic;

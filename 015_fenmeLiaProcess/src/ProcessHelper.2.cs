@@ -8,7 +8,6 @@ using System.Runtime.InteropServices;
 using fenmeLia.Models;
 using jalriLioBanking.Common.Models;
 using jalriLioBanking.Common.Utility;
-using fenmeLia.Utility;
 using jalriLioBanking.Common.Models.Enums;
 using Newtonsoft.Json;
 using System.Net.Http;

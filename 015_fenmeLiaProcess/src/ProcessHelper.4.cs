@@ -1,8 +1,8 @@
-using eLogoBanking.Common;
-using eLogoBanking.Common.ExternalTables;
-using eLogoBanking.Common.Models.Enums;
-using eLogoBanking.Common.Utility;
-using fenmeLia.VeldaTia;
+using jalriLioBanking.Common;
+using jalriLioBanking.Common.ExternalTables;
+using jalriLioBanking.Common.Models.Enums;
+using jalriLioBanking.Common.Utility;
+using fenmeLia.LogoApp;
 using fenmeLia.Models;
 using fenmeLia.Settings;
 using Newtonsoft.Json.Linq;
@@ -11,7 +11,7 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Runtime.InteropServices;
-using fenmeLia.VeldaTia.Models;
+using fenmeLia.LogoApp.Models;
 
 namespace fenmeLia.Process
 {
@@ -23,7 +23,7 @@ namespace fenmeLia.Process
         /// otherwise it is the prefix, the receipt number (not for VIRMAN) and the counter-party
         /// name.
         /// </summary>
-        private static string GetDescWithLogicForHavaleVirman(DorlevelAccountSummaryData accountSummaryItem, NetOpenX50.TBankaHavaleEftTip islemTipi, string karsiHesKod, bool cariBanka)
+        private static string GetDescWithLogicForHavaleVirman(DorlevelAccountSummaryData accountSummaryItem, NetOpenX50.TBankaHavaleEftTip islemTipi, string karsiHesKod, bool cariBanka = false)
         {
             Log.Write("Method çağrıldı.", LogStatus.INFO, "GetDescWithLogicForHavaleVirman");
             var tempDescCharacter = string.Empty;
@@ -217,7 +217,7 @@ namespace fenmeLia.Process
                         // Enum.Parse throws when Currency is not a CurrencyType member name. The
                         // catch then returns that message for the whole batch.
                         cekSenDekont.DovizTipi =
-                            (short)ProcessHelper.GetDorlevelCurrencyNumber((int)(VeldaTia.Enums.CurrencyType)Enum.Parse(typeof(VeldaTia.Enums.CurrencyType), accountSummaryItem.Currency));
+                            (short)ProcessHelper.GetDorlevelCurrencyNumber((int)(LogoApp.Enums.CurrencyType)Enum.Parse(typeof(LogoApp.Enums.CurrencyType), accountSummaryItem.Currency));
                         // For a foreign-currency voucher CurrencyRate must have a value; a null
                         // here throws InvalidOperationException.
                         cekSenDekont.DovizKuru = accountSummaryItem.CurrencyRate.Value;
@@ -389,7 +389,7 @@ namespace fenmeLia.Process
                 if (accountSummaryItem.Currency != "TL" && accountSummaryItem.Currency!="TRY")
                 {
                     var cur =
-                        ProcessHelper.GetDorlevelCurrencyNumber((int)(VeldaTia.Enums.CurrencyType)Enum.Parse(typeof(VeldaTia.Enums.CurrencyType), accountSummaryItem.Currency));
+                        ProcessHelper.GetDorlevelCurrencyNumber((int)(LogoApp.Enums.CurrencyType)Enum.Parse(typeof(LogoApp.Enums.CurrencyType), accountSummaryItem.Currency));
                     bankHvlReadOnly.DovizTipi = (short)cur;
 
                     var tempKur = accountSummaryItem.CurrencyRate.Value;
@@ -584,7 +584,7 @@ namespace fenmeLia.Process
             dorlevelNetLookUp.ViewName = "CARIANA";
             // Rows with ISLETME_KODU -3 are left out of the lookup.
             dorlevelNetLookUp.WhereClause = "ISLETME_KODU NOT IN (-3)";
-            var jobj = VeldaTia.AppHelper.Instance().OpenLookUp(dorlevelNetLookUp);
+            var jobj = LogoApp.AppHelper.Instance().OpenLookUp(dorlevelNetLookUp);
             dynamic o = JObject.Parse(jobj);
             return o.result_Data;
         }
@@ -618,7 +618,7 @@ namespace fenmeLia.Process
             dorlevelNetLookUp.LookUpCation = "Doviz Kurlari Rehber";
             dorlevelNetLookUp.ReturnIndex = 1;
             dorlevelNetLookUp.ViewName = "EHOKUR";
-            var jobj = VeldaTia.AppHelper.Instance().OpenLookUp(dorlevelNetLookUp);
+            var jobj = LogoApp.AppHelper.Instance().OpenLookUp(dorlevelNetLookUp);
             dynamic o = JObject.Parse(jobj);
             return o.result_Data;
         }

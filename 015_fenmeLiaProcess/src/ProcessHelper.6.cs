@@ -6,14 +6,8 @@ using System.Linq;
 using System.Net.Http;
 using System.Windows.Forms;
 using jalriLioBanking.Common;
-using jalriLioBanking.Common.DB;
-using jalriLioBanking.Common.Models.APIResult;
 using jalriLioBanking.Common.Models.Enums;
-using jalriLioBanking.Common.Models.Request;
-using jalriLioBanking.Common.Models.Responses;
 using jalriLioBanking.Common.Utility;
-using fenmeLia.DBModels;
-using fenmeLia.DBModels.DbModels;
 using fenmeLia.LogoApp;
 using fenmeLia.LogoApp.Models;
 using fenmeLia.Models;
@@ -21,8 +15,6 @@ using fenmeLia.Settings;
 using Newtonsoft.Json;
 using Newtonsoft.Json.Linq;
 using NetOpenX50;
-using NAF.Plugin.UI;
-using NAF;
 
 namespace fenmeLia.Process
 {

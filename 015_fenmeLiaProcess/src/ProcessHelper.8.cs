@@ -1,9 +1,8 @@
-using DevExpress.XtraEditors;
-using eLogoBanking.Common;
-using eLogoBanking.Common.Models;
-using eLogoBanking.Common.Models.Enums;
-using eLogoBanking.Common.Utility;
-using eLogoBanking.Common.ExternalTables;
+using jalriLioBanking.Common;
+using jalriLioBanking.Common.Models;
+using jalriLioBanking.Common.Models.Enums;
+using jalriLioBanking.Common.Utility;
+using jalriLioBanking.Common.ExternalTables;
 using fenmeLia.LogoApp;
 using fenmeLia.LogoApp.Enums;
 using fenmeLia.Models;
@@ -92,8 +91,7 @@ namespace fenmeLia.Process
                             $"Tarih:{bankPosTransactions.FirstOrDefault().transactionDate} - " +
                             $"Toplam Tutar:{bankPosTransactions.Sum(s => s.grossAmount.ToDoubleWithoutSign())} - Fiş Türü:Pos Fişi", LogStatus.Information, "PosFisiOlustur");
 
-            Type netOpenXObjectType = Type.GetTypeFromCLSID(new Guid("65EB3876-89FF-459F-BF24-02E8DD7F2DB2"));
-            NetOpenX50.Kernel netOpenX50 = (NetOpenX50.Kernel)Activator.CreateInstance(netOpenXObjectType);
+            NetOpenX50.Kernel netOpenX50 = new NetOpenX50.Kernel();
             NetOpenX50.Sirket sirket = null;        // Company Object
             NetOpenX50.Dekont dekont = null;        // Document Record Item
             NetOpenX50.Dekomas dekomas = null;      // Document Detail Information
@@ -341,15 +339,6 @@ namespace fenmeLia.Process
             if (fisBilgileri.Count > 0) PosLogger.Write("PosFisiOlustur : " + JsonConvert.SerializeObject(fisBilgileri, Formatting.Indented), LogStatus.Information, "PosFisiOlustur");
 
             return fisBilgileri;
-        }
-
-        /// <summary>
-        /// Doubles single quotes for the concatenated SQL text. Example: O'Neil becomes O''Neil. A
-        /// null value becomes an empty string.
-        /// </summary>
-        private static string EscapeSqlValue(object value)
-        {
-            return Convert.ToString(value).Replace("'", "''");
         }
 
         /// <summary>

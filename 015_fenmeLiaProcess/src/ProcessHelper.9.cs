@@ -5,7 +5,6 @@ using System.Data.SqlClient;
 using System.Linq;
 using System.Net.Http;
 using System.Windows.Forms;
-using jalriLioBankingMikroApp.Helpers;
 using fenmeLia.Helpers;
 using fenmeLia.LogoApp;
 using fenmeLia.LogoApp.Models;
@@ -15,7 +14,6 @@ using fenmeLia.Settings;
 using jalriLioBanking.Common;
 using jalriLioBanking.Common.Models;
 using jalriLioBanking.Common.Models.Enums;
-using jalriLioBanking.Common.Service;
 using jalriLioBanking.Common.Utility;
 using Newtonsoft.Json.Linq;
 

@@ -8,7 +8,7 @@ using ScheduleDataModel;
 
 namespace Algorithm
 {
-    public class AlgorithmImplementation : BaseScheduleAlgorithm
+    public class AlgorithmImplementation : BaseScheduleAlgorithm<Utility>
     {
         /// <summary>
         /// These option names are the keys read back in DoBeforeExecuteAlgorithm. Renaming one
@@ -143,8 +143,8 @@ namespace Algorithm
                     BaseUtility.RangeDayCount = 365;    
                     BaseUtility.EndlessLoopDayRange = Utils.GetEndLessLoopDayRange(ScheduleData);
                     // The process id and timestamp keep log files from separate runs apart.
-                    Utils.SchedulingLogFilePath = @"C:\Temp\Cizelgeleme_" + Process.GetCurrentProcess().Id + "_" + DateTime.Now.ToString("dd.MM.yyyy_HH.mm.ss") + ".txt";
-                    Utils.SchedulingPreReqLogFilePath = @"C:\Temp\Cizelgeleme_OnIhtiyac_" + Process.GetCurrentProcess().Id + "_" + DateTime.Now.ToString("dd.MM.yyyy_HH.mm.ss") + ".txt";
+                    Utils.SchedulingLogFilePath = System.IO.Path.GetTempPath() + "Cizelgeleme_" + Process.GetCurrentProcess().Id + "_" + DateTime.Now.ToString("dd.MM.yyyy_HH.mm.ss") + ".txt";
+                    Utils.SchedulingPreReqLogFilePath = System.IO.Path.GetTempPath() + "Cizelgeleme_OnIhtiyac_" + Process.GetCurrentProcess().Id + "_" + DateTime.Now.ToString("dd.MM.yyyy_HH.mm.ss") + ".txt";
 
                 }
                 catch (Exception ex)
@@ -242,7 +242,7 @@ namespace Algorithm
                                             isSchedulingWasDoneAtTheLoop = utility.prepareOrderSelectAndScheduleOperationProdResourceMachineInfo(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, firstAvailableMachine, operationProdResourceMachineInfoList, false, preqProdOrderHt, itemProdOrderHt, InlineMachineDic);
                                             break;
                                         }
-                                    case EJobSplittingPolicy.jsAutomatic:
+                                    case EJobSplittingPolicy.jsSplittingAuto:
                                         {
                                             // The sort applies the chosen criteria in priority
                                             // order, and First takes the best candidate. The Count
@@ -255,7 +255,7 @@ namespace Algorithm
                                             isSchedulingWasDoneAtTheLoop = Utils.SplittingAutoScheduling(JobList, selectedOperationProdResourceMachineInfo, firstAvailableMachine, preqProdOrderHt, itemProdOrderHt, selectedOperationProdResourceMachineInfo.Job.PreRequirementList.Count > 0, MachineList, PassiveMachineAndNewAvailabledatetimeDic);
                                             break;
                                         }
-                                    case EJobSplittingPolicy.jsManuel:
+                                    case EJobSplittingPolicy.jsSplittingToAllAlternative:
                                         {
                                             operationProdResourceMachineInfoList.Sort(new BaseCustomComparer(utility.AlgorithmSortTypeList));
                                             selectedOperationProdResourceMachineInfo = (OperationProdResourceMachineInfo)operationProdResourceMachineInfoList.First();
@@ -280,7 +280,7 @@ namespace Algorithm
                                             {
                                                 List<BaseOperationProdResourceMachineInfo> operationItemList = selectedOperationProdResourceMachineInfo.PrepareSimmultaneouslyProductJobOperationList(firstAvailableMachine.OperationProdResourceMachineInfos);
                                                 firstAvailableMachine.ScheduleOperationProdResourceMachineInfoItem(operationItemList);
-                                                BaseUtility.AfterSchedule(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, firstAvailableMachine, operationItemList, preqProdOrderHt, itemProdOrderHt);
+                                                BaseUtility.AfterSchedule(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, firstAvailableMachine, operationItemList, preqProdOrderHt, itemProdOrderHt, false);
                                                 isSchedulingWasDoneAtTheLoop = true;
                                             }
                                             break;
@@ -321,6 +321,13 @@ namespace Algorithm
                                                     // be placed inside the maintenance window.
                                                     DateTime maintenanceEndTime = prodResourceItem.ProdResource.AddMaintenancePlan(firstAvailableMachine.availableTime);
                                                     BaseUtility.UpdateOprmiMinStartTimeForProdResourcesLifetime(prodResourceItem, maintenanceEndTime);
+                                                    // A lifetime too short even right after maintenance is never met by
+                                                    // planning more, so this candidate is dropped.
+                                                    if (!selectedOprmi.CheckProdResourcesRemainingLifetimeEnoughToSchedule(prodResourceItem.ProdResourceCode))
+                                                    {
+                                                        selectedOprmi.AvailableMachine.OperationProdResourceMachineInfos.Remove(selectedOprmi);
+                                                        BaseUtility.ErrorList.Add(new BaseAlgorithmWarnings(selectedOprmi.Job.ProductionOrder.Number, selectedOprmi.Operation.Code, prodResourceItem.ProdResource.ProductionResourceInfo.Name + " kaynağının ömrü yetersiz", "DoExecuteAlgorithm", null));
+                                                    }
                                                 }
                                                 else
                                                 {
@@ -397,17 +404,17 @@ namespace Algorithm
 
         /// <summary>
         /// The resource policy decides where resource sets come from. The operation-based policies
-        /// and any unknown value use the operation's list, mchPromri uses the machine's list, and
+        /// and any unknown value use the operation's list, prpMachineProdResourcePairs uses the machine's list, and
         /// the combined policy merges both.
         /// </summary>
         protected override IProdResourceSetList GetProdResourceSetList(IMachine activeJobOperationMachine, IOperation activeJobOperation)
         {
             switch (BaseUtility.ProdResourcePolicy)
             {
-                case EProdResourcePolicy.oprPromi: return activeJobOperation.ProdResourceSetList;
-                case EProdResourcePolicy.oprPromri: return activeJobOperation.ProdResourceSetList;
-                case EProdResourcePolicy.mchPromri: return activeJobOperationMachine.ProdResourceSetList;
-                case EProdResourcePolicy.promriAndMchPromri: return activeJobOperationMachine.ProdResourceSetListMergedWithOperation();
+                case EProdResourcePolicy.H: return activeJobOperation.ProdResourceSetList;
+                case EProdResourcePolicy.E: return activeJobOperation.ProdResourceSetList;
+                case EProdResourcePolicy.prpMachineProdResourcePairs: return activeJobOperationMachine.ProdResourceSetList;
+                case EProdResourcePolicy.prpMergedPairs: return activeJobOperationMachine.ProdResourceSetListMergedWithOperation();
                 default: return activeJobOperation.ProdResourceSetList;
             }
         }

@@ -1,7 +1,6 @@
-using welriDor.Common;
-using welriDor.Common.Models;
-using welriDor.Common.Models.Enums;
-using welriDor.Common.Models.Response;
+using jalriLioBanking.Common;
+using jalriLioBanking.Common.Models;
+using jalriLioBanking.Common.Models.Enums;
 using fenmeLia.Process;
 using Newtonsoft.Json;
 using System;
