@@ -65,7 +65,7 @@ namespace EFaturaSettings
             var txtIndex = ddlCompany.DropDownListElement.FindStringExact(searchStr);
             // Index 0 is never selected here, so typing the first entry's exact text does not
             // change the selection; -1 means no match.
-            if (txtIndex > 0)
+            if (txtIndex >= 0)
             {
                 ddlCompany.SelectedIndex = txtIndex;
             }
@@ -75,7 +75,7 @@ namespace EFaturaSettings
         {
             var searchStr = ddlIsletme.Text;
             var txtIndex = ddlIsletme.DropDownListElement.FindStringExact(searchStr);
-            if (txtIndex > 0)
+            if (txtIndex >= 0)
             {
                 ddlIsletme.SelectedIndex = txtIndex;
             }

@@ -15,7 +15,7 @@ using Telerik.WinControls.UI;
 
 namespace EFaturaSettings
 {
-    public class EFaturaSettingsForm : Contracts.Others.NBaseForm
+    public class EFaturaSettingsForm : NBaseForm
     {
         private RadMenuItem radMenuItemOperations;
         private RadMenuItem radMenuItemNewCertificate;

@@ -164,6 +164,7 @@ namespace EFaturaSettings
                 // Both passwords are stored encrypted with AesManaged, matching the Decrypt calls
                 // used when a setup is loaded.
                 item.SEAL_PASSWORD = NCipherUtility.Encrypt<AesManaged>(txtPassword.Text);
+                item.SEAL_LIBRARY = txtLibrary.Text;
                 item.INTEGRATOR_USER = pgvIntegrator.Enabled ? txtIntegratorUser.Text : string.Empty;
                 item.INTEGRATOR_PASSWORD = pgvIntegrator.Enabled ? NCipherUtility.Encrypt<AesManaged>(txtIntegratorPassword.Text) : string.Empty;
                 item.INTEGRATOR_VERSION = pgvIntegrator.Enabled ? txtIntegratorVersion.Text : string.Empty;
@@ -241,6 +242,7 @@ namespace EFaturaSettings
             item.SEAL_USAGE = chkSealUsage.Checked;
             item.TEST = chkTest.Checked;
             item.SEAL_PASSWORD = NCipherUtility.Encrypt<AesManaged>(txtPassword.Text);
+            item.SEAL_LIBRARY = txtLibrary.Text;
             item.INTEGRATOR_USER = pgvIntegrator.Enabled ? txtIntegratorUser.Text : string.Empty;
             item.INTEGRATOR_PASSWORD = pgvIntegrator.Enabled ? NCipherUtility.Encrypt<AesManaged>(txtIntegratorPassword.Text) : string.Empty;
             item.INTEGRATOR_VERSION = pgvIntegrator.Enabled ? txtIntegratorVersion.Text : string.Empty;

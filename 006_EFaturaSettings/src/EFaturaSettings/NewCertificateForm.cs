@@ -80,10 +80,10 @@ namespace EFaturaSettings
             List<ProviderDll> dllList = new List<ProviderDll>();
 
             var akisDllPath = Path.Combine(Environment.SystemDirectory, "akisp11.dll");
-            var lunaDllPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "Program Files", "LunaSA", "cryptoki.dll");
-            var lunaDllAltPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory), "Program Files", "SafeNet", "LunaClient", "cryptoki.dll");
+            var lunaDllPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), "Program Files", "LunaSA", "cryptoki.dll");
+            var lunaDllAltPath = Path.Combine(Path.GetPathRoot(Environment.SystemDirectory + Path.DirectorySeparatorChar), "Program Files", "SafeNet", "LunaClient", "cryptoki.dll");
 
-            string lunaDll32BitPath = Path.Combine(GetProgramFilesx86(), "LunaSA", "cryptoki.dll");
+            string lunaDll32BitPath = Path.Combine(GetProgramFilesx86() ?? string.Empty, "LunaSA", "cryptoki.dll");
 
             string nCipherDllPath = string.Empty;
             if (Environment.Is64BitOperatingSystem)

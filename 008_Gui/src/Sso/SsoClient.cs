@@ -49,9 +49,9 @@ namespace Gui.Sso
 
         protected override string GetEndPointAddress()
         {
-            RegistryKey key = Registry.CurrentUser.OpenSubKey(@"HKEY_CURRENT_USER\Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
+            RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
                if (key != null )
-                 Registry.CurrentUser.DeleteSubKey(@"HKEY_CURRENT_USER\Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
+                 Registry.CurrentUser.DeleteSubKey(@"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
             object value = null;
             RegistryKey reg = Registry.LocalMachine.OpenSubKey(@"Software\Dorlevel\8.0");
             if (reg != null)

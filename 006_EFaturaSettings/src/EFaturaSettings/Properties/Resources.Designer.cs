@@ -544,6 +544,24 @@ namespace EFaturaSettings.Properties {
             }
         }
         
+        internal static string UsageTypeAll {
+            get {
+                return ResourceManager.GetString("UsageTypeAll", resourceCulture);
+            }
+        }
+        
+        internal static string UsageTypeEDefter {
+            get {
+                return ResourceManager.GetString("UsageTypeEDefter", resourceCulture);
+            }
+        }
+        
+        internal static string UsageTypeEFatura {
+            get {
+                return ResourceManager.GetString("UsageTypeEFatura", resourceCulture);
+            }
+        }
+        
         internal static string VirDirPathNotFound {
             get {
                 return ResourceManager.GetString("VirDirPathNotFound", resourceCulture);

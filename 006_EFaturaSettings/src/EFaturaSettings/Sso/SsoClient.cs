@@ -51,10 +51,10 @@ namespace EFaturaSettings.Sso
             // read.
             var duplicate =
                 Registry.CurrentUser.OpenSubKey(
-                    @"HKEY_CURRENT_USER\Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
+                    @"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
             if (duplicate != null)
                 Registry.CurrentUser.DeleteSubKey(
-                    @"HKEY_CURRENT_USER\Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
+                    @"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
 
             object address = null;
             // The 32-bit registry view is read even in a 64-bit process.

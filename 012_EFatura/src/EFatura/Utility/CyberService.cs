@@ -299,7 +299,7 @@ namespace EFatura.Utility
                         readBytes -= num;
                     }
 
-                    fClient.sendApplicationResponse(new documentType { binaryData = content, fileName = fileName, hash = md5Hash }, receiverGb, _sessionId);
+                    fClient.sendApplicationResponse(new documentType { binaryData = content, fileName = Path.GetFileName(fileName), hash = md5Hash }, receiverGb, _sessionId);
                 }
             }
             else

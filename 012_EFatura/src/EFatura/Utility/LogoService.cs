@@ -21,6 +21,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Security;
 using System.Reflection;
+using System.Security.Cryptography;
 using System.Security.Cryptography.X509Certificates;
 using System.ServiceModel;
 using System.ServiceModel.Channels;
@@ -422,7 +423,7 @@ namespace EFatura.Utility
                 catch (System.Exception e)
                 {
                     EFaturaRepository.InsertLog(string.Format("Exception on Receive First:{0}", e), LogEDocType.ldtEInvoice);
-                    if (!failedDocList.Contains(doc)) failedDocList.Add(doc);
+                    if (doc != null && !failedDocList.Contains(doc)) failedDocList.Add(doc);
                 }
             }
         }
@@ -476,7 +477,7 @@ namespace EFatura.Utility
                 catch (System.Exception e)
                 {
                     EFaturaRepository.InsertLog(string.Format("Exception on Receive First:{0}", e), LogEDocType.ldtEInvoice);
-                    if (!failedDocList.Contains(doc)) failedDocList.Add(doc);
+                    if (doc != null && !failedDocList.Contains(doc)) failedDocList.Add(doc);
                 }
             }
         }
@@ -1362,6 +1363,8 @@ namespace EFatura.Utility
             {
                 try
                 {
+                    respCode = string.Empty;
+                    respDesc = string.Empty;
                     if (downloadEnvelopesDevir && !onlyResponse)  ReceiveFirst(envelopeParams[i].Inckeyno);
                     if (envelopeParams[i].Inckeyno == -1)
                         continue;
@@ -1410,10 +1413,10 @@ namespace EFatura.Utility
                     }
 
                     if (!_fClient.getApplicationResponse(out tDocuType, instanceIdentifier, _sessionId))
-                        return;
+                        continue;
 
                     if (tDocuType == null)
-                        return;
+                        continue;
 
                     byte[] extractedBinaryData = ZipOperations.Extract(tDocuType.binaryData.Value);
                     StandardBusinessDocument standardBusinessDocument = (StandardBusinessDocument)Serialization.DeSerializeObject(extractedBinaryData, typeof(StandardBusinessDocument));
@@ -1463,6 +1466,8 @@ namespace EFatura.Utility
             DocumentType tDocuType = null;
             for (int i = 0; i < envelopeParams.Count; i++)
             {
+                StatusCode = string.Empty;
+                StatusDesc = string.Empty;
                 if (downloadEnvelopesDevir && !onlyResponse) ReceiveFirstDespatch(envelopeParams[i].Inckeyno);
                 if (envelopeParams[i].Inckeyno == -1)
                     continue;
@@ -1512,10 +1517,10 @@ namespace EFatura.Utility
                                 else
                                 {
                                     if (!_fClient.getApplicationResponse(out tDocuType, respUuid, _sessionId))
-                                        return;
+                                        continue;
 
                                     if (tDocuType == null)
-                                        return;
+                                        continue;
                                     byte[] extractedBinaryData = ZipOperations.Extract(tDocuType.binaryData.Value);
                                     StandardBusinessDocument standardBusinessDocument = (StandardBusinessDocument)Serialization.DeSerializeObject(extractedBinaryData, typeof(StandardBusinessDocument));
 

@@ -4,6 +4,7 @@ using System.Diagnostics;
 using System.Net.Sockets;
 using System.ServiceModel;
 using System.Threading.Tasks;
+using System.Transactions;
 using Dorlevel.Framework.Utils.Extensions;
 
 namespace Dorlevel.Framework.Service.Client
@@ -74,25 +75,36 @@ namespace Dorlevel.Framework.Service.Client
         /// </summary>
         public void Connect(string address)
         {
-            lock (_channelLock)
+            var ambient = Transaction.Current;
+            try
             {
-                Disconnect();
-                _address = address.Contains("://") ? address : "net.tcp:" + address;
-                var channel = CreateChannel(_address, null);
-                var communication = (ICommunicationObject)channel;
-                communication.Closing += (sender, e) => Trace.TraceInformation(Msg_ServiceClosing());
-                communication.Closed += (sender, e) => Trace.TraceInformation(Msg_ServiceClosed());
-                communication.Faulted += (sender, e) => Trace.TraceWarning(Msg_ServiceFaulted());
-                try
+                lock (_channelLock)
                 {
-                    communication.Open();
+                    Disconnect();
+                    _address = address.Contains("://") ? address : "net.tcp:" + address;
+                    var channel = CreateChannel(_address, null);
+                    var communication = (ICommunicationObject)channel;
+                    communication.Closing += (sender, e) => Trace.TraceInformation(Msg_ServiceClosing());
+                    communication.Closed += (sender, e) => Trace.TraceInformation(Msg_ServiceClosed());
+                    communication.Faulted += (sender, e) => Trace.TraceWarning(Msg_ServiceFaulted());
+                    try
+                    {
+                        communication.Open();
+                    }
+                    catch
+                    {
+                        communication.Abort();
+                        throw;
+                    }
+                    _channel = channel;
                 }
-                catch
-                {
-                    communication.Abort();
-                    throw;
-                }
-                _channel = channel;
+            }
+            finally
+            {
+                // Mono's WCF client leaves an ambient transaction of its own on the thread that makes
+                // a channel or a call; database work on that thread would enlist in it and never be
+                // committed.
+                Transaction.Current = ambient;
             }
         }
 
@@ -131,6 +143,19 @@ namespace Dorlevel.Framework.Service.Client
         /// exception, which is thrown on when throwError.
         /// </summary>
         protected void Call(Action<TService> action, Action<Exception> onError, bool throwError = true, int retryCount = 0, bool retryOnTimeout = false)
+        {
+            var ambient = Transaction.Current;
+            try
+            {
+                CallOnChannel(action, onError, throwError, retryCount, retryOnTimeout);
+            }
+            finally
+            {
+                Transaction.Current = ambient;
+            }
+        }
+
+        private void CallOnChannel(Action<TService> action, Action<Exception> onError, bool throwError, int retryCount, bool retryOnTimeout)
         {
             for (int attempt = 0; ; attempt++)
             {

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Data.SqlClient;
 using Oracle.DataAccess.Client;
 
@@ -46,6 +47,28 @@ namespace Dorlevel.EFatura.DataObjects.Repository
             while (next())
                 rows.Add(map(name => { var value = field(name); return value is DBNull ? null : value; }));
             return rows;
+        }
+
+        /// <summary>
+        /// Inserts the rows into the table, column i into the table's column i.
+        /// </summary>
+        protected void BulkCopy(string table, DataTable rows)
+        {
+            if (_providerType == ProviderType.Oracle)
+            {
+                var oracle = new OracleBulkCopy(_connectionString) { DestinationTableName = _schema + "." + table };
+                try
+                {
+                    oracle.WriteToServer(rows.CreateDataReader());
+                }
+                finally
+                {
+                    oracle.Close();
+                }
+                return;
+            }
+            using (var sqlServer = new SqlBulkCopy(_connectionString) { DestinationTableName = table })
+                sqlServer.WriteToServer(rows);
         }
 
         private static T Run<T>(string sql, IDictionary<string, object> parameters, Func<SqlCommand, T> sqlServer, Func<OracleCommand, T> oracle)

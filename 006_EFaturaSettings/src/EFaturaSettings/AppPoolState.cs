@@ -1,0 +1,9 @@
+namespace EFaturaSettings
+{
+    public enum AppPoolState
+    {
+        Unknown,
+        Running,
+        Stopped
+    }
+}

@@ -1,0 +1,8 @@
+namespace EFaturaSettings
+{
+    public enum DbType
+    {
+        SqlServer,
+        Oracle
+    }
+}

@@ -1,0 +1,13 @@
+namespace EFatura.Enums
+{
+    /// <summary>
+    /// The kind of e-document a log line of TBLEFATLOG belongs to (its BELGETIP column).
+    /// </summary>
+    public enum LogEDocType
+    {
+        ldtEInvoice = 1,
+        ldtEArchive = 2,
+        ldtEDespatch = 3,
+        ldtEProducerReceipt = 4
+    }
+}

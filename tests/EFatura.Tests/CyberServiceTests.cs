@@ -1,0 +1,120 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Security.Cryptography;
+using System.ServiceModel;
+using Dorlevel.EFatura.DataObjects.Entity;
+using Dorlevel.EFatura.DataObjects.Repository;
+using Dorlevel.EFatura.MainDoc;
+using Dorlevel.EFatura.Utility;
+using EFatura.EFaturaCyberService;
+using EFatura.Utility;
+using EFaturaContracts;
+using Xunit;
+
+namespace EFatura.Tests
+{
+    // CyberService's own steps, with its client pointed at a local connector service.
+    [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single)]
+    [Collection("Services")]
+    public class CyberServiceTests : DorlevelLogoConnectorService, IDisposable
+    {
+        private readonly ServiceHost _host;
+        private readonly string _address;
+        private readonly Queue<documentType> _inbox = new Queue<documentType>();
+        private readonly Dictionary<string, documentType> _responses = new Dictionary<string, documentType>();
+        private readonly List<string> _calls = new List<string>();
+        private documentType _sent;
+
+        public CyberServiceTests()
+        {
+            Database.Configure();
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            _address = "http://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/connector";
+            listener.Stop();
+            _host = new ServiceHost(this);
+            _host.AddServiceEndpoint(typeof(DorlevelLogoConnectorService), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, _address);
+            _host.Open();
+        }
+
+        public void Dispose()
+        {
+            _host.Close();
+        }
+
+        private CyberService Service(bool sealUsage)
+        {
+            var service = new CyberService(false);
+            typeof(CyberService).GetField("fClient", BindingFlags.NonPublic | BindingFlags.Instance)
+                .SetValue(service, new DorlevelLogoConnectorServiceClient(new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, new EndpointAddress(_address)));
+            service.SignatureSettings = new TBLEIMZAREG { INTEGRATOR_USER = "kullanici", INTEGRATOR_PASSWORD = NCipherUtility.Encrypt<AesManaged>("sifre"), INTEGRATOR_VERSION = "2", SEAL_USAGE = sealUsage, INTEGRATOR_BRANCH = 9 };
+            return service;
+        }
+
+        private static documentType Document(string envelopeId, string elementType, BaseElement element)
+        {
+            return new documentType { binaryData = EnvelopeTests.Zip(EnvelopeTests.Envelope(envelopeId, "urn:mail:defaultgb@alici.com.tr", Tuple.Create(elementType, element))), fileName = envelopeId + ".zip", currentDate = new DateTime(2026, 3, 5) };
+        }
+
+        [Fact]
+        public void GetApplicationResponseEnvelope_FilesTheReceivedEnvelopes_ThenReadsTheAnswer()
+        {
+            string received = Guid.NewGuid().ToString(), sent = Guid.NewGuid().ToString();
+            _inbox.Enqueue(Document(received, "INVOICE", RepositoryTests.NewInvoice()));
+            _responses[sent] = Document(Guid.NewGuid().ToString(), "APPLICATIONRESPONSE", EnvelopeTests.Response("1300", sent));
+            string code = null, description = null;
+
+            Service(false).GetApplicationResponseEnvelope(sent, 1, true, ref code, ref description);
+
+            var envelope = new EFatZarfRepository().GetEnvelope(received);
+            Assert.Equal(new object[] { (short)9, "1300", (short)2 }, new object[] { envelope.SUBE_KODU, envelope.DURUM, envelope.TIP });
+            Assert.Equal(new[] { "login kullanici sifre 2", "receiveDone " + received + ".zip" }, _calls);
+            Assert.Equal(new[] { "1300", "Yanıt 1300" }, new[] { code, description });
+        }
+
+        [Fact]
+        public void SendIntegratorApplicationResponse_SendsOnlyTheAnswerUnderItsFileName()
+        {
+            var answer = EnvelopeTests.Response("KABUL", Guid.NewGuid().ToString());
+            string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
+            File.WriteAllBytes(file, Document("ENV-A", "APPLICATIONRESPONSE", answer).binaryData);
+            try
+            {
+                Service(false).SendIntegratorApplicationResponse(file);
+
+                Assert.Equal("sendApplicationResponse urn:mail:defaultgb@alici.com.tr", _calls[1]);
+                Assert.Equal(new[] { Path.GetFileName(file), MD5Hash.GetMD5Hash(file) }, new[] { _sent.fileName, _sent.hash });
+                var sentAnswer = (ApplicationResponseType)Serialization.DeSerializeObject(ZipOperations.Extract(_sent.binaryData), typeof(ApplicationResponseType));
+                Assert.Equal(answer.UUID.Value, sentAnswer.UUID.Value);
+            }
+            finally
+            {
+                File.Delete(file);
+            }
+        }
+
+        public void login(loginType login, out string sessionId) { _calls.Add("login " + login.userName + " " + login.passWord + " " + login.versio); sessionId = "S2"; }
+
+        public void logout(string sessionId) { _calls.Add("logout"); }
+
+        public bool getApplicationResponse(string instanceIdentifier, string sessionId, out documentType document) { return _responses.TryGetValue(instanceIdentifier, out document); }
+
+        public bool receiveDocument(string sessionId, out documentType document)
+        {
+            document = _inbox.Count > 0 ? _inbox.Dequeue() : null;
+            return document != null;
+        }
+
+        public void receiveDone(string fileId, string sessionId) { _calls.Add("receiveDone " + fileId); }
+
+        public void sendApplicationResponse(documentType document, string receiverAlias, string sessionId) { _calls.Add("sendApplicationResponse " + receiverAlias); _sent = document; }
+
+        public bool sendEnvelope(documentType document, string sessionId) { throw new NotSupportedException(); }
+
+        public bool sendInvoice(documentType document, string alias, string sessionId) { throw new NotSupportedException(); }
+    }
+}

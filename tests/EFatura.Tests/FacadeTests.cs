@@ -1,0 +1,70 @@
+using System.Linq;
+using Dorlevel.EFatura;
+using Dorlevel.EFatura.Common;
+using Dorlevel.EFatura.Enums;
+using Dorlevel.EFatura.MainDoc;
+using Dorlevel.EFatura.Utility;
+using Xunit;
+
+namespace EFatura.Tests
+{
+    public class FacadeTests
+    {
+        internal static TaxSubtotalType Subtotal(double amount, double percent, string code = "0015", CurrencyCodeContentType currency = CurrencyCodeContentType.TRY)
+        {
+            return new TaxSubtotalType
+            {
+                TaxableAmount = new TaxableAmountType { Value = amount, currencyID = currency },
+                TaxAmount = new TaxAmountType { Value = amount * percent / 100, currencyID = currency },
+                Percent = new PercentType { Value = percent },
+                TaxCategory = new TaxCategoryType { TaxScheme = new TaxSchemeType { TaxTypeCode = new TaxTypeCodeType { Value = code } } }
+            };
+        }
+
+        internal static InvoiceType Invoice(TaxSubtotalType[] header, params TaxSubtotalType[] lines)
+        {
+            return new InvoiceType
+            {
+                ID = new IdentifierType { Value = "ABC2026000000001" },
+                UUID = new IdentifierType { Value = "7d3c1c1e-0000-4000-8000-000000000001" },
+                TaxTotal = header == null ? new TaxTotalType[0] : new[] { new TaxTotalType { TaxSubtotal = header } },
+                InvoiceLine = lines.Select(l => new InvoiceLineType { TaxTotal = new TaxTotalType { TaxSubtotal = new[] { l } } }).ToArray()
+            };
+        }
+
+        private static InvoiceType Run(InvoiceType invoice)
+        {
+            new EFaturaFacade { Document = invoice }.AfterCreateXml();
+            return invoice;
+        }
+
+        [Fact]
+        public void AfterCreateXml_AddsTheZeroRateLinesToTheHeaderOfTheWrittenInvoice()
+        {
+            var invoice = Invoice(new[] { Subtotal(200, 18) }, Subtotal(200, 18), Subtotal(100, 0), Subtotal(250, 0));
+            var read = (InvoiceType)Serialization.DeSerializeObject(Serialization.SerializeObject(invoice), typeof(InvoiceType));
+
+            var header = Run(read).TaxTotal[0].TaxSubtotal;
+
+            Assert.Equal(2, header.Length);
+            Assert.Equal(new object[] { 350.0, 0.0, 0.0, "0015", CurrencyCodeContentType.TRY },
+                new object[] { header[1].TaxableAmount.Value, header[1].TaxAmount.Value, header[1].Percent.Value, header[1].TaxCategory.TaxScheme.TaxTypeCode.Value, header[1].TaxAmount.currencyID });
+        }
+
+        [Fact]
+        public void AfterCreateXml_LeavesInvoicesWithoutZeroRateLinesOrWithAZeroRateHeaderAlone()
+        {
+            Assert.Single(Run(Invoice(new[] { Subtotal(200, 18) }, Subtotal(200, 18))).TaxTotal[0].TaxSubtotal);
+            Assert.Single(Run(Invoice(new[] { Subtotal(200, 18) }, Subtotal(50, 0, "9015"))).TaxTotal[0].TaxSubtotal);
+            Assert.Single(Run(Invoice(new[] { Subtotal(100, 0) }, Subtotal(100, 0), Subtotal(30, 0))).TaxTotal[0].TaxSubtotal);
+            Assert.Empty(Run(Invoice(null, Subtotal(100, 0))).TaxTotal);
+
+            // The header takes the first zero-rate line's currency.
+            var usd = Run(Invoice(new[] { Subtotal(10, 18, currency: CurrencyCodeContentType.USD) }, Subtotal(5, 0, currency: CurrencyCodeContentType.USD), Subtotal(7, 0, currency: CurrencyCodeContentType.USD)));
+            Assert.Equal(new object[] { 12.0, CurrencyCodeContentType.USD }, new object[] { usd.TaxTotal[0].TaxSubtotal[1].TaxableAmount.Value, usd.TaxTotal[0].TaxSubtotal[1].TaxableAmount.currencyID });
+
+            // Other documents are not touched.
+            new EFaturaFacade { Document = new DespatchAdviceType() }.AfterCreateXml();
+        }
+    }
+}

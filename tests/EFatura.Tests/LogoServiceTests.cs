@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Security.Cryptography;
+using Dorlevel.EFatura.DataObjects.Entity;
+using Dorlevel.EFatura.DataObjects.Repository;
+using Dorlevel.EFatura.MainDoc;
+using EFatura.EFaturaLogoService;
+using EFatura.Utility;
+using EFatura.Utility.LogoServiceObjects;
+using EFaturaContracts;
+using Microsoft.Win32;
+using Xunit;
+
+namespace EFatura.Tests
+{
+    // LogoService's own steps, with its client pointed at a local PostBox service.
+    [Collection("Services")]
+    public class LogoServiceTests : IDisposable
+    {
+        private readonly FakePostBox _postBox = new FakePostBox();
+
+        public LogoServiceTests()
+        {
+            Database.Configure();
+        }
+
+        public void Dispose()
+        {
+            _postBox.Dispose();
+        }
+
+        private LogoService Service(bool sealUsage)
+        {
+            // Module 999 does not log in when the settings are set.
+            var service = new LogoService(false, 999);
+            typeof(LogoService).GetField("_fClient", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(service, _postBox.Client());
+            service.SignatureSettings = new TBLEIMZAREG { INTEGRATOR_USER = "kullanici", INTEGRATOR_PASSWORD = NCipherUtility.Encrypt<AesManaged>("sifre"), SEAL_USAGE = sealUsage, INTEGRATOR_BRANCH = 7 };
+            return service;
+        }
+
+        private static DocumentType Document(string envelopeId, string receiver, string elementType, BaseElement element)
+        {
+            var zip = EnvelopeTests.Zip(EnvelopeTests.Envelope(envelopeId, receiver, Tuple.Create(elementType, element)));
+            return new DocumentType { binaryData = new base64BinaryData { Value = zip, contentType = "application/zip" }, fileName = envelopeId + ".zip", currentDate = new DateTime(2026, 3, 5) };
+        }
+
+        private static TBLEFATZARF Sent(string id)
+        {
+            var envelope = new TBLEFATZARF { ZARFID = id, TIP = 1, ZARFTIP = 1, SUBE_KODU = 7, TARIH = DateTime.Now };
+            new EFatZarfRepository().InsertEnvelope(envelope);
+            return envelope;
+        }
+
+        [Fact]
+        public void GetDownloadDocuments_FilesReceivedEnvelopesUnderTheirBranch_AndReturnsTheFailedOnes()
+        {
+            short branch = (short)new Random().Next(1000, short.MaxValue);
+            Database.Execute("INSERT INTO DORLEVEL.TBLISLETMELER (SIRKET, ISLETME_KODU, ADI) VALUES (:P0, :P1, 'Şube')", "L" + branch, branch);
+            string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "branch.config"), "<branches><branch alias=\"urn:mail:defaultpk@sube.com.tr\" code=\"" + branch + "\" /></branches>");
+            var hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
+            using (var key = hklm.CreateSubKey(@"Software\Dorlevel\9.0\Ticari"))
+                key.SetValue("ProgramDizini", folder);
+            try
+            {
+                string mapped = Guid.NewGuid().ToString(), plain = Guid.NewGuid().ToString(), tooLong = new string('X', 150);
+                _postBox.Inbox.Enqueue(new DocumentType { binaryData = new base64BinaryData { Value = new byte[] { 1, 2, 3 } }, fileName = "bozuk.zip" });
+                _postBox.Inbox.Enqueue(Document(mapped, "urn:mail:DefaultPK@sube.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
+                _postBox.Inbox.Enqueue(Document(tooLong, "urn:mail:defaultpk@alici.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
+                _postBox.Inbox.Enqueue(Document(plain, "urn:mail:defaultpk@alici.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
+
+                Service(false).GetDownloadDocuments(0);
+
+                var repository = new EFatZarfRepository();
+                Assert.Equal(new object[] { branch, (short)7, "1200" }, new object[] { repository.GetEnvelope(mapped).SUBE_KODU, repository.GetEnvelope(plain).SUBE_KODU, repository.GetEnvelope(plain).DURUM });
+                Assert.Equal(new[] { "receiveDone " + mapped + ".zip", "receiveDone " + tooLong + ".zip", "receiveDone " + plain + ".zip", "MarkAsUnreceived " + tooLong + " DOCUMENTTYPE=ENVELOPE" }, _postBox.Calls);
+            }
+            finally
+            {
+                hklm.DeleteSubKeyTree(@"Software\Dorlevel\9.0\Ticari", false);
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
+        public void GetApplicationResponseInvoiceByList_KeepsEachEnvelopesOwnAnswer()
+        {
+            var envelopes = Enumerable.Range(0, 4).Select(i => Sent(Guid.NewGuid().ToString())).ToList();
+            _postBox.Responses[envelopes[0].ZARFID] = Document(Guid.NewGuid().ToString(), null, "APPLICATIONRESPONSE", EnvelopeTests.Response("1300", envelopes[0].ZARFID));
+            _postBox.Responses[envelopes[1].ZARFID] = Document(Guid.NewGuid().ToString(), null, "INVOICE", RepositoryTests.NewInvoice());
+            _postBox.Responses[envelopes[3].ZARFID] = Document(Guid.NewGuid().ToString(), null, "APPLICATIONRESPONSE", EnvelopeTests.Response("1230", envelopes[3].ZARFID));
+
+            Service(true).GetApplicationResponseInvoiceByList(envelopes.Select(e => new EnvelopeParams { Inckeyno = e.INCKEYNO, InstanceIdentifier = e.ZARFID }).ToList(), false, false);
+
+            var repository = new EFatZarfRepository();
+            Assert.Equal(new[] { "1300 True", " False", " False", "1230 False" }, envelopes.Select(e => repository.GetEnvelope(e.INCKEYNO)).Select(e => e.DURUM + " " + e.GUNCELLEMETARIHI.HasValue));
+        }
+
+        [Fact]
+        public void GetApplicationResponseEnvelope_GivesTheInvoiceStatusWithoutASeal()
+        {
+            var invoice = RepositoryTests.NewInvoice();
+            var envelope = Sent(invoice.UUID.Value);
+            new EFatZarfRepository().InsertDocument(new TBLEFATURA { ZARF_INCKEYNO = envelope.INCKEYNO, UUID = invoice.UUID.Value });
+            _postBox.InvoiceStatuses[invoice.UUID.Value] = InvoiceStatus.SUCCEED;
+            string code = null, description = null;
+
+            Service(false).GetApplicationResponseEnvelope(invoice.UUID.Value, envelope.INCKEYNO, false, ref code, ref description);
+
+            Assert.Equal(new[] { "1300", "Durum SUCCEED" }, new[] { code, description });
+        }
+
+        [Fact]
+        public void UpdateGIBUser_LogsInAndMatchesTheAliasesToTheServicesList()
+        {
+            string vkn = new Random().Next(100000, int.MaxValue).ToString();
+            var company = new CompanyRepository();
+            company.Save(new TBLEFATCARI { IDENTIFIER = vkn, ALIAS = "A", TITLE = "T", TARIH = DateTime.Today, AKTIF = "E" });
+            company.Save(new TBLEFATCARI { IDENTIFIER = vkn, ALIAS = "B", TITLE = "T", TARIH = DateTime.Today, AKTIF = "H" });
+            _postBox.GibUser = new GibUserType
+            {
+                InvoicePkList = new[] { "B", "C" }.Select(a => new GibUserInfoType { Identifier = vkn, Alias = a, Title = "T", Type = "Özel", FirstCreationTime = DateTime.Today }).ToArray(),
+                DespatchAdvicePkList = new GibUserInfoType[0]
+            };
+
+            Assert.True(Service(false).UpdateGIBUser(true, vkn, true, false));
+
+            Assert.Equal(new[] { "Login kullanici sifre", "CheckGibUser S1 " + vkn }, _postBox.Calls);
+            Assert.Equal("A/H,B/E,C/E", string.Join(",", company.GetTblEfatCari(vkn).OrderBy(c => c.ALIAS).Select(c => c.ALIAS + "/" + c.AKTIF)));
+        }
+    }
+}

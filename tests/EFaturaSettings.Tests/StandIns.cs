@@ -1,0 +1,123 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Runtime.CompilerServices;
+using System.Windows.Forms;
+using Dorlevel.EFatura.DataObjects.Repository;
+using EFaturaSettings;
+using Microsoft.Win32;
+using Oracle.DataAccess.Client;
+using Xunit;
+
+namespace EFaturaSettings.Tests
+{
+    [CollectionDefinition("EFaturaSettings")]
+    public class EFaturaSettingsCollection : ICollectionFixture<StandIns>
+    {
+    }
+
+    // Starts the SSO stand-in on a free local port, points the registry values the program reads at it
+    // and at the PostgreSQL database of .ci/setup (reached through the Oracle path), makes the schema and
+    // two companies of its own, and lets SignatureSettings copy two registry settings into the table.
+    public sealed class StandIns : IDisposable
+    {
+        public const string Database = "Data Source=localhost:5432/dorlevel;User Id=dorlevel;Password=dorlevel";
+        private const string DorlevelKey = @"Software\Dorlevel\9.0";
+        public readonly string Company = "F" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+        public readonly string OtherCompany = "G" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+        public readonly string Migrated = "M" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+        public readonly string ProgramDirectory = Path.Combine(Path.GetTempPath(), "efaturasettings-" + Guid.NewGuid().ToString("N"));
+        private readonly Process _sso;
+        private readonly Dictionary<string, object> _saved = new Dictionary<string, object>();
+
+        public StandIns()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SsoService.exe");
+            _sso = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp://localhost:" + port + "/DorlevelSsoService") { UseShellExecute = false, RedirectStandardOutput = true });
+            _sso.StandardOutput.ReadLine();
+
+            Directory.CreateDirectory(ProgramDirectory);
+            Set(DorlevelKey, "Sso", "localhost:" + port + "/DorlevelSsoService");
+            Set(DorlevelKey + @"\Ticari", "ProgramDizini", ProgramDirectory);
+            Set(DorlevelKey + @"\Ticari", "ConnectionString", Database);
+            Set(DorlevelKey + @"\Ticari", "DatabaseType", "ORACLE");
+            Set(DorlevelKey + @"\Ticari", "DatabaseUser", "DORLEVEL");
+
+            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Repository", "Schema.sql")));
+            Execute("INSERT INTO DORLEVEL.SIRKETLER30 VALUES (:A, 2026), (:B, 2026); INSERT INTO DORLEVEL.TBLISLETMELER VALUES (:A, 1, 'Merkez'), (:A, 2, 'Şube'), (:B, 1, 'Merkez'), (:B, 2, 'Depo')",
+                "A", Company, "B", OtherCompany);
+
+            // The registry settings are copied only while this computer has no row.
+            Execute("DELETE FROM DORLEVEL.TBLEIMZAREG WHERE COMPUTERNAME = :C", "C", Environment.MachineName);
+            using (var efatura = Registry.LocalMachine.CreateSubKey(DorlevelKey + @"\Ticari\EFatura"))
+            {
+                foreach (var label in new[] { Migrated + "_7", Migrated + "X_x_EFatura", Migrated + "Y" })
+                    using (var entry = efatura.CreateSubKey(label))
+                    {
+                        entry.SetValue("Label", label);
+                        entry.SetValue("Test", "1");
+                        entry.SetValue("Password", "1234");
+                        entry.SetValue("IntegratorUser", "kullanici");
+                        entry.SetValue("SlotId", "5");
+                    }
+            }
+            try
+            {
+                RuntimeHelpers.RunClassConstructor(typeof(SignatureSettings).TypeHandle);
+            }
+            finally
+            {
+                Registry.LocalMachine.DeleteSubKeyTree(DorlevelKey + @"\Ticari\EFatura", false);
+            }
+        }
+
+        private void Set(string key, string name, string value)
+        {
+            using (var k = Registry.LocalMachine.CreateSubKey(key))
+            {
+                _saved[key + "|" + name] = k.GetValue(name);
+                k.SetValue(name, value);
+            }
+        }
+
+        public static void Execute(string sql, params string[] parameters)
+        {
+            using (var connection = new OracleConnection(Database))
+            {
+                connection.Open();
+                var command = new OracleCommand(sql, connection) { BindByName = true };
+                for (int i = 0; i < parameters.Length; i += 2)
+                    command.Parameters.Add(new OracleParameter(parameters[i], parameters[i + 1]));
+                command.ExecuteNonQuery();
+            }
+        }
+
+        public void Dispose()
+        {
+            foreach (var company in new[] { Company, OtherCompany, Migrated, Migrated + "X" })
+                Execute("DELETE FROM DORLEVEL.TBLEIMZAREG WHERE SIRKET = :S; DELETE FROM DORLEVEL.TBLISLETMELER WHERE SIRKET = :S; DELETE FROM DORLEVEL.SIRKETLER30 WHERE SIRKET = :S", "S", company);
+            foreach (var saved in _saved)
+            {
+                var parts = saved.Key.Split('|');
+                using (var key = Registry.LocalMachine.CreateSubKey(parts[0]))
+                {
+                    if (saved.Value == null) key.DeleteValue(parts[1], false);
+                    else key.SetValue(parts[1], saved.Value);
+                }
+            }
+            if (!_sso.HasExited)
+                _sso.Kill();
+            _sso.Dispose();
+            Directory.Delete(ProgramDirectory, true);
+        }
+    }
+}
