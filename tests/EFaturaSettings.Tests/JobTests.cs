@@ -9,6 +9,7 @@ using Dorlevel.EFatura.DataObjects.Entity;
 using Dorlevel.EFatura.DataObjects.Enums;
 using Dorlevel.EFatura.DataObjects.Repository;
 using EFaturaContracts;
+using EFaturaLibs.Tests;
 using EFaturaSettings.Properties;
 using Telerik.WinControls.UI;
 using Xunit;

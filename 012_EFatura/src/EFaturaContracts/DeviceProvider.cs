@@ -36,7 +36,7 @@ namespace EFaturaContracts
         }
 
         /// <summary>
-        /// Without a password only the slots and the token's public objects are listed.
+        /// Without a password only the slots are listed; their certificates and keys are read after login.
         /// </summary>
         public static GetDeviceInfoResult GetDeviceInfoByPassword(string libraryPath, string password = null)
         {
@@ -84,28 +84,29 @@ namespace EFaturaContracts
 
         private static NSlot ReadSlot(ISlot slot, string password)
         {
+            var nslot = new NSlot
+            {
+                SlotId = (int)slot.SlotId, TokenLabel = slot.GetTokenInfo().Label, SignerCertificates = new List<NCertificate>(),
+                SignerPrivateKeys = new List<NPrivateKey>(), SignerPublicKeys = new List<NPublicKey>()
+            };
+            if (string.IsNullOrEmpty(password))
+                return nslot;
             using (var session = slot.OpenSession(SessionType.ReadOnly))
             {
-                if (!string.IsNullOrEmpty(password))
-                    session.Login(CKU.CKU_USER, password);
+                session.Login(CKU.CKU_USER, password);
                 try
                 {
-                    return new NSlot
-                    {
-                        SlotId = (int)slot.SlotId,
-                        TokenLabel = slot.GetTokenInfo().Label,
-                        SignerCertificates = Find(session, CKO.CKO_CERTIFICATE, CKA.CKA_VALUE)
-                            .Select(o => new NCertificate { HandleId = o.Key, SignerCertificate = new X509Certificate2(o.Value.GetValueAsByteArray()) }).ToList(),
-                        SignerPrivateKeys = Find(session, CKO.CKO_PRIVATE_KEY, CKA.CKA_LABEL)
-                            .Select(o => new NPrivateKey { HandleId = o.Key, Label = o.Value.GetValueAsString() }).ToList(),
-                        SignerPublicKeys = Find(session, CKO.CKO_PUBLIC_KEY, CKA.CKA_LABEL)
-                            .Select(o => new NPublicKey { HandleId = o.Key, Label = o.Value.GetValueAsString() }).ToList()
-                    };
+                    nslot.SignerCertificates = Find(session, CKO.CKO_CERTIFICATE, CKA.CKA_VALUE)
+                        .Select(o => new NCertificate { HandleId = o.Key, SignerCertificate = new X509Certificate2(o.Value.GetValueAsByteArray()) }).ToList();
+                    nslot.SignerPrivateKeys = Find(session, CKO.CKO_PRIVATE_KEY, CKA.CKA_LABEL)
+                        .Select(o => new NPrivateKey { HandleId = o.Key, Label = o.Value.GetValueAsString() }).ToList();
+                    nslot.SignerPublicKeys = Find(session, CKO.CKO_PUBLIC_KEY, CKA.CKA_LABEL)
+                        .Select(o => new NPublicKey { HandleId = o.Key, Label = o.Value.GetValueAsString() }).ToList();
+                    return nslot;
                 }
                 finally
                 {
-                    if (!string.IsNullOrEmpty(password))
-                        session.Logout();
+                    session.Logout();
                 }
             }
         }

@@ -7,7 +7,7 @@ using System.Security.Cryptography.X509Certificates;
 using Net.Pkcs11Interop.Common;
 using Net.Pkcs11Interop.HighLevelAPI;
 
-namespace EFaturaSettings.Tests
+namespace EFaturaLibs.Tests
 {
     // A softhsm2 token of its own in a temporary folder, holding an RSA key pair (openssl, imported by
     // softhsm2-util) and its certificate (not a CA), which is private: seen only after login, as the
@@ -25,14 +25,14 @@ namespace EFaturaSettings.Tests
             File.WriteAllText(Path.Combine(Folder, "softhsm2.conf"), "directories.tokendir = " + Path.Combine(Folder, "tokens") + "\nobjectstore.backend = file\n");
             File.WriteAllText(Path.Combine(Folder, "openssl.cnf"), "[req]\ndistinguished_name = dn\nx509_extensions = ext\n[dn]\n[ext]\nbasicConstraints = CA:FALSE\n");
             Environment.SetEnvironmentVariable("SOFTHSM2_CONF", Path.Combine(Folder, "softhsm2.conf"));
-            Run("softhsm2-util", "--init-token --free --label EFaturaSettings --so-pin 1234 --pin " + Pin);
+            Run("softhsm2-util", "--init-token --free --label EFatura --so-pin 1234 --pin " + Pin);
             Run("openssl", "req -config openssl.cnf -x509 -newkey rsa:2048 -nodes -days 30 -subj /CN=EFaturaImza -keyout key.pem -outform DER -out cert.der");
-            Run("softhsm2-util", "--import key.pem --token EFaturaSettings --label imza --id 01 --pin " + Pin);
+            Run("softhsm2-util", "--import key.pem --token EFatura --label imza --id 01 --pin " + Pin);
 
             var factories = new Pkcs11InteropFactories();
             using (var library = factories.Pkcs11LibraryFactory.LoadPkcs11Library(factories, Library, AppType.MultiThreaded))
             {
-                var slot = library.GetSlotList(SlotsType.WithTokenPresent).First(s => s.GetTokenInfo().Label == "EFaturaSettings");
+                var slot = library.GetSlotList(SlotsType.WithTokenPresent).First(s => s.GetTokenInfo().Label == "EFatura");
                 SlotId = (int)slot.SlotId;
                 using (var session = slot.OpenSession(SessionType.ReadWrite))
                 {
