@@ -208,31 +208,29 @@ namespace NetUpdate.Tests
             }
 
             var form = ListPatches();
+            var patches = Field<List<DorlevelPatch>>(form, "PatchList");
+            Assert.Equal(new[] { "9_0_40", "9_0_9" }, patches.Select(p => p.PatchShortPath));
+            var files = Files(form).OrderBy(f => f.FileName).ToList();
+            Assert.Equal(new[] { "a.txt 9.0.40 Güncellenebilir", "b.txt 9.0.40 Yeni Dosya", "old.txt 9.0.9 Yeni Dosya" },
+                files.Select(f => f.FileName + " " + f.PatchVersion + " " + f.Status));
+            Assert.Equal(Path.Combine(_install, "Rapor", "a.txt"), files[0].TargetPath);
+
+            using (var notes = new LogForm(files[0].Descriptions))
             {
-                var patches = Field<List<DorlevelPatch>>(form, "PatchList");
-                Assert.Equal(new[] { "9_0_40", "9_0_9" }, patches.Select(p => p.PatchShortPath));
-                var files = Files(form).OrderBy(f => f.FileName).ToList();
-                Assert.Equal(new[] { "a.txt 9.0.40 Güncellenebilir", "b.txt 9.0.40 Yeni Dosya", "old.txt 9.0.9 Yeni Dosya" },
-                    files.Select(f => f.FileName + " " + f.PatchVersion + " " + f.Status));
-                Assert.Equal(Path.Combine(_install, "Rapor", "a.txt"), files[0].TargetPath);
-
-                using (var notes = new LogForm(files[0].Descriptions))
-                {
-                    var note = Assert.Single(files[0].Descriptions.Descriptions);
-                    Assert.Equal("Rapor düzeltildi 9.0.40 http://localhost/a", note.Description + " " + note.PatchVersion + " " + note.Link);
-                    Assert.Same(files[0].Descriptions.Descriptions, notes.dgDescriptions.DataSource);
-                }
-
-                Click(form, "btnRemoveAll_Click");
-                Assert.DoesNotContain(Files(form), f => f.Selected);
-                Click(form, "btnSelectAll_Click");
-                Assert.All(Files(form), f => Assert.True(f.Selected));
-
-                Write("9_0_41/Rapor/c.txt", "9.0.41");
-                Click(form, "btnRefresh_Click");
-                PumpUntil(() => Field<ToolStripStatusLabel>(form, "lblInfo").Text == "Toplam Dosya: 4");
-                Assert.Equal("9_0_41", Field<List<DorlevelPatch>>(form, "PatchList")[0].PatchShortPath);
+                var note = Assert.Single(files[0].Descriptions.Descriptions);
+                Assert.Equal("Rapor düzeltildi 9.0.40 http://localhost/a", note.Description + " " + note.PatchVersion + " " + note.Link);
+                Assert.Same(files[0].Descriptions.Descriptions, notes.dgDescriptions.DataSource);
             }
+
+            Click(form, "btnRemoveAll_Click");
+            Assert.DoesNotContain(Files(form), f => f.Selected);
+            Click(form, "btnSelectAll_Click");
+            Assert.All(Files(form), f => Assert.True(f.Selected));
+
+            Write("9_0_41/Rapor/c.txt", "9.0.41");
+            Click(form, "btnRefresh_Click");
+            PumpUntil(() => Field<ToolStripStatusLabel>(form, "lblInfo").Text == "Toplam Dosya: 4");
+            Assert.Equal("9_0_41", Field<List<DorlevelPatch>>(form, "PatchList")[0].PatchShortPath);
         }
 
         [Fact]
@@ -259,20 +257,18 @@ namespace NetUpdate.Tests
         {
             WritePatches();
             var form = ListPatches();
-            {
-                Click(form, "btnUpdate_Click");
-                PumpUntil(() => Field<ToolStripStatusLabel>(form, "lblInfo").Text == "Güncelleme Tamamlandı.");
+            Click(form, "btnUpdate_Click");
+            PumpUntil(() => Field<ToolStripStatusLabel>(form, "lblInfo").Text == "Güncelleme Tamamlandı.");
 
-                Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "a.txt")));
-                Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "b.txt")));
-                Assert.Equal("installed", File.ReadAllText(Path.Combine(_install, "Update" + DateTime.Now.ToString("yyyyMMdd"), "Rapor", "a.txt")));
-                Assert.All(Files(form), f => Assert.Equal("Güncel", f.Status));
+            Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "a.txt")));
+            Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "b.txt")));
+            Assert.Equal("installed", File.ReadAllText(Path.Combine(_install, "Update" + DateTime.Now.ToString("yyyyMMdd"), "Rapor", "a.txt")));
+            Assert.All(Files(form), f => Assert.Equal("Güncel", f.Status));
 
-                string last = _standIns.Get("api/updates/serverLastUpdateInfo");
-                Assert.Contains("\"NEWVERSION\":\"9.0.40\"", last);
-                Assert.Contains("\"FILENAME\":\"9_0_40.zip\"", last);
-                Assert.Contains("\"FILENAME\":\"9_0_9.zip\"", last);
-            }
+            string last = _standIns.Get("api/updates/serverLastUpdateInfo");
+            Assert.Contains("\"NEWVERSION\":\"9.0.40\"", last);
+            Assert.Contains("\"FILENAME\":\"9_0_40.zip\"", last);
+            Assert.Contains("\"FILENAME\":\"9_0_9.zip\"", last);
         }
 
         [Fact]
@@ -282,25 +278,23 @@ namespace NetUpdate.Tests
             Write("Belge", "a file where the patch has a folder");
             Write("9_0_40/Belge/c.txt", "9.0.40");
             var form = ListPatches();
+            List<string> listed = null;
+            var closer = new Timer { Interval = 50 };
+            closer.Tick += (sender, e) =>
             {
-                List<string> listed = null;
-                var closer = new Timer { Interval = 50 };
-                closer.Tick += (sender, e) =>
-                {
-                    var errors = Application.OpenForms.OfType<ErrorListForm>().FirstOrDefault();
-                    if (errors == null)
-                        return;
-                    listed = ((List<DorlevelFile>)errors.dgFiles.DataSource).Select(f => f.FileName).ToList();
-                    errors.DialogResult = DialogResult.Cancel;
-                };
-                closer.Start();
-                Click(form, "btnUpdate_Click");
-                PumpUntil(() => listed != null);
-                closer.Stop();
+                var errors = Application.OpenForms.OfType<ErrorListForm>().FirstOrDefault();
+                if (errors == null)
+                    return;
+                listed = ((List<DorlevelFile>)errors.dgFiles.DataSource).Select(f => f.FileName).ToList();
+                errors.DialogResult = DialogResult.Cancel;
+            };
+            closer.Start();
+            Click(form, "btnUpdate_Click");
+            PumpUntil(() => listed != null);
+            closer.Stop();
 
-                Assert.Equal(new[] { "c.txt" }, listed);
-                Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "a.txt")));
-            }
+            Assert.Equal(new[] { "c.txt" }, listed);
+            Assert.Equal("9.0.40", File.ReadAllText(Path.Combine(_install, "Rapor", "a.txt")));
         }
 
         [Fact]
