@@ -5,6 +5,7 @@ using System.Linq;
 using System.Net;
 using System.Net.Sockets;
 using System.Reflection;
+using fenmeLia.Models;
 using fenmeLia.Process;
 using fenmeLia.Settings;
 using jalriLioBanking.Common;
@@ -53,6 +54,14 @@ namespace fenmeLia.Process.Tests
         protected static List<Dictionary<string, object>> Rows(string table) => ErpDatabase.Rows(table);
 
         protected static string Text(object value) => Convert.ToString(value, System.Globalization.CultureInfo.InvariantCulture);
+
+        protected static readonly DateTime Day = new DateTime(2024, 3, 15, 14, 20, 0);
+
+        protected static DorlevelAccountSummaryData Line(int voucherType, double amount, string debitOrCredit, string uniqueId) => new DorlevelAccountSummaryData
+        {
+            UniqueId = uniqueId, AccountBankName = "Banka", AccountNumber = "12345", Date = Day, Amount = amount, StringAmount = amount.ToString(),
+            Currency = "TL", OppositeCurr = "TL", DebitOrCredit = debitOrCredit, VoucherType = voucherType, NetHesCode = "BNK01", Description = "EKSTRE ACIKLAMASI"
+        };
 
         public const string Iban = "TR330006100519786457841326";
     }

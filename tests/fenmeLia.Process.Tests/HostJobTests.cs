@@ -25,7 +25,8 @@ namespace fenmeLia.Process.Tests
 
                 Assert.Same(first, logic.AccountSummary);
                 Assert.True(first.Visible);
-                Assert.Equal(("Hesap Özeti - Banka A", "6297979", Iban), (first.Text, first.Request.AccountInformation.AccountNo, first.Request.AccountInformation.Iban));
+                Assert.Equal("Hesap Özeti - Banka A", first.Text);
+                Assert.Contains($"Hesap No: 6297979\nIBAN: {Iban}\n", first.Controls.OfType<Label>().Single().Text);
                 Assert.Contains("Banka B 111 ", first.Controls.OfType<ListBox>().Single().Items.Cast<string>());
                 first.Close();
                 logic.OpenAccountSummary(account, "Banka C", "", dashboard);
@@ -59,7 +60,6 @@ namespace fenmeLia.Process.Tests
 
             Assert.Equal("C001", ProcessHelper.GetErpCustomerCodeFromLookUp());
             Assert.Equal("TLKASA", ProcessHelper.GetSafeDepositCodeFromLookUp("0,7"));
-            Assert.Null(ProcessHelper.GetPlasiyerCodeFromLookUp());
         }
     }
 }

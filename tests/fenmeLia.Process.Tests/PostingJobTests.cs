@@ -13,14 +13,6 @@ namespace fenmeLia.Process.Tests
     /// </summary>
     public class PostingJobTests : ErpFixture
     {
-        static readonly DateTime Day = new DateTime(2024, 3, 15, 14, 20, 0);
-
-        static DorlevelAccountSummaryData Line(int voucherType, double amount, string debitOrCredit, string uniqueId) => new DorlevelAccountSummaryData
-        {
-            UniqueId = uniqueId, AccountBankName = "Banka", AccountNumber = "12345", Date = Day, Amount = amount, StringAmount = amount.ToString(),
-            Currency = "TL", OppositeCurr = "TL", DebitOrCredit = debitOrCredit, VoucherType = voucherType, NetHesCode = "BNK01", Description = "EKSTRE ACIKLAMASI"
-        };
-
         [Fact]
         public void HavaleEftVirmanFisiOlustur_posts_the_transfer_and_tags_its_bank_row()
         {
@@ -129,7 +121,7 @@ namespace fenmeLia.Process.Tests
         }
 
         [Fact]
-        public void UpdateCustomerCard_adds_the_receiver_account_to_the_customer_once()
+        public void Card_updates_write_the_counterparty_account_once()
         {
             NetOpenX50.ErpDatabase.Insert("TBLSUBELER", ("SUBE_KODU", 0), ("ISLETME_KODU", 3));
             var item = Line(1, 10, "B", "U-1");
@@ -144,14 +136,10 @@ namespace fenmeLia.Process.Tests
 
             var card = Assert.Single(Rows("TBLCABNKSABIT"));
             Assert.Equal(("3", "C001", "0062", "0541", "6297979", "H", Iban, "0"), (Text(card["ISLETME_KODU"]), card["CARIKODU"], card["BANKAKODU"], card["SUBEKODU"], card["BANKAHESNO"], card["DEFAULTMU"], card["IBANNO"], Text(card["YEDEK3"])));
-        }
 
-        [Fact]
-        public void UpdateBankCard_and_UpdateDekoTraTableForIban_write_the_counterparty_account()
-        {
             NetOpenX50.ErpDatabase.Insert("TBLBNKHESSABIT", ("NETHESKODU", "BNK02"), ("IBANNO", ""), ("BANKAHESNO", "1"));
             NetOpenX50.ErpDatabase.Insert("TBLBNKLOGTRA", ("REFERANSNO", "R9"), ("KARSIIBANNO", ""));
-            var item = Line(2, 10, "B", "U-1");
+            item = Line(2, 10, "B", "U-2");
             item.ErpBankCode = "BNK02";
             item.ReceiverIban = Iban;
             item.ReceiverAccountNo = "0000";

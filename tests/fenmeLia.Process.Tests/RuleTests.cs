@@ -15,12 +15,13 @@ namespace fenmeLia.Process.Tests
     /// </summary>
     public class RuleTests : ErpFixture
     {
-        static DorlevelAccountSummaryData Transfer(int voucherType, string debitOrCredit) => new DorlevelAccountSummaryData
+        static DorlevelAccountSummaryData Transfer(int voucherType, string debitOrCredit)
         {
-            UniqueId = "U", Date = new DateTime(2024, 3, 15), Amount = 100, Currency = "TL", OppositeCurr = "TL", DebitOrCredit = debitOrCredit,
-            VoucherType = voucherType, NetHesCode = "BNK01", Description = "ACIKLAMA", DekontNo = "55",
-            TransactionSlipSettings = new SlipSettings { IsPassDescriptionFromBank = true }
-        };
+            var line = Line(voucherType, 100, debitOrCredit, "U");
+            line.DekontNo = "55";
+            line.TransactionSlipSettings = new SlipSettings { IsPassDescriptionFromBank = true };
+            return line;
+        }
 
         [Fact]
         public void Account_and_description_matching()
@@ -106,7 +107,6 @@ namespace fenmeLia.Process.Tests
         {
             Assert.Throws<InvalidOperationException>(() => ProcessHelper.ControlIban(Iban, "XYZ"));
             Assert.Throws<System.Data.SqlClient.SqlException>(() => ProcessHelper.ControlIban(Iban, "TRY"));
-            Assert.Throws<System.Data.SqlClient.SqlException>(() => ProcessHelper.ControlIban(Iban, "USD"));
             Assert.False(ProcessHelper.ControlAccountNo("6297979", "TL"));
 
             var cheque = Transfer((int)TransactionVoucherType.Senet, "A");

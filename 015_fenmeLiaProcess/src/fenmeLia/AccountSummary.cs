@@ -14,7 +14,6 @@ namespace fenmeLia
     {
         public AccountSummary(BankAccountTransactionRequest request, AccountInformation accountInformation, List<AccountInformation> accountInformationList, Action navigateBack)
         {
-            Request = request;
             Text = "Hesap Özeti - " + accountInformation.BankName;
             Width = 640;
             Height = 420;
@@ -32,7 +31,5 @@ namespace fenmeLia
             Controls.Add(info);
             Controls.Add(back);
         }
-
-        public BankAccountTransactionRequest Request { get; }
     }
 }

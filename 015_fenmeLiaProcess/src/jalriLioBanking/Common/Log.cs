@@ -21,7 +21,7 @@ namespace jalriLioBanking.Common
             _prefix = prefix;
         }
 
-        public string FilePath => Path.Combine(_folder, $"{_prefix}_{DateTime.Now:yyyyMMdd}.txt");
+        private string FilePath => Path.Combine(_folder, $"{_prefix}_{DateTime.Now:yyyyMMdd}.txt");
 
         /// <summary>
         /// Sets the method name written by the entries that give none.
