@@ -417,7 +417,7 @@ namespace Dorlevel.Schedule
             return placed;
         }
 
-        public static void WriteLog(string line)
+        private static void WriteLog(string line)
         {
             AppendLine(SchedulingLogFilePath, line);
         }

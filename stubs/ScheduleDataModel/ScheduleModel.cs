@@ -110,9 +110,6 @@ namespace ScheduleDataModel.InMemory
 
         protected virtual List<AvailableTime> Windows { get { return windows; } }
 
-        public int AvailableTimeCount { get { return Windows.Count; } }
-        public IAvailableTime GetAvailableTime(int index) { return Windows[index]; }
-
         public IAvailableTime GetNextAvailableTimeAfterTime(DateTime time)
         {
             AvailableTime w = Find(time);

@@ -7,6 +7,7 @@ using BaseAlgorithmWarnings = Dorlevel.Schedule.BaseAlgorithmWarnings;
 using ScheduleDataModel;
 using ScheduleDataModel.InMemory;
 using Xunit;
+using static Scheduler.Tests.Plans;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -15,28 +16,6 @@ namespace Scheduler.Tests
     // Runs AlgorithmImplementation as the host does, on small in-memory plans.
     public class AlgorithmTests
     {
-        private const string Head = "plan 2027-01-04T08:00 2027-01-29T16:00\n";
-
-        private static ScheduleData Run(string plan, params string[] options)
-        {
-            ScheduleData data = PlanReader.Read(Head + plan);
-            ScheduleOptionList list = new ScheduleOptionList();
-            foreach (string option in options)
-                list.Select(option.Split('=')[0], option.Split('=')[1]);
-            BaseUtility.ErrorList.Clear();
-            new AlgorithmImplementation { ScheduleData = data, ScheduleOptionList = list }.ExecuteAlgorithm();
-            return data;
-        }
-
-        private static List<JobScheduleInfo> Records(ScheduleData data, string order = null, string op = null)
-        {
-            return data.Jobs.Items.Where(j => order == null || j.Order.Number == order)
-                .SelectMany(j => j.Operations.Items.Where(o => op == null || o.Code == op).SelectMany(o => o.Infos.Items))
-                .OrderBy(i => i.StartDate).ToList();
-        }
-
-        private static DateTime D(string s) { return DateTime.Parse("2027-01-" + s); }
-
         [Fact]
         public void PublishesOptionListsWithDefaults()
         {

@@ -6,6 +6,7 @@ using Dorlevel.Schedule;
 using ScheduleDataModel;
 using ScheduleDataModel.InMemory;
 using Xunit;
+using static Scheduler.Tests.Plans;
 using Job = ScheduleDataModel.InMemory.Job;
 using Machine = ScheduleDataModel.InMemory.Machine;
 using Operation = ScheduleDataModel.InMemory.Operation;
@@ -17,26 +18,6 @@ namespace Scheduler.Tests
     // lifetime, prerequisites and subcontractor dates.
     public class RuleTests
     {
-        private const string Head = "plan 2027-01-04T08:00 2027-01-29T16:00\n";
-
-        private static ScheduleData Run(string plan, params string[] options)
-        {
-            ScheduleData data = PlanReader.Read(Head + plan);
-            ScheduleOptionList list = new ScheduleOptionList();
-            foreach (string option in options)
-                list.Select(option.Split('=')[0], option.Split('=')[1]);
-            BaseUtility.ErrorList.Clear();
-            new Algorithm.AlgorithmImplementation { ScheduleData = data, ScheduleOptionList = list }.ExecuteAlgorithm();
-            return data;
-        }
-
-        private static List<JobScheduleInfo> Records(ScheduleData data, string order)
-        {
-            return data.Jobs.Items.Where(j => j.Order.Number == order).SelectMany(j => j.Operations.Items.SelectMany(o => o.Infos.Items)).OrderBy(i => i.StartDate).ToList();
-        }
-
-        private static DateTime D(string s) { return DateTime.Parse("2027-01-" + s); }
-
         [Fact]
         public void WorkFollowsCalendarWindowsAcrossBreaksAndWeekends()
         {
