@@ -13,6 +13,7 @@ using Dorlevel.EFatura.Utility;
 using EFatura.EFaturaCyberService;
 using EFatura.Utility;
 using EFaturaContracts;
+using EFaturaLibs.Tests;
 using Xunit;
 
 namespace EFatura.Tests
@@ -97,24 +98,24 @@ namespace EFatura.Tests
             }
         }
 
-        public void login(loginType login, out string sessionId) { _calls.Add("login " + login.userName + " " + login.passWord + " " + login.versio); sessionId = "S2"; }
+        void DorlevelLogoConnectorService.login(loginType login, out string sessionId) { _calls.Add("login " + login.userName + " " + login.passWord + " " + login.versio); sessionId = "S2"; }
 
-        public void logout(string sessionId) { _calls.Add("logout"); }
+        void DorlevelLogoConnectorService.logout(string sessionId) { _calls.Add("logout"); }
 
-        public bool getApplicationResponse(string instanceIdentifier, string sessionId, out documentType document) { return _responses.TryGetValue(instanceIdentifier, out document); }
+        bool DorlevelLogoConnectorService.getApplicationResponse(string instanceIdentifier, string sessionId, out documentType document) { return _responses.TryGetValue(instanceIdentifier, out document); }
 
-        public bool receiveDocument(string sessionId, out documentType document)
+        bool DorlevelLogoConnectorService.receiveDocument(string sessionId, out documentType document)
         {
             document = _inbox.Count > 0 ? _inbox.Dequeue() : null;
             return document != null;
         }
 
-        public void receiveDone(string fileId, string sessionId) { _calls.Add("receiveDone " + fileId); }
+        void DorlevelLogoConnectorService.receiveDone(string fileId, string sessionId) { _calls.Add("receiveDone " + fileId); }
 
-        public void sendApplicationResponse(documentType document, string receiverAlias, string sessionId) { _calls.Add("sendApplicationResponse " + receiverAlias); _sent = document; }
+        void DorlevelLogoConnectorService.sendApplicationResponse(documentType document, string receiverAlias, string sessionId) { _calls.Add("sendApplicationResponse " + receiverAlias); _sent = document; }
 
-        public bool sendEnvelope(documentType document, string sessionId) { throw new NotSupportedException(); }
+        bool DorlevelLogoConnectorService.sendEnvelope(documentType document, string sessionId) { throw new NotSupportedException(); }
 
-        public bool sendInvoice(documentType document, string alias, string sessionId) { throw new NotSupportedException(); }
+        bool DorlevelLogoConnectorService.sendInvoice(documentType document, string alias, string sessionId) { throw new NotSupportedException(); }
     }
 }

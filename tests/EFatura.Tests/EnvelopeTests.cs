@@ -36,16 +36,15 @@ namespace EFatura.Tests
             {
                 var xml = new XmlDocument();
                 xml.LoadXml(Serialization.SerializeObject(elements[i].Item2));
-                package.Elements[i] = new PackageElements { ElementType = elements[i].Item1, ElementCount = 1, ElementList = new ElementList { Any = new[] { xml.DocumentElement } } };
+                package.Elements[i] = new PackageElements { ElementType = elements[i].Item1, ElementList = new ElementList { Any = new[] { xml.DocumentElement } } };
             }
             return new StandardBusinessDocument
             {
                 StandardBusinessDocumentHeader = new StandardBusinessDocumentHeader
                 {
-                    HeaderVersion = "1.0",
                     Sender = new[] { new Partner("urn:mail:defaultgb@gonderen.com.tr") },
                     Receiver = receiver == null ? new Partner[0] : new[] { new Partner(receiver) },
-                    DocumentIdentification = new DocumentIdentification { InstanceIdentifier = instanceId, Type = "SENDERENVELOPE", CreationDateAndTime = DateTime.Now }
+                    DocumentIdentification = new DocumentIdentification { InstanceIdentifier = instanceId }
                 },
                 Package = package
             };

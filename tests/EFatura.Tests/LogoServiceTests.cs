@@ -11,6 +11,7 @@ using EFatura.EFaturaLogoService;
 using EFatura.Utility;
 using EFatura.Utility.LogoServiceObjects;
 using EFaturaContracts;
+using EFaturaLibs.Tests;
 using Microsoft.Win32;
 using Xunit;
 
@@ -96,8 +97,8 @@ namespace EFatura.Tests
 
             Service(true).GetApplicationResponseInvoiceByList(envelopes.Select(e => new EnvelopeParams { Inckeyno = e.INCKEYNO, InstanceIdentifier = e.ZARFID }).ToList(), false, false);
 
-            var repository = new EFatZarfRepository();
-            Assert.Equal(new[] { "1300 True", " False", " False", "1230 False" }, envelopes.Select(e => repository.GetEnvelope(e.INCKEYNO)).Select(e => e.DURUM + " " + e.GUNCELLEMETARIHI.HasValue));
+            Assert.Equal(new[] { "1300 True", " False", " False", "1230 False" }, envelopes.Select(e => Database.Rows("SELECT DURUM AS C0, GUNCELLEMETARIHI AS C1 FROM DORLEVEL.TBLEFATZARF WHERE ZARFID=:P0", e.ZARFID).Single())
+                .Select(r => r[0] + " " + (r[1] != null)));
         }
 
         [Fact]

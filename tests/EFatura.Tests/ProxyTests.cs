@@ -37,7 +37,7 @@ namespace EFatura.Tests
                 SsoClient.Instance().Connect(address);
                 new LogoService(false, 999).Dispose();
 
-                var service = new Uri("https://pb.elogo.com.tr/PostBoxService.svc");
+                var service = new Uri("https://servis.example/PostBoxService.svc");
                 Assert.Equal(new Uri("http://vekil.example:3128/"), WebRequest.DefaultWebProxy.GetProxy(service));
                 Assert.Equal("gizli", WebRequest.DefaultWebProxy.Credentials.GetCredential(service, "Basic").Password);
             }

@@ -11,6 +11,7 @@ using Dorlevel.EFatura.Utility;
 using EFatura.EFaturaWebService;
 using EFatura.Enums;
 using EFatura.Utility.LogoServiceObjects;
+using EFaturaLibs.Tests;
 using Xunit;
 
 namespace EFatura.Tests
@@ -62,17 +63,17 @@ namespace EFatura.Tests
             string answerId = Guid.NewGuid().ToString();
             helper.ProcessDocumentWithoutResponse(Received(answerId, "APPLICATIONRESPONSE", EnvelopeTests.Response("RED", invoice.UUID.Value)), 4, null, date, StateCodeType.stEnvelopeHandledSuccessfully, 2);
             Assert.Equal(new object[] { (byte)3, "1200" }, new object[] { repository.GetEnvelope(answerId).ZARFTIP, repository.GetEnvelope(answerId).DURUM });
-            document = repository.GetEnvelopeInvoices(envelope.INCKEYNO, out zarfTip)[0];
-            Assert.Equal(new[] { "RED", "Yanıt RED" }, new[] { document.YANITKODU, document.YANITACIKLAMA });
+            const string documentSql = "SELECT YANITKODU AS C0, YANITACIKLAMA AS C1, YANITREFZARFID AS C2, XMLVERI AS C3 FROM DORLEVEL.TBLEFATURA WHERE UUID=:P0";
+            Assert.Equal(new object[] { "RED", "Yanıt RED" }, Database.Rows(documentSql, invoice.UUID.Value).Single().Take(2));
 
             EFaturaRepository.UpdateZarfDurum("1230", "Alıcıdan hata döndü", id);
             EFaturaRepository.UpdateZarfGuncellemeTarihi(id);
             EFaturaRepository.UpdateYanitRefZarfId("REF-1", invoice.UUID.Value);
             repository.MigrateXmlVeri(invoice.UUID.Value, new byte[] { 1, 2, 3 });
-            envelope = repository.GetEnvelope(id);
-            document = repository.GetEnvelopeInvoices(envelope.INCKEYNO, out zarfTip)[0];
+            var row = Database.Rows("SELECT DURUM AS C0, DURUMACIKLAMA AS C1, GUNCELLEMETARIHI AS C2 FROM DORLEVEL.TBLEFATZARF WHERE ZARFID=:P0", id).Single();
+            var documentRow = Database.Rows(documentSql, invoice.UUID.Value).Single();
             Assert.Equal(new object[] { "1230", "Alıcıdan hata döndü", true, "REF-1", "AQID" },
-                new object[] { envelope.DURUM, envelope.DURUMACIKLAMA, envelope.GUNCELLEMETARIHI.HasValue, document.YANITREFZARFID, Convert.ToBase64String(document.XMLVERI) });
+                new object[] { row[0], row[1], row[2] != null, documentRow[2], Convert.ToBase64String((byte[])documentRow[3]) });
 
             string message = "Log " + id;
             EFaturaRepository.InsertLog(message, LogEDocType.ldtEInvoice);

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using System.Linq;
 using System.Security.Cryptography;
 using Dorlevel.EFatura.DataObjects;
@@ -7,7 +6,6 @@ using Dorlevel.EFatura.DataObjects.Entity;
 using Dorlevel.EFatura.DataObjects.Enums;
 using Dorlevel.EFatura.DataObjects.Repository;
 using EFaturaContracts;
-using Oracle.DataAccess.Client;
 using Xunit;
 
 namespace EFaturaLibs.Tests
@@ -15,22 +13,11 @@ namespace EFaturaLibs.Tests
     // Runs the Oracle path against the PostgreSQL database that .ci/setup makes, with the schema of Schema.sql.
     public class EImzaRepositoryTests
     {
-        private const string Database = "Data Source=localhost:5432/dorlevel;User Id=dorlevel;Password=dorlevel";
         private readonly string computer = "PC" + Guid.NewGuid().ToString("N").Substring(0, 12);
 
         public EImzaRepositoryTests()
         {
-            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Repository", "Schema.sql")));
-            BaseRepository.Configure(Database, "DORLEVEL", ProviderType.Oracle);
-        }
-
-        private static void Execute(string sql)
-        {
-            using (var connection = new OracleConnection(Database))
-            {
-                connection.Open();
-                new OracleCommand(sql, connection).ExecuteNonQuery();
-            }
+            Database.Configure();
         }
 
         private TBLEIMZAREG Row(string user, UsageType usage)
@@ -97,7 +84,7 @@ namespace EFaturaLibs.Tests
         public void CompanyRepository_ListsCompaniesAndTheirBranches()
         {
             var sirket = "S" + Guid.NewGuid().ToString("N").Substring(0, 12);
-            Execute("INSERT INTO DORLEVEL.SIRKETLER30 VALUES ('" + sirket + "', 2026); INSERT INTO DORLEVEL.TBLISLETMELER VALUES ('" + sirket + "', 2, 'Şube'), ('" + sirket + "', 1, 'Merkez')");
+            Database.Execute("INSERT INTO DORLEVEL.SIRKETLER30 VALUES (:P0, 2026); INSERT INTO DORLEVEL.TBLISLETMELER VALUES (:P0, 2, 'Şube'), (:P0, 1, 'Merkez')", sirket);
             try
             {
                 var repo = new CompanyRepository();
@@ -106,7 +93,7 @@ namespace EFaturaLibs.Tests
             }
             finally
             {
-                Execute("DELETE FROM DORLEVEL.TBLISLETMELER WHERE SIRKET = '" + sirket + "'; DELETE FROM DORLEVEL.SIRKETLER30 WHERE SIRKET = '" + sirket + "'");
+                Database.Execute("DELETE FROM DORLEVEL.TBLISLETMELER WHERE SIRKET = :P0; DELETE FROM DORLEVEL.SIRKETLER30 WHERE SIRKET = :P0", sirket);
             }
         }
     }

@@ -5,9 +5,6 @@ namespace EFatura.Enums
     /// </summary>
     public enum LogEDocType
     {
-        ldtEInvoice = 1,
-        ldtEArchive = 2,
-        ldtEDespatch = 3,
-        ldtEProducerReceipt = 4
+        ldtEInvoice = 1
     }
 }

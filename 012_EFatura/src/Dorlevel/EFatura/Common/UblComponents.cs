@@ -103,9 +103,6 @@ namespace Dorlevel.EFatura.Common
     public class ResponseType
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
-        public IdentifierType ReferenceID { get; set; }
-
-        [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TextType ResponseCode { get; set; }
 
         [XmlElement("Description", Namespace = UblNamespaces.Cbc)]

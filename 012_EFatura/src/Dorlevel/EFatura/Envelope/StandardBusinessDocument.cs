@@ -29,8 +29,6 @@ namespace Dorlevel.EFatura.Envelope
     [XmlType(Namespace = Namespaces.Sh)]
     public class StandardBusinessDocumentHeader
     {
-        public string HeaderVersion { get; set; }
-
         [XmlElement("Sender")]
         public Partner[] Sender { get; set; }
 
@@ -58,9 +56,6 @@ namespace Dorlevel.EFatura.Envelope
     [XmlType(Namespace = Namespaces.Sh)]
     public class PartnerIdentification
     {
-        [XmlAttribute]
-        public string Authority { get; set; }
-
         [XmlText]
         public string Value { get; set; }
     }
@@ -68,15 +63,7 @@ namespace Dorlevel.EFatura.Envelope
     [XmlType(Namespace = Namespaces.Sh)]
     public class DocumentIdentification
     {
-        public string Standard { get; set; }
-
-        public string TypeVersion { get; set; }
-
         public string InstanceIdentifier { get; set; }
-
-        public string Type { get; set; }
-
-        public DateTime CreationDateAndTime { get; set; }
     }
 
     [XmlType(Namespace = Namespaces.Ef)]
@@ -115,8 +102,6 @@ namespace Dorlevel.EFatura.Envelope
     public class PackageElements
     {
         public string ElementType { get; set; }
-
-        public int ElementCount { get; set; }
 
         public ElementList ElementList { get; set; }
     }

@@ -9,7 +9,7 @@ namespace Dorlevel.EFatura.Utility
     {
         public static readonly EDocFileHelper Instance = new EDocFileHelper();
 
-        public string TempFolder
+        private string TempFolder
         {
             get { return Path.Combine(Path.GetTempPath(), "EDocFiles"); }
         }

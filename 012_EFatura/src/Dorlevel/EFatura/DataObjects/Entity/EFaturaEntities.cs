@@ -28,32 +28,19 @@ namespace Dorlevel.EFatura.DataObjects.Entity
 
         public string DURUM { get; set; }
 
-        public string DURUMACIKLAMA { get; set; }
-
-        public DateTime? GUNCELLEMETARIHI { get; set; }
-
         public string ZARFXML { get; set; }
     }
 
     /// <summary>
-    /// A document of an envelope; YANITKODU is the receiver's answer to it, YANITREFZARFID the
-    /// identifier of an answer that named it under another identifier.
+    /// A document of an envelope.
     /// </summary>
     public class TBLEFATURA
     {
-        public int INCKEYNO { get; set; }
-
         public int ZARF_INCKEYNO { get; set; }
 
         public string UUID { get; set; }
 
         public string FATIRS_NO { get; set; }
-
-        public string YANITKODU { get; set; }
-
-        public string YANITACIKLAMA { get; set; }
-
-        public string YANITREFZARFID { get; set; }
 
         public byte[] XMLVERI { get; set; }
     }

@@ -10,11 +10,11 @@ namespace Dorlevel.EFatura.DataObjects.Repository
     /// </summary>
     public class EFatZarfRepository : BaseRepository
     {
-        private const string EnvelopeColumns = "INCKEYNO, ZARFID, TIP, ZARFTIP, SUBE_KODU, GONDEREN, ALICI, DOSYAADI, TARIH, DURUM, DURUMACIKLAMA, GUNCELLEMETARIHI, ZARFXML";
+        private const string EnvelopeColumns = "INCKEYNO, ZARFID, TIP, ZARFTIP, SUBE_KODU, GONDEREN, ALICI, DOSYAADI, TARIH, DURUM, ZARFXML";
         private const string EnvelopeSql = "SELECT " + EnvelopeColumns + " FROM {0}TBLEFATZARF WHERE ";
-        private const string InsertEnvelopeSql = "INSERT INTO {0}TBLEFATZARF (ZARFID, TIP, ZARFTIP, SUBE_KODU, GONDEREN, ALICI, DOSYAADI, TARIH, DURUM, DURUMACIKLAMA, ZARFXML)"
-            + " VALUES ({1}ZARFID, {1}TIP, {1}ZARFTIP, {1}SUBE_KODU, {1}GONDEREN, {1}ALICI, {1}DOSYAADI, {1}TARIH, {1}DURUM, {1}DURUMACIKLAMA, {1}ZARFXML)";
-        private const string DocumentSql = "SELECT INCKEYNO, ZARF_INCKEYNO, UUID, FATIRS_NO, YANITKODU, YANITACIKLAMA, YANITREFZARFID, XMLVERI FROM {0}TBLEFATURA WHERE ZARF_INCKEYNO={1}ZARF_INCKEYNO ORDER BY INCKEYNO";
+        private const string InsertEnvelopeSql = "INSERT INTO {0}TBLEFATZARF (ZARFID, TIP, ZARFTIP, SUBE_KODU, GONDEREN, ALICI, DOSYAADI, TARIH, DURUM, ZARFXML)"
+            + " VALUES ({1}ZARFID, {1}TIP, {1}ZARFTIP, {1}SUBE_KODU, {1}GONDEREN, {1}ALICI, {1}DOSYAADI, {1}TARIH, {1}DURUM, {1}ZARFXML)";
+        private const string DocumentSql = "SELECT ZARF_INCKEYNO, UUID, FATIRS_NO, XMLVERI FROM {0}TBLEFATURA WHERE ZARF_INCKEYNO={1}ZARF_INCKEYNO ORDER BY INCKEYNO";
         private const string InsertDocumentSql = "INSERT INTO {0}TBLEFATURA (ZARF_INCKEYNO, UUID, FATIRS_NO, XMLVERI) VALUES ({1}ZARF_INCKEYNO, {1}UUID, {1}FATIRS_NO, {1}XMLVERI)";
         private const string UpdateResponseSql = "UPDATE {0}TBLEFATURA SET YANITKODU={1}YANITKODU, YANITACIKLAMA={1}YANITACIKLAMA WHERE UUID={1}UUID";
         private const string MigrateXmlVeriSql = "UPDATE {0}TBLEFATURA SET XMLVERI={1}XMLVERI WHERE UUID={1}UUID";
@@ -38,7 +38,7 @@ namespace Dorlevel.EFatura.DataObjects.Repository
             {
                 { "ZARFID", envelope.ZARFID }, { "TIP", envelope.TIP }, { "ZARFTIP", (short)envelope.ZARFTIP }, { "SUBE_KODU", envelope.SUBE_KODU },
                 { "GONDEREN", envelope.GONDEREN }, { "ALICI", envelope.ALICI }, { "DOSYAADI", envelope.DOSYAADI }, { "TARIH", envelope.TARIH },
-                { "DURUM", envelope.DURUM }, { "DURUMACIKLAMA", envelope.DURUMACIKLAMA }, { "ZARFXML", envelope.ZARFXML }
+                { "DURUM", envelope.DURUM }, { "ZARFXML", envelope.ZARFXML }
             });
             envelope.INCKEYNO = GetEnvelope(envelope.ZARFID).INCKEYNO;
             return envelope.INCKEYNO;
@@ -66,8 +66,7 @@ namespace Dorlevel.EFatura.DataObjects.Repository
             zarfTip = envelope == null ? (byte)0 : envelope.ZARFTIP;
             return Query(DocumentSql, new Dictionary<string, object> { { "ZARF_INCKEYNO", envelopeInckeyNo } }, f => new TBLEFATURA
             {
-                INCKEYNO = Convert.ToInt32(f("INCKEYNO")), ZARF_INCKEYNO = Convert.ToInt32(f("ZARF_INCKEYNO")), UUID = f("UUID") as string, FATIRS_NO = f("FATIRS_NO") as string,
-                YANITKODU = f("YANITKODU") as string, YANITACIKLAMA = f("YANITACIKLAMA") as string, YANITREFZARFID = f("YANITREFZARFID") as string, XMLVERI = f("XMLVERI") as byte[]
+                ZARF_INCKEYNO = Convert.ToInt32(f("ZARF_INCKEYNO")), UUID = f("UUID") as string, FATIRS_NO = f("FATIRS_NO") as string, XMLVERI = f("XMLVERI") as byte[]
             }).ToArray();
         }
 
@@ -85,8 +84,7 @@ namespace Dorlevel.EFatura.DataObjects.Repository
             {
                 INCKEYNO = Convert.ToInt32(f("INCKEYNO")), ZARFID = f("ZARFID") as string, TIP = Convert.ToInt16(f("TIP")), ZARFTIP = Convert.ToByte(f("ZARFTIP")),
                 SUBE_KODU = Convert.ToInt16(f("SUBE_KODU")), GONDEREN = f("GONDEREN") as string, ALICI = f("ALICI") as string, DOSYAADI = f("DOSYAADI") as string,
-                TARIH = f("TARIH") as DateTime?, DURUM = f("DURUM") as string, DURUMACIKLAMA = f("DURUMACIKLAMA") as string,
-                GUNCELLEMETARIHI = f("GUNCELLEMETARIHI") as DateTime?, ZARFXML = f("ZARFXML") as string
+                TARIH = f("TARIH") as DateTime?, DURUM = f("DURUM") as string, ZARFXML = f("ZARFXML") as string
             };
         }
     }

@@ -4,7 +4,7 @@ using System.IO;
 using Dorlevel.EFatura.DataObjects.Repository;
 using Oracle.DataAccess.Client;
 
-namespace EFatura.Tests
+namespace EFaturaLibs.Tests
 {
     // The Oracle path on the PostgreSQL database that .ci/setup makes, with the schema of Schema.sql.
     internal static class Database
