@@ -18,13 +18,6 @@ namespace SharpSetup.Base
 
     public class Feature
     {
-        public Feature(string name)
-        {
-            Name = name;
-        }
-
-        public string Name { get; private set; }
-
         public FeatureState State { get; set; }
     }
 
@@ -40,7 +33,7 @@ namespace SharpSetup.Base
                 {
                     Feature feature;
                     if (!_features.TryGetValue(name, out feature))
-                        _features[name] = feature = new Feature(name);
+                        _features[name] = feature = new Feature();
                     return feature;
                 }
             }

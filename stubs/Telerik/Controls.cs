@@ -161,7 +161,7 @@ namespace Telerik.WinControls.UI
         }
     }
 
-    public enum StripViewButtons { None, Close, Scroll, ItemList, All }
+    public enum StripViewButtons { None }
 
     public class RadPageViewStripElement : RadElement
     {

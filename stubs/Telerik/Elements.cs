@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace Telerik.WinControls
 {
-    public enum ElementVisibility { Visible, Hidden, Collapsed }
+    public enum ElementVisibility { Visible }
 
     public class RadElement
     {
@@ -41,13 +41,13 @@ namespace Telerik.WinControls
         public Rectangle ControlBounds { get; set; }
     }
 
-    public enum RadMessageIcon { None, Info, Question, Exclamation, Error }
+    public enum RadMessageIcon { Info, Question, Exclamation, Error }
 
     public static class RadMessageBox
     {
         public static DialogResult Show(string text, string caption, MessageBoxButtons buttons, RadMessageIcon icon)
         {
-            var icons = new[] { MessageBoxIcon.None, MessageBoxIcon.Information, MessageBoxIcon.Question, MessageBoxIcon.Exclamation, MessageBoxIcon.Error };
+            var icons = new[] { MessageBoxIcon.Information, MessageBoxIcon.Question, MessageBoxIcon.Exclamation, MessageBoxIcon.Error };
             return MessageBox.Show(text, caption, buttons, icons[(int)icon]);
         }
     }
@@ -78,5 +78,5 @@ namespace Telerik.WinControls.Localization
 
 namespace Telerik.WinControls.Enumerations
 {
-    public enum ToggleState { Off, On, Indeterminate }
+    public enum ToggleState { Off, On }
 }

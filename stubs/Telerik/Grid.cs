@@ -126,15 +126,12 @@ namespace Telerik.WinControls.UI
 
     public class GridViewCellEventArgs : EventArgs
     {
-        public GridViewCellEventArgs(int rowIndex, int columnIndex)
+        public GridViewCellEventArgs(int rowIndex)
         {
             RowIndex = rowIndex;
-            ColumnIndex = columnIndex;
         }
 
         public int RowIndex { get; }
-
-        public int ColumnIndex { get; }
     }
 
     public class RadGridView : DataGridView
@@ -164,7 +161,7 @@ namespace Telerik.WinControls.UI
         protected override void OnCellClick(DataGridViewCellEventArgs e)
         {
             base.OnCellClick(e);
-            CellClick?.Invoke(this, new GridViewCellEventArgs(e.RowIndex, e.ColumnIndex));
+            CellClick?.Invoke(this, new GridViewCellEventArgs(e.RowIndex));
         }
     }
 }

@@ -14,12 +14,6 @@ namespace Telerik.WinControls.UI.Data
 
     public class PositionChangedEventArgs : EventArgs
     {
-        public PositionChangedEventArgs(int position)
-        {
-            Position = position;
-        }
-
-        public int Position { get; }
     }
 }
 
@@ -243,7 +237,7 @@ namespace Telerik.WinControls.UI
         {
             if (_binding) return;
             base.OnSelectedIndexChanged(e);
-            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs(SelectedIndex));
+            SelectedIndexChanged?.Invoke(this, new PositionChangedEventArgs());
         }
 
         protected override void OnTextChanged(EventArgs e)

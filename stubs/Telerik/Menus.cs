@@ -2,7 +2,6 @@
 // ContextMenuStrip, and each RadItem carries the ToolStripItem that shows it.
 using System;
 using System.ComponentModel;
-using System.Drawing;
 using System.Windows.Forms;
 
 namespace Telerik.WinControls

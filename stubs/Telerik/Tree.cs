@@ -25,7 +25,7 @@ namespace Telerik.WinControls.UI
 
         public Image Image { get; set; }
 
-        public RadContextMenu ContextMenu
+        public new RadContextMenu ContextMenu
         {
             get { return _contextMenu; }
             set

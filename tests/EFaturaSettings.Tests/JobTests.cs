@@ -54,14 +54,7 @@ namespace EFaturaSettings.Tests
             using (var token = new SoftHsmToken())
             using (var form = Show(new NewCertificateForm()))
             {
-                var dialog = Get<OpenFileDialog>(form, "openFileDialog");
-                Dialogs(() => Click(form, "btnSelectFile"), handle: f =>
-                {
-                    if (f != Get<Form>(dialog, "form")) return false;
-                    Get<ComboBox>(dialog, "fileNameComboBox").Text = SoftHsmToken.Library;
-                    f.BeginInvoke((Action)(() => Get<Button>(dialog, "openSaveButton").PerformClick()));
-                    return true;
-                });
+                Dialogs(() => Click(form, "btnSelectFile"), handle: OpenFile(Get<OpenFileDialog>(form, "openFileDialog"), SoftHsmToken.Library));
                 Assert.Equal(token.SlotId, ((NSlot)Get<RadDropDownList>(form, "ddlSlots").SelectedItem.DataBoundItem).SlotId);
                 var certificates = Get<RadListControl>(form, "lstCertificates");
                 Assert.Empty(certificates.Items);
@@ -103,16 +96,6 @@ namespace EFaturaSettings.Tests
             }
             var row = new EImzaRepository().Get(_computer, _standIns.Company, 2, -1);
             Assert.Equal(new object[] { false, false, UsageType.All, "" }, new object[] { row.SEAL_USAGE, row.TEST, row.KULLANIM_YERI, row.INTEGRATOR_USER ?? "" });
-        }
-            private static Func<Form, bool> OpenFile(OpenFileDialog dialog, string path)
-        {
-            return f =>
-            {
-                if (f != Get<Form>(dialog, "form")) return false;
-                Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
-                f.BeginInvoke((Action)(() => Get<Button>(dialog, "openSaveButton").PerformClick()));
-                return true;
-            };
         }
 
         [Fact]
@@ -219,7 +202,7 @@ namespace EFaturaSettings.Tests
 
                 var grid = Get<RadGridView>(form, "grdTimeStamp");
                 var index = grid.Rows.Cast<DataGridViewRow>().Single(r => ((TimeStampDisplay)r.DataBoundItem).Sirket == _standIns.Company).Index;
-                Invoke(form, "grdTimeStamp_CellClick", grid, new GridViewCellEventArgs(index, 0));
+                Invoke(form, "grdTimeStamp_CellClick", grid, new GridViewCellEventArgs(index));
                 Assert.Equal(new object[] { "damga", "sifre", false, _standIns.Company, "2-Şube" }, new object[] { Get<RadTextBoxControl>(form, "txtUser").Text,
                     Get<RadTextBoxControl>(form, "txtPasword").Text, Get<RadCheckBox>(form, "chkCommon").Checked, Get<RadDropDownList>(form, "ddlCompany").Text, Get<RadDropDownList>(form, "ddlIsletme").Text });
 
@@ -262,18 +245,15 @@ namespace EFaturaSettings.Tests
             File.WriteAllText(webConfig, "<configuration><appSettings><add key=\"Test\" value=\"0\" /><add key=\"BranchCode\" value=\"1\" /><add key=\"Schema\" value=\"DORLEVEL\" />"
                 + "<add key=\"OldSchema\" value=\"\" /><add key=\"ReceivedDocumentsPath\" value=\"\" /></appSettings><connectionStrings><add name=\"DBConnectionString\" connectionString=\""
                 + StandIns.Database + "\" providerName=\"System.Data.OracleClient\" /></connectionStrings></configuration>");
+            Action<VirtualDirectory> fillFromWebConfig = d => typeof(NIISConfigurator).GetMethod("FillEFaturaParams", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { d });
             WebServiceSettingsForm form = null;
             var iis = Dialogs(() => form = Show(new WebServiceSettingsForm()));
             using (form)
             {
                 Assert.Single(iis);
                 var directory = new VirtualDirectory { Name = "EFaturaWS", Path = site, IsEFaturaSite = true, AdressList = new List<string> { "http://localhost/EFaturaWS" } };
-                typeof(NIISConfigurator).GetMethod("FillEFaturaParams", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { directory });
-                var tree = Get<RadTreeView>(form, "iisTree");
-                tree.DataSource = new List<WebSite> { new WebSite { Name = "Default Web Site", VirtualDirectories = new List<VirtualDirectory> { directory } } };
-                tree.DisplayMember = "Name\\Name";
-                tree.ChildMember = "WebSite\\VirtualDirectories";
-                tree.SelectedNode = (RadTreeNode)tree.Nodes[0].Nodes[0];
+                fillFromWebConfig(directory);
+                SelectSite(form, directory);
                 Assert.Equal("DORLEVEL", Get<RadTextBoxControl>(form, "txtSchema").Text);
 
                 Get<RadCheckBox>(form, "chkTest").Checked = true;
@@ -282,7 +262,7 @@ namespace EFaturaSettings.Tests
                 Assert.Equal(new[] { Resources.TestConnectionSuccedeed, Resources.ApplicationPoolWillBeRecycled, Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave")));
             }
             var saved = new VirtualDirectory { Path = site };
-            typeof(NIISConfigurator).GetMethod("FillEFaturaParams", BindingFlags.NonPublic | BindingFlags.Static).Invoke(null, new object[] { saved });
+            fillFromWebConfig(saved);
             Assert.Equal(new object[] { true, 7, "/tmp/gelen", "dorlevel" },
                 new object[] { saved.IsEFaturaTest, saved.BranchCode, saved.ReceivedDocumentsPath, NCipherUtility.Decrypt<AesManaged>((string)saved.ConnectionStringBuilder["password"]) });
             Assert.Contains("<add key=\"EncryptedDbPassword\" value=\"1\" />", File.ReadAllText(webConfig));

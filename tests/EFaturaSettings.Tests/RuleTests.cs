@@ -95,11 +95,7 @@ namespace EFaturaSettings.Tests
             using (form)
             {
                 var directory = new VirtualDirectory { Name = "EFaturaWS", ConnectionStringBuilder = new DbConnectionStringBuilder { ConnectionString = StandIns.Database }, AdressList = new System.Collections.Generic.List<string>() };
-                var tree = Get<RadTreeView>(form, "iisTree");
-                tree.DataSource = new System.Collections.Generic.List<WebSite> { new WebSite { Name = "Site", VirtualDirectories = new System.Collections.Generic.List<VirtualDirectory> { directory } } };
-                tree.DisplayMember = "Name\\Name";
-                tree.ChildMember = "WebSite\\VirtualDirectories";
-                tree.SelectedNode = (RadTreeNode)tree.Nodes[0].Nodes[0];
+                SelectSite(form, directory);
 
                 Dialogs(() => Click(form, "btnConnection"), handle: f =>
                 {

@@ -84,6 +84,33 @@ namespace EFaturaSettings.Tests
             Get<TextBox>(list, "textbox_ctrl").Text = text;
         }
 
+        /// <summary>
+        /// Answers an open file dialog with path.
+        /// </summary>
+        public static Func<Form, bool> OpenFile(OpenFileDialog dialog, string path)
+        {
+            return f =>
+            {
+                if (f != Get<Form>(dialog, "form")) return false;
+                Get<ComboBox>(dialog, "fileNameComboBox").Text = path;
+                f.BeginInvoke((Action)(() => Get<Button>(dialog, "openSaveButton").PerformClick()));
+                return true;
+            };
+        }
+
+        /// <summary>
+        /// Binds the web-service form's tree to one site holding directory, as the IIS listing does, and
+        /// selects the directory.
+        /// </summary>
+        public static void SelectSite(WebServiceSettingsForm form, VirtualDirectory directory)
+        {
+            var tree = Get<Telerik.WinControls.UI.RadTreeView>(form, "iisTree");
+            tree.DataSource = new List<WebSite> { new WebSite { Name = "Default Web Site", VirtualDirectories = new List<VirtualDirectory> { directory } } };
+            tree.DisplayMember = "Name\\Name";
+            tree.ChildMember = "WebSite\\VirtualDirectories";
+            tree.SelectedNode = (Telerik.WinControls.UI.RadTreeNode)tree.Nodes[0].Nodes[0];
+        }
+
         public static T Show<T>(T form) where T : Form
         {
             form.Show();

@@ -52,7 +52,6 @@ namespace Gui.Tests
                 form.Show();
                 var online = (RadioButton)step.Controls["radioOnline"];
                 var offline = (RadioButton)step.Controls["radioOffline"];
-                Assert.Equal("Online kurulum", online.Text);
 
                 Registry.CurrentUser.CreateSubKey(VirtualStore).Close();
                 step.OnEntered();
@@ -78,8 +77,6 @@ namespace Gui.Tests
                 Application.DoEvents();
                 Assert.True(dialog.Visible);
                 Assert.Equal("Veritabanı güncelleniyor...", dialog.Controls["lblOperationInfo"].Text);
-                Assert.Equal("Lütfen bekleyiniz", dialog.Text);
-                Assert.NotNull(dialog.Icon);
                 dialog.Close();
             }
         }

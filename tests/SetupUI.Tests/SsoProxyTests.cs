@@ -46,11 +46,20 @@ namespace SetupUI.Tests
             Assert.False(SsoProxy.CheckService());
         }
 
+        // Each licence check gets a stand-in of its own: under load Mono's net.tcp service may hold a second
+        // session's opening until the first has timed out, and SsoProxy opens a channel per call with no
+        // open timeout.
         [Fact]
-        public void LicenceChecks_AreRefusedWhenTheServiceRefuses()
+        public void ArchiveNumberCheck_IsRefusedWhenTheServiceRefuses()
         {
             SsoProxy.Configure(_address);
             Assert.False(SsoProxy.CheckArchiveVno("1234567890"));
+        }
+
+        [Fact]
+        public void ArchiveLicenceCheck_IsRefusedWhenTheServiceRefuses()
+        {
+            SsoProxy.Configure(_address);
             Assert.False(SsoProxy.CheckEArchviceLicense());
         }
 

@@ -63,8 +63,6 @@ namespace EFaturaSettings
         {
             var searchStr = ddlCompany.Text;
             var txtIndex = ddlCompany.DropDownListElement.FindStringExact(searchStr);
-            // Index 0 is never selected here, so typing the first entry's exact text does not
-            // change the selection; -1 means no match.
             if (txtIndex >= 0)
             {
                 ddlCompany.SelectedIndex = txtIndex;
