@@ -1,8 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ServiceModel;
@@ -15,6 +13,7 @@ using EFatura.Utility;
 using EFaturaContracts;
 using EFaturaLibs.Tests;
 using Xunit;
+using static Tests.StandIn;
 
 namespace EFatura.Tests
 {
@@ -33,10 +32,7 @@ namespace EFatura.Tests
         public CyberServiceTests()
         {
             Database.Configure();
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            _address = "http://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/connector";
-            listener.Stop();
+            _address = "http://localhost:" + FreePort() + "/connector";
             _host = new ServiceHost(this);
             _host.AddServiceEndpoint(typeof(DorlevelLogoConnectorService), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, _address);
             _host.Open();

@@ -1,10 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using EFatura.EFaturaLogoService;
+using static Tests.StandIn;
 
 namespace EFatura.Tests
 {
@@ -22,11 +21,7 @@ namespace EFatura.Tests
 
         public FakePostBox()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            Address = "http://localhost:" + port + "/PostBoxService.svc";
+            Address = "http://localhost:" + FreePort() + "/PostBoxService.svc";
             _host = new ServiceHost(this);
             _host.AddServiceEndpoint(typeof(IPostBoxService), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, Address);
             _host.Open();

@@ -2,12 +2,12 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Net;
-using System.Net.Sockets;
 using System.Security.Cryptography;
 using EFatura.Base;
 using EFatura.Utility;
 using EFaturaContracts;
 using Xunit;
+using static Tests.StandIn;
 
 namespace EFatura.Tests
 {
@@ -25,10 +25,7 @@ namespace EFatura.Tests
                 File.Copy(Path.Combine(bin, file), Path.Combine(folder, file));
             File.WriteAllText(Path.Combine(folder, "ServiceSettings.xml"), "<ServiceSettings><ProxySettings><UseDefaultProxy>false</UseDefaultProxy><ProxyAddress>http://vekil.example:3128</ProxyAddress>"
                 + "<Username>vekil</Username><Password>" + NCipherUtility.Encrypt<AesManaged>("gizli") + "</Password></ProxySettings></ServiceSettings>");
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            string address = "net.tcp://localhost:" + ((IPEndPoint)listener.LocalEndpoint).Port + "/DorlevelSsoService";
-            listener.Stop();
+            string address = "net.tcp://localhost:" + FreePort() + "/DorlevelSsoService";
             var sso = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(folder, "SsoService.exe") + "\" " + address) { UseShellExecute = false, RedirectStandardOutput = true });
             sso.StandardOutput.ReadLine();
             IWebProxy before = WebRequest.DefaultWebProxy;

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
@@ -13,6 +11,7 @@ using EFaturaSettings;
 using Microsoft.Win32;
 using Oracle.DataAccess.Client;
 using Xunit;
+using static Tests.StandIn;
 
 namespace EFaturaSettings.Tests
 {
@@ -37,13 +36,8 @@ namespace EFaturaSettings.Tests
 
         public StandIns()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SsoService.exe");
-            _sso = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp://localhost:" + port + "/DorlevelSsoService") { UseShellExecute = false, RedirectStandardOutput = true });
-            _sso.StandardOutput.ReadLine();
+            int port = FreePort();
+            _sso = Start("SsoService.exe", "net.tcp://localhost:" + port + "/DorlevelSsoService");
 
             Directory.CreateDirectory(ProgramDirectory);
             Set(DorlevelKey, "Sso", "localhost:" + port + "/DorlevelSsoService");

@@ -1,8 +1,6 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using System.Windows.Forms;
 using EFaturaContracts;
 using EFaturaContracts.Enums;
@@ -10,6 +8,7 @@ using Gui.Sso;
 using Microsoft.Win32;
 using SharpSetup.Base;
 using Xunit;
+using static Tests.StandIn;
 
 namespace Gui.Tests
 {
@@ -21,13 +20,8 @@ namespace Gui.Tests
 
         public InstallerStepTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string exe = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "SsoService.exe");
-            _service = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp://localhost:" + port + "/DorlevelSsoService") { UseShellExecute = false, RedirectStandardOutput = true });
-            _service.StandardOutput.ReadLine();
+            int port = FreePort();
+            _service = Start("SsoService.exe", "net.tcp://localhost:" + port + "/DorlevelSsoService");
             using (var key = Registry.LocalMachine.CreateSubKey(@"Software\Dorlevel\8.0"))
                 key.SetValue("Sso", "localhost:" + port + "/DorlevelSsoService");
         }

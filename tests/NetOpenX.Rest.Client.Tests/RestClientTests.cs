@@ -3,14 +3,13 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using NetOpenX.Rest.Client.BLL;
 using NetOpenX.Rest.Client.Model;
 using NetOpenX.Rest.Client.Model.Custom;
 using NetOpenX.Rest.Client.Model.Enums;
 using NetOpenX.Rest.Client.Model.NetOpenX;
 using Xunit;
+using static Tests.StandIn;
 
 namespace NetOpenX.Rest.Client.Tests
 {
@@ -23,9 +22,7 @@ namespace NetOpenX.Rest.Client.Tests
         public RestClientTests()
         {
             int port = FreePort();
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(RestClientTests).Assembly.Location), "NetOpenXRestService.exe");
-            _service = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" " + port) { UseShellExecute = false, RedirectStandardOutput = true });
-            _service.StandardOutput.ReadLine();
+            _service = Start("NetOpenXRestService.exe", port.ToString());
             _oAuth = new oAuth2("http://localhost:" + port, 30);
         }
 
@@ -34,15 +31,6 @@ namespace NetOpenX.Rest.Client.Tests
             if (!_service.HasExited)
                 _service.Kill();
             _service.Dispose();
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private RestResult<string> Login(string password = "<dorlevel-password>") => _oAuth.Login(new JLogin

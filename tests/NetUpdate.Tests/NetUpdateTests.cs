@@ -3,9 +3,7 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
 using System.Net.Http;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Windows.Forms;
 using Dorlevel.Framework.SsoService.SsoContracts.Enums;
@@ -13,6 +11,7 @@ using Microsoft.Win32;
 using NetUpdate;
 using Xunit;
 using static NetUpdate.MainForm;
+using static Tests.StandIn;
 
 namespace NetUpdate.Tests
 {
@@ -37,22 +36,6 @@ namespace NetUpdate.Tests
             }
             using (var port = Registry.LocalMachine.CreateSubKey(@"SOFTWARE\WOW6432Node\Dorlevel\9.0"))
                 port.SetValue("NetUpdateServicePort", NetUpdatePort.ToString());
-        }
-
-        private static int FreePort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private Process Start(string exe, string arguments)
-        {
-            var process = Process.Start(new ProcessStartInfo("mono", "\"" + Path.Combine(Bin, exe) + "\" " + arguments) { UseShellExecute = false, RedirectStandardOutput = true });
-            process.StandardOutput.ReadLine();
-            return process;
         }
 
         public string Get(string route)

@@ -1,11 +1,10 @@
 using System;
 using System.Diagnostics;
 using System.IO;
-using System.Net;
-using System.Net.Sockets;
 using SetupUI.Utils;
 using SetupUI.ViewModel;
 using Xunit;
+using static Tests.StandIn;
 
 namespace SetupUI.Tests
 {
@@ -18,14 +17,8 @@ namespace SetupUI.Tests
 
         public SsoProxyTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            _address = "//localhost:" + port + "/DorlevelSsoService";
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(SsoProxyTests).Assembly.Location), "SsoService.exe");
-            _service = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp:" + _address) { UseShellExecute = false, RedirectStandardOutput = true });
-            _service.StandardOutput.ReadLine();
+            _address = "//localhost:" + FreePort() + "/DorlevelSsoService";
+            _service = Start("SsoService.exe", "net.tcp:" + _address);
         }
 
         public void Dispose()

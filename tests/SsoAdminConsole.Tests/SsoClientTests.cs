@@ -2,12 +2,11 @@ using System;
 using System.Diagnostics;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.ServiceModel;
 using Dorlevel.Framework.SsoService.SsoContracts.Enums;
 using Dorlevel.Services.SsoAdminConsole.Config;
 using Xunit;
+using static Tests.StandIn;
 
 namespace SsoAdminConsole.Tests
 {
@@ -19,14 +18,8 @@ namespace SsoAdminConsole.Tests
 
         public SsoClientTests()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            int port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            string path = "//localhost:" + port + "/DorlevelSsoService";
-            string exe = Path.Combine(Path.GetDirectoryName(typeof(SsoClientTests).Assembly.Location), "SsoService.exe");
-            _service = Process.Start(new ProcessStartInfo("mono", "\"" + exe + "\" net.tcp:" + path) { UseShellExecute = false, RedirectStandardOutput = true });
-            _service.StandardOutput.ReadLine();
+            string path = "//localhost:" + FreePort() + "/DorlevelSsoService";
+            _service = Start("SsoService.exe", "net.tcp:" + path);
             _client.Connect(path);
         }
 

@@ -2,8 +2,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using fenmeLia.Models;
 using fenmeLia.Process;
@@ -12,6 +10,7 @@ using jalriLioBanking.Common;
 using jalriLioBanking.Common.ExternalTables;
 using NetOpenX50;
 using Xunit;
+using static Tests.StandIn;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
 
@@ -25,11 +24,7 @@ namespace fenmeLia.Process.Tests
     {
         protected ErpFixture()
         {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            var connection = $"Data Source=127.0.0.1,{port};Initial Catalog=FIRMA;User ID=sa;Password=x;Connect Timeout=2";
+            var connection = $"Data Source=127.0.0.1,{FreePort()};Initial Catalog=FIRMA;User ID=sa;Password=x;Connect Timeout=2";
             var logFolder = Path.Combine(Path.GetTempPath(), "fenmeLia.Process.Tests");
             ProcessHelper.AppSettings = new AppSettings
             {
