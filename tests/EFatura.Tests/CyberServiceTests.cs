@@ -4,6 +4,8 @@ using System.IO;
 using System.Reflection;
 using System.Security.Cryptography;
 using System.ServiceModel;
+using System.Text;
+using System.Xml.Linq;
 using Dorlevel.EFatura.DataObjects.Entity;
 using Dorlevel.EFatura.DataObjects.Repository;
 using Dorlevel.EFatura.MainDoc;
@@ -76,7 +78,8 @@ namespace EFatura.Tests
         [Fact]
         public void SendIntegratorApplicationResponse_SendsOnlyTheAnswerUnderItsFileName()
         {
-            var answer = EnvelopeTests.Response("KABUL", Guid.NewGuid().ToString());
+            string xml = EnvelopeTests.DataFile("ApplicationResponse.xml");
+            var answer = (ApplicationResponseType)Serialization.DeSerializeObject(xml, typeof(ApplicationResponseType));
             string file = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N") + ".zip");
             File.WriteAllBytes(file, Document("ENV-A", "APPLICATIONRESPONSE", answer).binaryData);
             try
@@ -85,8 +88,7 @@ namespace EFatura.Tests
 
                 Assert.Equal("sendApplicationResponse urn:mail:defaultgb@alici.com.tr", _calls[1]);
                 Assert.Equal(new[] { Path.GetFileName(file), MD5Hash.GetMD5Hash(file) }, new[] { _sent.fileName, _sent.hash });
-                var sentAnswer = (ApplicationResponseType)Serialization.DeSerializeObject(ZipOperations.Extract(_sent.binaryData), typeof(ApplicationResponseType));
-                Assert.Equal(answer.UUID.Value, sentAnswer.UUID.Value);
+                EnvelopeTests.AssertSameXml(XElement.Parse(xml), Encoding.UTF8.GetString(ZipOperations.Extract(_sent.binaryData)));
             }
             finally
             {

@@ -1,7 +1,9 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Text;
 using System.Xml;
+using System.Xml.Linq;
 using Dorlevel.EFatura.Common;
 using Dorlevel.EFatura.Envelope;
 using Dorlevel.EFatura.MainDoc;
@@ -13,6 +15,28 @@ namespace EFatura.Tests
 {
     public class EnvelopeTests
     {
+        /// <summary>
+        /// A UBL-TR document of the test's folder, as it is written.
+        /// </summary>
+        internal static string DataFile(string name)
+        {
+            return File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, name));
+        }
+
+        /// <summary>
+        /// Fails unless both documents hold the same elements, attributes and texts in the same order.
+        /// </summary>
+        internal static void AssertSameXml(XElement expected, string actual)
+        {
+            Func<XElement, XElement> tree = root =>
+            {
+                root = new XElement(root);
+                root.DescendantsAndSelf().Attributes().Where(a => a.IsNamespaceDeclaration).Remove();
+                return root;
+            };
+            Assert.True(XNode.DeepEquals(tree(expected), tree(XElement.Parse(actual))), actual);
+        }
+
         internal static ApplicationResponseType Response(string code, string referenceId)
         {
             return new ApplicationResponseType

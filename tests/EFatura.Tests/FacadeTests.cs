@@ -1,4 +1,5 @@
 using System.Linq;
+using System.Xml.Linq;
 using Dorlevel.EFatura;
 using Dorlevel.EFatura.Common;
 using Dorlevel.EFatura.Enums;
@@ -41,14 +42,20 @@ namespace EFatura.Tests
         [Fact]
         public void AfterCreateXml_AddsTheZeroRateLinesToTheHeaderOfTheWrittenInvoice()
         {
-            var invoice = Invoice(new[] { Subtotal(200, 18) }, Subtotal(200, 18), Subtotal(100, 0), Subtotal(250, 0));
-            var read = (InvoiceType)Serialization.DeSerializeObject(Serialization.SerializeObject(invoice), typeof(InvoiceType));
+            string xml = EnvelopeTests.DataFile("invoice.xml");
+            var read = (InvoiceType)Serialization.DeSerializeObject(xml, typeof(InvoiceType));
 
-            var header = Run(read).TaxTotal[0].TaxSubtotal;
+            Run(read);
 
-            Assert.Equal(2, header.Length);
-            Assert.Equal(new object[] { 350.0, 0.0, 0.0, "0015", CurrencyCodeContentType.TRY },
-                new object[] { header[1].TaxableAmount.Value, header[1].TaxAmount.Value, header[1].Percent.Value, header[1].TaxCategory.TaxScheme.TaxTypeCode.Value, header[1].TaxAmount.currencyID });
+            // The invoice written back is the one read with a 0 % subtotal of the zero-rate lines in its
+            // header, which carries the first such line's category.
+            var expected = XElement.Parse(xml);
+            XNamespace cac = UblNamespaces.Cac, cbc = UblNamespaces.Cbc;
+            var category = expected.Elements(cac + "InvoiceLine").ElementAt(1).Descendants(cac + "TaxCategory").Single();
+            var currency = new XAttribute("currencyID", "TRY");
+            expected.Element(cac + "TaxTotal").Add(new XElement(cac + "TaxSubtotal", new XElement(cbc + "TaxableAmount", currency, "350"),
+                new XElement(cbc + "TaxAmount", currency, "0"), new XElement(cbc + "Percent", "0"), category));
+            EnvelopeTests.AssertSameXml(expected, Serialization.SerializeObject(read));
         }
 
         [Fact]

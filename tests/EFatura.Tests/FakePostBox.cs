@@ -1,7 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
+using System.Collections.ObjectModel;
 using System.ServiceModel;
+using System.ServiceModel.Channels;
+using System.ServiceModel.Description;
+using System.ServiceModel.Dispatcher;
 using EFatura.EFaturaLogoService;
 using static Tests.StandIn;
 
@@ -9,7 +13,7 @@ namespace EFatura.Tests
 {
     // A PostBox service on a free local port that answers from what the test puts in it and keeps the calls.
     [ServiceBehavior(InstanceContextMode = InstanceContextMode.Single, ConcurrencyMode = ConcurrencyMode.Single)]
-    internal class FakePostBox : IPostBoxService, IDisposable
+    internal class FakePostBox : IPostBoxService, IServiceBehavior, IErrorHandler, IDisposable
     {
         private readonly ServiceHost _host;
         public readonly string Address;
@@ -24,6 +28,7 @@ namespace EFatura.Tests
             Address = "http://localhost:" + FreePort() + "/PostBoxService.svc";
             _host = new ServiceHost(this);
             _host.AddServiceEndpoint(typeof(IPostBoxService), new BasicHttpBinding { MaxReceivedMessageSize = int.MaxValue }, Address);
+            _host.Description.Behaviors.Add(this);
             _host.Open();
         }
 
@@ -36,6 +41,24 @@ namespace EFatura.Tests
         {
             _host.Close();
         }
+
+        // Mono's service answers every exception as an internal fault: a fault of the service's own is sent with its code.
+        public void ApplyDispatchBehavior(ServiceDescription description, ServiceHostBase host)
+        {
+            foreach (ChannelDispatcher dispatcher in host.ChannelDispatchers)
+                dispatcher.ErrorHandlers.Add(this);
+        }
+
+        public void ProvideFault(Exception error, MessageVersion version, ref Message fault)
+        {
+            var own = error as FaultException;
+            if (own != null)
+                fault = Message.CreateMessage(version, MessageFault.CreateFault(own.Code, own.Reason), own.Action);
+        }
+
+        public bool HandleError(Exception error) { return true; }
+        public void AddBindingParameters(ServiceDescription description, ServiceHostBase host, Collection<ServiceEndpoint> endpoints, BindingParameterCollection parameters) { }
+        public void Validate(ServiceDescription description, ServiceHostBase host) { }
 
         public bool Login(out string sessionID, LoginType login) { Calls.Add("Login " + login.userName + " " + login.passWord); sessionID = "S1"; return true; }
 
@@ -89,7 +112,14 @@ namespace EFatura.Tests
         public DocumentType getUserListNew(LoginType login, UserListType listType) { throw new NotSupportedException(); }
         public eFaturaWebServiceResultType SendDocument(out long instanceId, string sessionID, string[] paramList, DocumentType document) { throw new NotSupportedException(); }
         public long sendEArchiveDocument(DocumentType document, EArchiveDocumentTypes documentType, bool signed, string sessionID, string reserved) { throw new NotSupportedException(); }
-        public eFaturaWebServiceResultType Get5K30KCancelObjectionStatus(string sessionID, string uuid) { throw new NotSupportedException(); }
+        // The first question finds the session expired.
+        public eFaturaWebServiceResultType Get5K30KCancelObjectionStatus(string sessionID, string uuid)
+        {
+            if (sessionID != "S1")
+                throw new FaultException(new FaultReason("Oturum süresi doldu"), new FaultCode("LoginExpired"));
+            return new eFaturaWebServiceResultType { outputList = new[] { "Code=3", "Description=İptal onaylandı" } };
+        }
+
         public eFaturaWebServiceResultType Get2FACode(string sessionID, string reserved) { throw new NotSupportedException(); }
     }
 }

@@ -90,15 +90,34 @@ namespace EFatura.Tests
         [Fact]
         public void GetApplicationResponseInvoiceByList_KeepsEachEnvelopesOwnAnswer()
         {
+            Func<bool, List<TBLEFATZARF>, IEnumerable<string>> run = (sealUsage, sent) =>
+            {
+                Service(sealUsage).GetApplicationResponseInvoiceByList(sent.Select(e => new EnvelopeParams { Inckeyno = e.INCKEYNO, InstanceIdentifier = e.ZARFID }).ToList(), false, false);
+                return sent.Select(e => Database.Rows("SELECT DURUM AS C0, GUNCELLEMETARIHI AS C1 FROM DORLEVEL.TBLEFATZARF WHERE ZARFID=:P0", e.ZARFID).Single()).Select(r => r[0] + " " + (r[1] != null));
+            };
             var envelopes = Enumerable.Range(0, 4).Select(i => Sent(Guid.NewGuid().ToString())).ToList();
             _postBox.Responses[envelopes[0].ZARFID] = Document(Guid.NewGuid().ToString(), null, "APPLICATIONRESPONSE", EnvelopeTests.Response("1300", envelopes[0].ZARFID));
             _postBox.Responses[envelopes[1].ZARFID] = Document(Guid.NewGuid().ToString(), null, "INVOICE", RepositoryTests.NewInvoice());
             _postBox.Responses[envelopes[3].ZARFID] = Document(Guid.NewGuid().ToString(), null, "APPLICATIONRESPONSE", EnvelopeTests.Response("1230", envelopes[3].ZARFID));
 
-            Service(true).GetApplicationResponseInvoiceByList(envelopes.Select(e => new EnvelopeParams { Inckeyno = e.INCKEYNO, InstanceIdentifier = e.ZARFID }).ToList(), false, false);
+            Assert.Equal(new[] { "1300 True", " False", " False", "1230 False" }, run(true, envelopes));
 
-            Assert.Equal(new[] { "1300 True", " False", " False", "1230 False" }, envelopes.Select(e => Database.Rows("SELECT DURUM AS C0, GUNCELLEMETARIHI AS C1 FROM DORLEVEL.TBLEFATZARF WHERE ZARFID=:P0", e.ZARFID).Single())
-                .Select(r => r[0] + " " + (r[1] != null)));
+            // Without a seal each envelope's invoice status is written; a fault as -1.
+            var unsealed = Enumerable.Range(0, 3).Select(i => Sent(Guid.NewGuid().ToString())).ToList();
+            _postBox.InvoiceStatuses[unsealed[0].ZARFID] = InvoiceStatus.WAITING_RESPONSE;
+            _postBox.InvoiceStatuses[unsealed[2].ZARFID] = InvoiceStatus.SUCCEED;
+            Assert.Equal(new[] { "1220 True", "-1 False", "1300 True" }, run(false, unsealed));
+        }
+
+        [Fact]
+        public void GetCancelGIBEArchiveStatus_LogsInAgainWhenTheSessionExpired_AndReadsTheAnswer()
+        {
+            int code;
+            string description;
+
+            Service(false).GetCancelGIBEArchiveStatus(Guid.NewGuid().ToString(), out code, out description);
+
+            Assert.Equal(new object[] { 3, "İptal onaylandı", "Login kullanici sifre" }, new object[] { code, description, _postBox.Calls.Single() });
         }
 
         [Fact]

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
+using System.Xml.Linq;
 using Dorlevel.EFatura.Common;
 using Dorlevel.EFatura.DataObjects;
 using Dorlevel.EFatura.DataObjects.Entity;
@@ -23,10 +24,13 @@ namespace EFatura.Tests
             Database.Configure();
         }
 
+        /// <summary>
+        /// The example invoice under a new UUID.
+        /// </summary>
         internal static InvoiceType NewInvoice()
         {
-            var invoice = FacadeTests.Invoice(new[] { FacadeTests.Subtotal(100, 18) }, FacadeTests.Subtotal(100, 18));
-            invoice.UUID = new IdentifierType { Value = Guid.NewGuid().ToString() };
+            var invoice = (InvoiceType)Serialization.DeSerializeObject(EnvelopeTests.DataFile("invoice.xml"), typeof(InvoiceType));
+            invoice.UUID.Value = Guid.NewGuid().ToString();
             return invoice;
         }
 
@@ -55,7 +59,9 @@ namespace EFatura.Tests
             byte zarfTip;
             var document = Assert.Single(repository.GetEnvelopeInvoices(envelope.INCKEYNO, out zarfTip));
             Assert.Equal(new object[] { (byte)1, invoice.UUID.Value, invoice.ID.Value }, new object[] { zarfTip, document.UUID, document.FATIRS_NO });
-            Assert.Equal(invoice.UUID.Value, ((InvoiceType)Serialization.DeSerializeObject(document.XMLVERI, typeof(InvoiceType))).UUID.Value);
+            var received = XElement.Parse(EnvelopeTests.DataFile("invoice.xml"));
+            received.Element(XName.Get("UUID", UblNamespaces.Cbc)).Value = invoice.UUID.Value;
+            EnvelopeTests.AssertSameXml(received, Encoding.UTF8.GetString(document.XMLVERI));
             Assert.True(EFaturaRepository.GetInvoiceWithSameUuid(invoice.UUID.Value));
             Assert.Equal(-1, EFaturaRepository.GetEFaturaInckeyNo(Guid.NewGuid().ToString()).InckeyNo);
 

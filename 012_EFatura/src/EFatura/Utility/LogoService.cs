@@ -693,7 +693,7 @@ namespace EFatura.Utility
                     EFaturaRepository.InsertLog(string.Format("GetCancelGIBEArchiveStatus:{0}, sessionID:{1}", e, SessionId), LogEDocType.ldtEInvoice);
                     Login();
                     // durumu sorgulamaya tekrar gönder
-                    wsResult = _fClient.Get5K30KCancelObjectionStatus(_sessionId, UUID);
+                    GetCancelGIBEArchiveStatus(UUID, out responseCode, out responseDesc);
                 }
             }
             catch (Exception e)
@@ -1399,7 +1399,7 @@ namespace EFatura.Utility
                             {
                                 respCode = "-1";
                                 respDesc = e.Message;
-                                continue;
+                                goto write;
                             }
                         }
                         if (string.IsNullOrEmpty(newInstanceId))
@@ -1407,7 +1407,7 @@ namespace EFatura.Utility
                             StatCode = tblEfatZarf.ZARFTIP == 1 ? ((int)invoiceStatus).ToString() : ((int)appRespStatus).ToString();
                             respCode = StatCode;
                             respDesc = StatDesc;
-                            continue;
+                            goto write;
                         }
                         instanceIdentifier = newInstanceId;
                     }
@@ -1429,6 +1429,7 @@ namespace EFatura.Utility
                         respDesc = response.GetResponseDesc();
                     }
 
+                    write:
                     if (!string.IsNullOrEmpty(respCode))
                     {
                         EFaturaRepository.UpdateZarfDurum(respCode, respDesc, envelopeParams[i].InstanceIdentifier);

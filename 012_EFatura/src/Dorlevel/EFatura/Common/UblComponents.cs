@@ -1,3 +1,5 @@
+using System.Collections.Generic;
+using System.Xml;
 using System.Xml.Serialization;
 using Dorlevel.EFatura.Enums;
 
@@ -12,23 +14,60 @@ namespace Dorlevel.EFatura.Common
         public const string Cbc = "urn:oasis:names:specification:ubl:schema:xsd:CommonBasicComponents-2";
     }
 
-    public class TextType
+    /// <summary>
+    /// A UBL component: keeps the attributes that its type does not model.
+    /// </summary>
+    public abstract class UblComponent
+    {
+        [XmlAnyAttribute]
+        public XmlAttribute[] AnyAttr { get; set; }
+    }
+
+    /// <summary>
+    /// A UBL aggregate: keeps the elements that its type does not model and the order of the elements
+    /// it was read with, in which Serialization writes them back.
+    /// </summary>
+    public abstract class UblAggregate : UblComponent
+    {
+        [XmlAnyElement]
+        public XmlElement[] Any { get; set; }
+
+        [XmlIgnore]
+        internal List<XmlQualifiedName> ElementOrder { get; set; }
+    }
+
+    public class TextType : UblComponent
     {
         [XmlText]
         public string Value { get; set; }
+    }
+
+    /// <summary>
+    /// A number that is written as it was read while its value is unchanged.
+    /// </summary>
+    public abstract class NumberType : UblComponent
+    {
+        private string text;
+
+        [XmlIgnore]
+        public double Value { get; set; }
+
+        [XmlText]
+        public string Text
+        {
+            get { return text != null && XmlConvert.ToDouble(text) == Value ? text : XmlConvert.ToString(Value); }
+            set { text = value; Value = XmlConvert.ToDouble(value); }
+        }
     }
 
     public class IdentifierType : TextType
     {
     }
 
-    public class AmountType
+    public class AmountType : NumberType
     {
         [XmlAttribute]
         public CurrencyCodeContentType currencyID { get; set; }
-
-        [XmlText]
-        public double Value { get; set; }
     }
 
     public class TaxableAmountType : AmountType
@@ -39,17 +78,15 @@ namespace Dorlevel.EFatura.Common
     {
     }
 
-    public class PercentType
+    public class PercentType : NumberType
     {
-        [XmlText]
-        public double Value { get; set; }
     }
 
     public class TaxTypeCodeType : TextType
     {
     }
 
-    public class TaxSchemeType
+    public class TaxSchemeType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TextType Name { get; set; }
@@ -58,7 +95,7 @@ namespace Dorlevel.EFatura.Common
         public TaxTypeCodeType TaxTypeCode { get; set; }
     }
 
-    public class TaxCategoryType
+    public class TaxCategoryType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TextType TaxExemptionReason { get; set; }
@@ -67,7 +104,7 @@ namespace Dorlevel.EFatura.Common
         public TaxSchemeType TaxScheme { get; set; }
     }
 
-    public class TaxSubtotalType
+    public class TaxSubtotalType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TaxableAmountType TaxableAmount { get; set; }
@@ -82,7 +119,7 @@ namespace Dorlevel.EFatura.Common
         public TaxCategoryType TaxCategory { get; set; }
     }
 
-    public class TaxTotalType
+    public class TaxTotalType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TaxAmountType TaxAmount { get; set; }
@@ -91,7 +128,7 @@ namespace Dorlevel.EFatura.Common
         public TaxSubtotalType[] TaxSubtotal { get; set; }
     }
 
-    public class InvoiceLineType
+    public class InvoiceLineType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public IdentifierType ID { get; set; }
@@ -100,7 +137,7 @@ namespace Dorlevel.EFatura.Common
         public TaxTotalType TaxTotal { get; set; }
     }
 
-    public class ResponseType
+    public class ResponseType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public TextType ResponseCode { get; set; }
@@ -109,13 +146,13 @@ namespace Dorlevel.EFatura.Common
         public TextType[] Description { get; set; }
     }
 
-    public class DocumentReferenceType
+    public class DocumentReferenceType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public IdentifierType ID { get; set; }
     }
 
-    public class DocumentResponseType
+    public class DocumentResponseType : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cac)]
         public ResponseType Response { get; set; }

@@ -7,7 +7,7 @@ namespace Dorlevel.EFatura.MainDoc
     /// <summary>
     /// A UBL-TR document that an envelope's package carries.
     /// </summary>
-    public abstract class BaseElement
+    public abstract class BaseElement : UblAggregate
     {
         [XmlElement(Namespace = UblNamespaces.Cbc)]
         public IdentifierType ID { get; set; }
