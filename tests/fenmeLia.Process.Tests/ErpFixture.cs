@@ -29,7 +29,7 @@ namespace fenmeLia.Process.Tests
             ProcessHelper.AppSettings = new AppSettings
             {
                 DbInfo = { Connection = connection, DatabaseName = "FIRMA", Username = "sa", Password = "x" },
-                FirmInfo = { Username = "NETSIS", SSOToken = "sso-token", Branch = 0, FirmNumber = 1 }
+                FirmInfo = { Username = "ERPUSER", SSOToken = "sso-token", Branch = 0, FirmNumber = 1 }
             };
             ProcessHelper.Log = new Log(logFolder);
             ProcessHelper.PosLogger = new PosLog(logFolder);

@@ -125,6 +125,7 @@ namespace fenmeLia.Process.Tests
         {
             NetOpenX50.ErpDatabase.Insert("TBLSUBELER", ("SUBE_KODU", 0), ("ISLETME_KODU", 3));
             var item = Line(1, 10, "B", "U-1");
+            item.Currency = "TRY";
             item.ErpCustomerCode = "C001";
             item.ReceiverBankCode = "000062";
             item.ReceiverBranchCode = "0541";
@@ -140,6 +141,7 @@ namespace fenmeLia.Process.Tests
             NetOpenX50.ErpDatabase.Insert("TBLBNKHESSABIT", ("NETHESKODU", "BNK02"), ("IBANNO", ""), ("BANKAHESNO", "1"));
             NetOpenX50.ErpDatabase.Insert("TBLBNKLOGTRA", ("REFERANSNO", "R9"), ("KARSIIBANNO", ""));
             item = Line(2, 10, "B", "U-2");
+            item.Currency = "TRY";
             item.ErpBankCode = "BNK02";
             item.ReceiverIban = Iban;
             item.ReceiverAccountNo = "0000";

@@ -5,6 +5,8 @@ namespace fenmeLia.LogoApp.Enums
     /// </summary>
     public enum CurrencyType
     {
+        // Lira under both of its names; TL, declared last, is the name Enum.GetName gives.
+        TRY = 0,
         TL = 0,
         USD = 1,
         EUR = 2,
