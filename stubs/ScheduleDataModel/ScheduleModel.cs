@@ -118,7 +118,7 @@ namespace ScheduleDataModel.InMemory
 
         public IAvailableTime GetNextAvailableTimeAfterTimeOnClean(DateTime time)
         {
-            return Find(time);
+            return GetNextAvailableTimeAfterTime(time);
         }
 
         public IAvailableTime GetPrevAvailableTimeBeforeTime(DateTime time)

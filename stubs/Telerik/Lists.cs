@@ -212,7 +212,7 @@ namespace Telerik.WinControls.UI
         }
 
         /// <summary>
-        /// Makes the entries again from the data source and picks the first one.
+        /// Makes the entries again from the data source and picks the first one; an empty list shows no text.
         /// </summary>
         public void Rebind()
         {
@@ -223,6 +223,8 @@ namespace Telerik.WinControls.UI
                 Items.Bind(_dataSource, _displayMember);
                 if (Items.Count > 0)
                     base.SelectedIndex = 0;
+                else
+                    base.Text = string.Empty;
             }
             finally
             {

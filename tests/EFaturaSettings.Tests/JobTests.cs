@@ -11,6 +11,7 @@ using Dorlevel.EFatura.DataObjects.Repository;
 using EFaturaContracts;
 using EFaturaLibs.Tests;
 using EFaturaSettings.Properties;
+using Microsoft.Win32;
 using Telerik.WinControls.UI;
 using Xunit;
 using static EFaturaSettings.Tests.Ui;
@@ -32,6 +33,11 @@ namespace EFaturaSettings.Tests
         [Fact]
         public void Start_OpensTheMenuWithLicensedItemsDisabled_AndEachChildOnce()
         {
+            // A VirtualStore copy of the keys is removed, with its subkeys, before the SSO address is read.
+            const string virtualStore = @"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel";
+            Registry.CurrentUser.CreateSubKey(virtualStore + @"\9.0").Close();
+            Assert.EndsWith("/DorlevelSsoService", (string)typeof(Sso.SsoClient).GetMethod("GetEndPointAddress", BindingFlags.NonPublic | BindingFlags.Instance).Invoke(Sso.SsoClient.Instance(), null));
+            Assert.Null(Registry.CurrentUser.OpenSubKey(virtualStore));
             using (var form = Show(new EFaturaSettingsForm()))
             {
                 var gated = new[] { "radMenuRegisterEdefter", "radMenuTimeStamp", "radMenuItemEArchive", "radMenuItemEMust" };
@@ -88,8 +94,11 @@ namespace EFaturaSettings.Tests
             using (var form = Show(new NewSettingsForm()))
             {
                 Get<RadTextBox>(form, "txtComputerName").Text = _computer;
+                var branches = Get<RadDropDownList>(form, "ddlIsletme");
+                Pick(Get<RadDropDownList>(form, "ddlCompany"), s => ((SIRKETLER30)s).SIRKET == _standIns.Branchless);
+                Assert.Equal(new object[] { "", null }, new object[] { branches.Text, branches.SelectedItem });
                 Pick(Get<RadDropDownList>(form, "ddlCompany"), s => ((SIRKETLER30)s).SIRKET == _standIns.Company);
-                Pick(Get<RadDropDownList>(form, "ddlIsletme"), i => ((TBLISLETMELER)i).ISLETME_KODU == 2);
+                Pick(branches, i => ((TBLISLETMELER)i).ISLETME_KODU == 2);
                 Get<RadCheckBox>(form, "chkTest").Checked = false;
 
                 Assert.Equal(new[] { Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave")));
@@ -181,7 +190,7 @@ namespace EFaturaSettings.Tests
             {
                 Get<RadTextBoxControl>(form, "txtIntegratorUser").Text = user;
                 Get<RadTextBoxControl>(form, "txtIntegratorPassword").Text = "yeni";
-                Assert.Equal(new[] { user + " " + Resources.BatchPasswordChange, Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave"), DialogResult.Yes));
+                Assert.Equal(new[] { user + " kullanıcısının tüm ayarlardaki şifresi değiştirilsin mi?", Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave"), DialogResult.Yes));
             }
             Assert.All(repo.GetAllByComputer(_computer), r => Assert.Equal("yeni", NCipherUtility.Decrypt<AesManaged>(r.INTEGRATOR_PASSWORD)));
         }

@@ -21,14 +21,17 @@ namespace EFaturaSettings.Tests
     }
 
     // Starts the SSO stand-in on a free local port, points the registry values the program reads at it
-    // and at the PostgreSQL database of .ci/setup (reached through the Oracle path), makes the schema and
-    // two companies of its own, and lets SignatureSettings copy two registry settings into the table.
+    // and at the PostgreSQL database of .ci/setup (reached through the Oracle path) with a database user,
+    // and so a schema, of its own, makes that schema and two companies, and lets SignatureSettings copy
+    // two registry settings into the table.
     public sealed class StandIns : IDisposable
     {
         public const string Database = "Data Source=localhost:5432/dorlevel;User Id=dorlevel;Password=dorlevel";
         private const string DorlevelKey = @"Software\Dorlevel\9.0";
+        private const string Schema = "EFATURASETTINGSTESTS";
         public readonly string Company = "F" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
         public readonly string OtherCompany = "G" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
+        public readonly string Branchless = "H" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
         public readonly string Migrated = "M" + Guid.NewGuid().ToString("N").Substring(0, 12).ToUpperInvariant();
         public readonly string ProgramDirectory = Path.Combine(Path.GetTempPath(), "efaturasettings-" + Guid.NewGuid().ToString("N"));
         private readonly Process _sso;
@@ -44,14 +47,14 @@ namespace EFaturaSettings.Tests
             Set(DorlevelKey + @"\Ticari", "ProgramDizini", ProgramDirectory);
             Set(DorlevelKey + @"\Ticari", "ConnectionString", Database);
             Set(DorlevelKey + @"\Ticari", "DatabaseType", "ORACLE");
-            Set(DorlevelKey + @"\Ticari", "DatabaseUser", "DORLEVEL");
+            Set(DorlevelKey + @"\Ticari", "DatabaseUser", Schema);
 
-            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Repository", "Schema.sql")));
-            Execute("INSERT INTO DORLEVEL.SIRKETLER30 VALUES (:A, 2026), (:B, 2026); INSERT INTO DORLEVEL.TBLISLETMELER VALUES (:A, 1, 'Merkez'), (:A, 2, 'Şube'), (:B, 1, 'Merkez'), (:B, 2, 'Depo')",
-                "A", Company, "B", OtherCompany);
+            Execute(File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Repository", "Schema.sql")).Replace("DORLEVEL", Schema));
+            Execute("INSERT INTO " + Schema + ".SIRKETLER30 VALUES (:A, 2026), (:B, 2026), (:H, 2026); INSERT INTO " + Schema + ".TBLISLETMELER VALUES (:A, 1, 'Merkez'), (:A, 2, 'Şube'), (:B, 1, 'Merkez'), (:B, 2, 'Depo')",
+                "A", Company, "B", OtherCompany, "H", Branchless);
 
             // The registry settings are copied only while this computer has no row.
-            Execute("DELETE FROM DORLEVEL.TBLEIMZAREG WHERE COMPUTERNAME = :C", "C", Environment.MachineName);
+            Execute("DELETE FROM " + Schema + ".TBLEIMZAREG WHERE COMPUTERNAME = :C", "C", Environment.MachineName);
             using (var efatura = Registry.LocalMachine.CreateSubKey(DorlevelKey + @"\Ticari\EFatura"))
             {
                 foreach (var label in new[] { Migrated + "_7", Migrated + "X_x_EFatura", Migrated + "Y" })
@@ -97,8 +100,8 @@ namespace EFaturaSettings.Tests
 
         public void Dispose()
         {
-            foreach (var company in new[] { Company, OtherCompany, Migrated, Migrated + "X" })
-                Execute("DELETE FROM DORLEVEL.TBLEIMZAREG WHERE SIRKET = :S; DELETE FROM DORLEVEL.TBLISLETMELER WHERE SIRKET = :S; DELETE FROM DORLEVEL.SIRKETLER30 WHERE SIRKET = :S", "S", company);
+            foreach (var company in new[] { Company, OtherCompany, Branchless, Migrated, Migrated + "X" })
+                Execute(string.Format("DELETE FROM {0}.TBLEIMZAREG WHERE SIRKET = :S; DELETE FROM {0}.TBLISLETMELER WHERE SIRKET = :S; DELETE FROM {0}.SIRKETLER30 WHERE SIRKET = :S", Schema), "S", company);
             foreach (var saved in _saved)
             {
                 var parts = saved.Key.Split('|');

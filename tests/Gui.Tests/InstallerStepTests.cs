@@ -47,7 +47,7 @@ namespace Gui.Tests
                 var online = (RadioButton)step.Controls["radioOnline"];
                 var offline = (RadioButton)step.Controls["radioOffline"];
 
-                Registry.CurrentUser.CreateSubKey(VirtualStore).Close();
+                Registry.CurrentUser.CreateSubKey(VirtualStore + @"\8.0").Close();
                 step.OnEntered();
                 Assert.Null(Registry.CurrentUser.OpenSubKey(VirtualStore));
                 Assert.True(SsoClient.Instance().CheckIfConnected());

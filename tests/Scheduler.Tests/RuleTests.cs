@@ -126,6 +126,12 @@ namespace Scheduler.Tests
             Assert.Equal(D("05T09:00"), sent.First().StartDate);
             Assert.Equal(D("07T12:00"), sent.Last().EndDate);
 
+            // A subcontractor with a calendar works from the departure up to the arrival, a record a window.
+            List<JobScheduleInfo> limited = Records(Run("machine 1 shift=08:00-16:00\nmachine 9 type=subcontractor shift=08:00-16:00 logistic=1@10:00>3@12:00\n" +
+                "order A P1 4 2027-01-22T16:00\nop 10 1:75\nop 20 9:0\n"), "A").Where(r => r.MachineCode == "9").ToList();
+            Assert.Equal(new[] { D("04T10:00"), D("04T16:00"), D("05T08:00"), D("05T16:00"), D("06T08:00"), D("06T12:00") },
+                limited.SelectMany(r => new[] { r.StartDate, r.EndDate }));
+
             Task<Exception> noArrival = Task.Run(() => Record.Exception(() => Run(plan.Replace(">4@12:00", ""))));
             Assert.True(noArrival.Wait(20000));
             Assert.IsType<BaseAlgorithmException>(noArrival.Result);

@@ -67,6 +67,12 @@ namespace SetupUI.Tests
             model.InstallLocation = "/opt/Dorlevel";
             model.ConnectionString = null;
             Assert.False(model.IsValid);
+
+            // With both given, the SSO service that does not answer makes the settings invalid.
+            model.ConnectionString = "Data Source=db;Initial Catalog=DORLEVEL";
+            _service.Kill();
+            _service.WaitForExit();
+            Assert.False(model.IsValid);
         }
     }
 }

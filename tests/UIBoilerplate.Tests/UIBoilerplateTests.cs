@@ -53,6 +53,8 @@ namespace UIBoilerplate.Tests
         public Answer Married { get; set; }
         [NotCustomizable, DataType(DataType.Password)]
         public string Secret { get; set; }
+        [DataType(DataType.MultilineText)]
+        public string Notes { get; set; }
         public Address Address { get; set; }
     }
 
@@ -61,7 +63,7 @@ namespace UIBoilerplate.Tests
         private readonly Dictionary<string, CustomizationMetadata> store = new Dictionary<string, CustomizationMetadata>();
         private bool canWrite = true;
         private readonly HtmlConventionLibrary library = new HtmlConventionLibrary();
-        private readonly Person person = new Person { FullName = "A<b>", Age = 30, Salary = 2.5m, Status = Tests.Status.OnLeave, Married = Answer.No };
+        private readonly Person person = new Person { FullName = "A<b>", Notes = "Not <1>", Age = 30, Salary = 2.5m, Status = Tests.Status.OnLeave, Married = Answer.No };
 
         private class Store : ICustomizationMetadataStore
         {
@@ -152,6 +154,7 @@ namespace UIBoilerplate.Tests
             Assert.Equal("<input type=\"text\" name=\"Age\" value=\"30\" data-inputmask=\"'alias': 'integer'\" />", Build("Editors", m => m.Age));
             Assert.Equal("<input type=\"text\" name=\"Salary\" value=\"2.5\" data-inputmask=\"'alias': 'decimal','groupSeparator': ',', 'autoGroup': true\" />", Build("Editors", m => m.Salary));
             Assert.Equal("<input type=\"password\" name=\"Secret\" /><div class=\"field\"></div>", Build("Editors", m => m.Secret) + Build("Fields", m => m.Secret));
+            Assert.Equal("<textarea type=\"text\" name=\"Notes\">Not &lt;1&gt;</textarea>", Build("Editors", m => m.Notes));
             Assert.Equal("<div class=\"date-wrapper\" data-type=\"month\"><div class=\"ui calendar\"><div class=\"ui tiny input right icon\"><i class=\"calendar icon\"></i><input type=\"text\" name=\"Start\" /></div></div></div>", Build("Editors", m => m.Start));
             Assert.Equal("<div class=\"enumDropdown\" data-text=\"On leave\"><div class=\"ui fluid selection dropdown\" name=\"Status\"><input type=\"hidden\" name=\"Status\" value=\"1\" /><input type=\"hidden\" name=\"tags\" value=\"1\" /><i class=\"dropdown icon\"></i><i class=\"remove icon\"></i><div class=\"default text\"></div><div class=\"menu\">"
                 + "<div class=\"item\" data-value=\"0\">Active</div><div class=\"item\" data-value=\"1\"><i class=\"plane icon\"> </i>On leave</div><div class=\"item\" data-value=\"2\">Retired</div></div></div></div>", Build("Editors", m => m.Status));

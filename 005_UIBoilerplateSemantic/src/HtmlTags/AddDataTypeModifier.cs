@@ -38,6 +38,8 @@ namespace UIBoilerplate.Semantic.HtmlTags
 				break;
 				case DataType.MultilineText:
 					tag.TagName("textarea");
+					tag.Text(tag.Attr("value"));
+					tag.Attr("value", null);
 				break;
 				case DataType.EmailAddress:
 					tag.Attr("data-inputmask", "'alias': 'email'");

@@ -51,7 +51,7 @@ namespace Gui.Sso
         {
             RegistryKey key = Registry.CurrentUser.OpenSubKey(@"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
                if (key != null )
-                 Registry.CurrentUser.DeleteSubKey(@"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
+                 Registry.CurrentUser.DeleteSubKeyTree(@"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
             object value = null;
             RegistryKey reg = Registry.LocalMachine.OpenSubKey(@"Software\Dorlevel\8.0");
             if (reg != null)

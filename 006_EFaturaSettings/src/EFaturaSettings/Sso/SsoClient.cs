@@ -47,13 +47,13 @@ namespace EFaturaSettings.Sso
 
         protected override string GetEndPointAddress()
         {
-            // A VirtualStore copy under the current user is deleted before the machine key is
-            // read.
+            // A VirtualStore copy under the current user is deleted, with its subkeys, before the
+            // machine key is read.
             var duplicate =
                 Registry.CurrentUser.OpenSubKey(
                     @"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel", true);
             if (duplicate != null)
-                Registry.CurrentUser.DeleteSubKey(
+                Registry.CurrentUser.DeleteSubKeyTree(
                     @"Software\Classes\VirtualStore\MACHINE\SOFTWARE\Wow6432Node\Dorlevel");
 
             object address = null;
