@@ -51,6 +51,19 @@ namespace EFaturaSettings.Tests
                 var child = Assert.Single(form.MdiChildren);
                 Assert.IsType<NewSettingsForm>(child);
                 Assert.Equal(FormWindowState.Maximized, child.WindowState);
+
+                // A maximized child may get less height than designed: its panel below still leaves the controls above it clear.
+                foreach (var screen in new Dictionary<Type, string> { { typeof(ExistingSettingsForm), "pgvInfo" }, { typeof(NewCertificateForm), "pgvCertInfo" }, { typeof(TimeStampSettingsForm), "grdTimeStamp" } })
+                    using (var other = (Form)Activator.CreateInstance(screen.Key))
+                    {
+                        other.Size = form.ChildSize;
+                        other.WindowState = FormWindowState.Maximized;
+                        other.MdiParent = form;
+                        other.Show();
+                        Application.DoEvents();
+                        var panel = Get<Control>(other, screen.Value);
+                        Assert.All(other.Controls.Cast<Control>().Where(c => c != panel), c => Assert.False(panel.Bounds.IntersectsWith(c.Bounds), screen.Value + " covers " + c.Name));
+                    }
             }
         }
 

@@ -176,6 +176,7 @@ namespace EFaturaSettings
             // 
             this.pgvInfo.Controls.Add(this.pgvSeal);
             this.pgvInfo.Controls.Add(this.pgvIntegrator);
+            this.pgvInfo.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.pgvInfo.Location = new System.Drawing.Point(12, 82);
             this.pgvInfo.Name = "pgvInfo";
             this.pgvInfo.SelectedPage = this.pgvIntegrator;

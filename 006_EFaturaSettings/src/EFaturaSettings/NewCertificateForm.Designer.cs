@@ -307,7 +307,7 @@ namespace EFaturaSettings
             // 
             this.pgvCertInfo.Controls.Add(this.pgvSealInfo);
             this.pgvCertInfo.Controls.Add(this.pgvIntegratorInfo);
-            this.pgvCertInfo.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.pgvCertInfo.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.pgvCertInfo.Location = new System.Drawing.Point(0, 169);
             this.pgvCertInfo.Name = "pgvCertInfo";
             this.pgvCertInfo.SelectedPage = this.pgvIntegratorInfo;

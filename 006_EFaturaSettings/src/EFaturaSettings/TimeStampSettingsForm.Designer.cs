@@ -77,7 +77,7 @@ namespace EFaturaSettings
             // 
             // grdTimeStamp
             // 
-            this.grdTimeStamp.Dock = System.Windows.Forms.DockStyle.Bottom;
+            this.grdTimeStamp.Anchor = ((System.Windows.Forms.AnchorStyles)((((System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Bottom) | System.Windows.Forms.AnchorStyles.Left) | System.Windows.Forms.AnchorStyles.Right)));
             this.grdTimeStamp.Location = new System.Drawing.Point(0, 208);
             // 
             // grdTimeStamp
