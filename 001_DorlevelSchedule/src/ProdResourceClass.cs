@@ -61,9 +61,9 @@ namespace Dorlevel.Schedule
         }
         public void ResetRequiredProdResourceCount()
         {
-            // Only the count is restored. AvailableTimeList is not rebuilt here, so it still
-            // matches the last count passed to SetRequiredProdResourceCount.
+            // The count is restored and AvailableTimeList is rebuilt to match it.
             fRequiredProdResourceCount = OrgRequiredProdResourceCount;
+            AvailableTimeList = GetAvailabletimesForQuantity();
         }
         private IAvailableTimeList GetAvailabletimesForQuantity()
         {

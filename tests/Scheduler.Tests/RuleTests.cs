@@ -75,6 +75,12 @@ namespace Scheduler.Tests
             Assert.Equal(D("04T08:00"), Records(limited, "C").First().StartDate);
             Assert.Equal(D("04T08:00"), Records(free, "B").First().StartDate);
             Assert.Equal("K1", Records(limited, "A").First().Usages.Items.First().ProdResource.ProductionResourceInfo.Code);
+
+            // Back at its own count after a trial count the single K1 has free time again.
+            ProdResourceClass k1 = new ProdResourceClass(PlanReader.Read(Head + plan).FindResource("K1"), 1, 0, 1, 1);
+            k1.SetRequiredProdResourceCount(2, false);
+            k1.ResetRequiredProdResourceCount();
+            Assert.Equal(D("04T08:00"), k1.AvailableTimeList.GetNextAvailableTimeAfterTime(D("04T08:00")).StartTime);
         }
 
         [Fact]
