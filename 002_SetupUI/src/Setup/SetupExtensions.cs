@@ -111,7 +111,8 @@ namespace SetupUI.Setup
             // last one enumerated sets the MsiProps values.
             while (NativeMethods.MsiEnumRelatedProducts(upgradeCode, 0, index++, productCode) == 0)
             {
-                var version = new StringBuilder();
+                propertySize = 100;
+                var version = new StringBuilder((int)propertySize);
                 const string VERSION = "Version";
 
                 if (MsiInterop.MsiGetProductInfo(productCode.ToString(), VERSION, version, ref propertySize) == 0)
