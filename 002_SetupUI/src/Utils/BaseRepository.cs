@@ -61,7 +61,26 @@ namespace SetupUI.Utils
             }
 
             conn.ConnectionString = _connectionString;
+            if (DbProvider == DbProviderType.Oracle)
+            {
+                conn.StateChange += SetOracleSchemaOnOpen;
+            }
             return conn;
+        }
+
+        private void SetOracleSchemaOnOpen(object sender, StateChangeEventArgs e)
+        {
+            if (e.CurrentState != ConnectionState.Open)
+            {
+                return;
+            }
+
+            using (var command = ((DbConnection)sender).CreateCommand())
+            {
+                command.CommandText = string.Format("ALTER SESSION SET CURRENT_SCHEMA={0}", Schema);
+                command.CommandType = CommandType.Text;
+                command.ExecuteNonQuery();
+            }
         }
 
         public void ChangeConnectionString()
