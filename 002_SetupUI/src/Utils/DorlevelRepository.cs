@@ -44,7 +44,8 @@ namespace SetupUI.Utils
 
                 try
                 {
-                    command.CommandText = string.Format("SELECT COMPUTERNAME FROM TBLEIMZAREG WHERE COMPUTERNAME = {0}COMPUTERNAME"
+                    command.CommandText = string.Format("SELECT COMPUTERNAME FROM {0}TBLEIMZAREG WHERE COMPUTERNAME = {1}COMPUTERNAME"
+                        , DbProvider == DbProviderType.SqlServer ? "" : string.Concat(Schema, ".")
                         , DbProvider == DbProviderType.SqlServer ? "@" : ":");
                     var paramKey = command.CreateParameter();
                     // Parameter names carry no marker; only the SQL text does.
