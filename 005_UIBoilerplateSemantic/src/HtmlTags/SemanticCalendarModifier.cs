@@ -37,7 +37,7 @@ namespace UIBoilerplate.Semantic.HtmlTags
                 switch (attribute.CalendarType)
                 {
                     case CalendarType.Date:
-                        type = "datetime";
+                        type = "date";
                         break;
                     case CalendarType.Time:
                         type = "time";
