@@ -22,9 +22,9 @@ namespace UIBoilerplate.Semantic.HtmlTags
 		{
 			var container = new HtmlTag("div").AddClasses("ui", "form");
 
-			// Enum.GetValues throws unless PropertyType is itself an enum, so this builder expects
-			// non-nullable enum properties.
-			Array enums = Enum.GetValues(request.Accessor.PropertyType);
+			// Enum.GetValues needs an enum type, so a nullable enum property uses its underlying
+			// enum type.
+			Array enums = Enum.GetValues(Nullable.GetUnderlyingType(request.Accessor.PropertyType) ?? request.Accessor.PropertyType);
 
 			var radioGroup = new HtmlTag("div", t =>
 			{
