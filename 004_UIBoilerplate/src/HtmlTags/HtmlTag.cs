@@ -174,6 +174,12 @@ namespace UIBoilerplate.HtmlTags
             return this;
         }
 
+        public HtmlTag After(HtmlTag next)
+        {
+            Next = next;
+            return this;
+        }
+
         public HtmlTag AppendIf(HtmlTag child, bool condition)
         {
             return condition ? Append(child) : this;
