@@ -17,11 +17,11 @@ namespace UIBoilerplate.Semantic
                 .AddClasses("ui", Color, "image", "label")
                 .Append(new HtmlTag("img")
                 .NoClosingTag()
-                .Attr("src", src)
+                .Attr("src", src))
                 .Text(label)
                 .Append(new HtmlTag("div")
                 .AddClass("detail")
-                .Text(detail)));
+                .Text(detail));
         }
     }
 }
