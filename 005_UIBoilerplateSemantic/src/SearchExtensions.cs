@@ -15,7 +15,7 @@ namespace UIBoilerplate.Semantic
             var tag= new HtmlTag("div").AddClasses("ui", "loading", "search");
             var div= new HtmlTag("div").AddClasses("ui", "icon", "input");
 
-            return tag.Append(div.Append(new HtmlTag("input").AddClass("prompt").AddPlaceholder(search).Append(new HtmlTag("i").AddClasses("search", "icon"))));
+            return tag.Append(div.Append(new HtmlTag("input").AddClass("prompt").AddPlaceholder(search)).Append(new HtmlTag("i").AddClasses("search", "icon")));
         }
     }
 }
