@@ -40,7 +40,7 @@ namespace UIBoilerplate.Semantic
                     sb.Append("<div class=\"editor-field\">");
                 }
 
-                sb.Append("<input tpye=\"text\"/>");
+                sb.Append(html.TextBox(pm.PropertyName, pm.Model));
 
                 if (!pm.HideSurroundingHtml)
                 {

@@ -139,7 +139,7 @@ namespace UIBoilerplate.Tests
         {
             var form = Helper(new Address());
             form.ViewContext.ViewData.ModelState.AddModelError("PostCode2B", "bad");
-            Assert.Equal("<p><div class=\"editor-label\">Posta kodu</div>\r\n<div class=\"editor-field\"><input tpye=\"text\"/> <span class=\"field-validation-error\">bad</span></div>\r\n</p>", form.ModelTable().ToHtmlString());
+            Assert.Equal("<p><div class=\"editor-label\">Posta kodu</div>\r\n<div class=\"editor-field\"><input class=\"input-validation-error\" id=\"PostCode2B\" name=\"PostCode2B\" type=\"text\" value=\"\" /> <span class=\"field-validation-error\">bad</span></div>\r\n</p>", form.ModelTable().ToHtmlString());
             var html = Helper(new List<Address> { new Address { PostCode2B = "34" } });
             Assert.Equal("<table><p>34</p></table>", html.DisplayTable(m => m).ToHtmlString());
             store[typeof(Address).FullName + ".PostCode2B"] = new CustomizationMetadata { Hidden = true };
