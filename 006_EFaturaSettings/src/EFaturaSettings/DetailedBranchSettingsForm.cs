@@ -89,6 +89,12 @@ namespace EFaturaSettings
             {
                 stb.Append(Properties.Resources.IntegratorSendBranchMustBeSet).Append(Environment.NewLine);
             }
+            short parsedBranch;
+            if (!string.IsNullOrEmpty(txtSendBranch.Text) && !short.TryParse(txtSendBranch.Text, out parsedBranch)
+                || !string.IsNullOrEmpty(txtDownloadBranch.Text) && !short.TryParse(txtDownloadBranch.Text, out parsedBranch))
+            {
+                stb.Append(Properties.Resources.BranchNumberIsInvalid).Append(Environment.NewLine);
+            }
             if (stb.Length > 0)
             {
                 Telerik.WinControls.RadMessageBox.Show(stb.ToString(), Properties.Resources.TitleError, MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
@@ -116,9 +122,8 @@ namespace EFaturaSettings
                     // before saving. For example, "ab\r\ncd" becomes "abcd".
                     detailBranchDisplay.User = string.Join("", txtUser.Text.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries));
                     detailBranchDisplay.Password = NCipherUtility.Encrypt<AesManaged>(string.Join("", txtPasword.Text.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries)));
-                    // A blank download branch is stored as null. The KeyPress filters allow only
-                    // digits, but a value above 32767 still makes Convert.ToInt16 throw an
-                    // OverflowException.
+                    // A blank download branch is stored as null. Text that does not parse as a
+                    // short is rejected by the checks above before this point.
                     detailBranchDisplay.DownloadBranch = !string.IsNullOrEmpty(txtDownloadBranch.Text) ? (short?)Convert.ToInt16(txtDownloadBranch.Text) : nSht;
                     detailBranchDisplay.SendBranch = !string.IsNullOrEmpty(txtSendBranch.Text) ? (short?)Convert.ToInt16(txtSendBranch.Text) : nSht;
                     // The Guid is the only key used to find the entry again for editing or

@@ -72,6 +72,12 @@ namespace EFaturaSettings.Properties {
             }
         }
         
+        internal static string BranchNumberIsInvalid {
+            get {
+                return ResourceManager.GetString("BranchNumberIsInvalid", resourceCulture);
+            }
+        }
+        
         internal static string CertificateCouldNotBeFound {
             get {
                 return ResourceManager.GetString("CertificateCouldNotBeFound", resourceCulture);
