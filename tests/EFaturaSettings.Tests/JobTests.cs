@@ -244,8 +244,12 @@ namespace EFaturaSettings.Tests
                 Assert.Equal(integratorOpen, Get<RadGroupBox>(form, "grpIntegrator").Enabled);
                 Pick(Get<RadDropDownList>(form, "ddlCompany"), s => ((SIRKETLER30)s).SIRKET == _standIns.Company);
                 Pick(Get<RadDropDownList>(form, "ddlIsletme"), i => ((TBLISLETMELER)i).ISLETME_KODU == 2);
-                Get<RadTextBoxControl>(form, "txtIntegratorUser").Text = "entegre";
-                Get<RadTextBoxControl>(form, "txtIntegratorPassword").Text = "sifre";
+                // A closed integrator group is left empty, as its user cannot fill it.
+                if (integratorOpen)
+                {
+                    Get<RadTextBoxControl>(form, "txtIntegratorUser").Text = "entegre";
+                    Get<RadTextBoxControl>(form, "txtIntegratorPassword").Text = "sifre";
+                }
                 Assert.Equal(new[] { Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave")));
             }
             var row = new EImzaRepository().Get(computer, _standIns.Company, 2, -1);

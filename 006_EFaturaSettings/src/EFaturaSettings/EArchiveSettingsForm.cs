@@ -60,9 +60,9 @@ namespace EFaturaSettings
             // missing fields in one box.
             if (selectedCompany == null || selectedIsletme == null)
                 stbError.Append(Properties.Resources.CompanyAndOperationShouldBeSelected).Append(Environment.NewLine);
-            if (String.IsNullOrEmpty(txtIntegratorUser.Text))
+            if (grpIntegrator.Enabled && String.IsNullOrEmpty(txtIntegratorUser.Text))
                 stbError.Append(Properties.Resources.IntegratorUserMustBeSet).Append(Environment.NewLine);
-            if (String.IsNullOrEmpty(txtIntegratorPassword.Text))
+            if (grpIntegrator.Enabled && String.IsNullOrEmpty(txtIntegratorPassword.Text))
                 stbError.Append(Properties.Resources.IntegratorPasswordMustBeSet).Append(Environment.NewLine);
 
             if (stbError.Length > 0)
