@@ -81,8 +81,8 @@ namespace EFaturaSettings
             // All validation messages are collected first, so the user sees every missing field in
             // one dialog.
             if (sirket == null || isletme == null) sbError.Append(Properties.Resources.CompanyAndOperationShouldBeSelected).Append(Environment.NewLine);
-            if (String.IsNullOrEmpty(txtIntegratorUser.Text)) sbError.Append(Properties.Resources.IntegratorUserMustBeSet).Append(Environment.NewLine);
-            if (String.IsNullOrEmpty(txtIntegratorPassword.Text)) sbError.Append(Properties.Resources.IntegratorPasswordMustBeSet).Append(Environment.NewLine);
+            if (grpIntegrator.Enabled && String.IsNullOrEmpty(txtIntegratorUser.Text)) sbError.Append(Properties.Resources.IntegratorUserMustBeSet).Append(Environment.NewLine);
+            if (grpIntegrator.Enabled && String.IsNullOrEmpty(txtIntegratorPassword.Text)) sbError.Append(Properties.Resources.IntegratorPasswordMustBeSet).Append(Environment.NewLine);
             if(sbError.Length > 0)
             {
                 RadMessageBox.Show(sbError.ToString(), Properties.Resources.TitleError, MessageBoxButtons.OK, RadMessageIcon.Error);
