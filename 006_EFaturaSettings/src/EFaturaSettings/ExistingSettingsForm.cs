@@ -264,12 +264,12 @@ namespace EFaturaSettings
                 // spinners.
                 var settings = new NSignatureSettings
                 {
-                    CertificateHandle = item.CERTIFICATE_HANDLE.Value,
+                    CertificateHandle = item.CERTIFICATE_HANDLE.GetValueOrDefault(),
                     LibraryPath = item.SEAL_LIBRARY,
                     Password = txtPassword.Text,
-                    PrivateKeyHandle = item.PRIVATEKEY_HANDLE.Value,
-                    PublicKeyHandle = item.PUBLICKEY_HANDLE.Value,
-                    SlotId = item.SLOTID.Value
+                    PrivateKeyHandle = item.PRIVATEKEY_HANDLE.GetValueOrDefault(),
+                    PublicKeyHandle = item.PUBLICKEY_HANDLE.GetValueOrDefault(),
+                    SlotId = item.SLOTID.GetValueOrDefault()
                 };
 
                 // GetDeviceInfo takes a string, so the serialized settings are passed to it as
@@ -401,6 +401,12 @@ namespace EFaturaSettings
 
         private void lnkDetailBranch_LinkClicked(object sender, LinkLabelLinkClickedEventArgs e)
         {
+            if (ddlSettings.SelectedItem == null)
+            {
+                Telerik.WinControls.RadMessageBox.Show(Resources.SettingsShouldBeSelectedToContinue, Resources.TitleError, MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
+                return;
+            }
+
             using (var myform = new DetailedBranchSettingsForm(ddlSettings.SelectedItem.DataBoundItem as TBLEIMZAREG) { StartPosition = FormStartPosition.CenterParent })
             {
                 myform.ShowDialog(this);
