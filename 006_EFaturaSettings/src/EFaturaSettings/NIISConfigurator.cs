@@ -31,8 +31,7 @@ namespace EFaturaSettings
             DirectoryEntry iisWebServer = null;
 
             // Only the server-unavailable COM error gets its own message. Any other COMException
-            // leaves both catch blocks and the method returns null, so callers must handle null as
-            // well as an error result.
+            // is returned as an error result with the exception details.
             try {
                 iisWebServer = new DirectoryEntry("IIS://localhost/W3SVC");
 
@@ -112,6 +111,11 @@ namespace EFaturaSettings
                         ResultMessage =
                             Properties.Resources.CouldNotConnectToIIS
                     };
+                return new WebSiteListResult
+                {
+                    ResultCode = ResultCodes.Error,
+                    ResultMessage = ex.ToString()
+                };
             } catch (Exception ex) {
                 return new WebSiteListResult
                 {
@@ -121,7 +125,6 @@ namespace EFaturaSettings
             } finally {
                 if (iisWebServer != null) iisWebServer.Close();
             }
-            return null;
         }
 
         private static string GetFolderPath(DirectoryEntry server)
@@ -209,15 +212,16 @@ namespace EFaturaSettings
 
                     di.Properties["AppFriendlyName"][0] = destination.Name;
                     di.Properties["AppIsolated"][0] = "1"; //High
-                    di.Properties["AppRoot"][0] = "/LM" + actionPath.Substring(actionPath.IndexOf("/", "IIS://".Length, StringComparison.InvariantCultureIgnoreCase));
+                    di.Properties["AppRoot"][0] = "/LM" + actionPath.Substring(actionPath.IndexOf("/", "IIS://".Length, StringComparison.InvariantCultureIgnoreCase)) + "/" + destination.Name;
 
                     // The copy runs in the same application pool as the source.
                     di.Properties["AppPoolId"][0] = source.ApplicationPool;
                     di.CommitChanges();
 
                     // The copied Web.config is then rewritten with the destination's settings. A
-                    // failure there is returned as its result, but Success is returned anyway.
-                    SaveEFaturaParams(destination);
+                    // failure there is returned as the result of the copy.
+                    var saveResult = SaveEFaturaParams(destination);
+                    if (saveResult.ResultCode != ResultCodes.Success) return saveResult;
                 }
                 return new BaseResult { ResultCode = ResultCodes.Success };
             } catch (Exception ex) {
