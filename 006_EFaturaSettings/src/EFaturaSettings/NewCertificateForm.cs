@@ -295,7 +295,7 @@ namespace EFaturaSettings
 
         private void btnRefresh_Click(object sender, EventArgs e)
         {
-            var device = ddlProviderDlls.SelectedItem.DataBoundItem as ProviderDll;
+            var device = ddlProviderDlls.SelectedItem == null ? null : ddlProviderDlls.SelectedItem.DataBoundItem as ProviderDll;
             if (device == null)
             {
                 RadMessageBox.Show(Resources.ProviderDllShouldBeSelected, Resources.TitleError, MessageBoxButtons.OK,
@@ -398,7 +398,7 @@ namespace EFaturaSettings
 
         private void btnSave_Click(object sender, EventArgs e)
         {
-            ProviderDll library = ddlProviderDlls.SelectedItem.DataBoundItem as ProviderDll;
+            ProviderDll library = ddlProviderDlls.SelectedItem == null ? null : ddlProviderDlls.SelectedItem.DataBoundItem as ProviderDll;
             NSlot slot = ddlSlots.SelectedItem == null ? null : ddlSlots.SelectedItem.DataBoundItem as NSlot;
             NPrivateKey privateKey = lstPrivateKeys.SelectedItem == null ? null : lstPrivateKeys.SelectedItem.DataBoundItem as NPrivateKey;
             NPublicKey publicKey = lstPublicKeys.SelectedItem == null ? null : lstPublicKeys.SelectedItem.DataBoundItem as NPublicKey;
