@@ -73,7 +73,7 @@ namespace EFaturaSettings
             if (isletmeKodu == -1)
                 return string.Empty;
 
-            var entities = GetEntities(sirket);
+            var entities = GetEntities(sirket) ?? new List<TBLISLETMELER>();
             // DefaultIfEmpty keeps First() from throwing when the code has no matching branch. For
             // example, code 5 with no match gives "5-".
             var isletmeAdi = entities.Where(s => s.ISLETME_KODU == isletmeKodu).DefaultIfEmpty(new TBLISLETMELER { ADI = string.Empty }).First().ADI;
