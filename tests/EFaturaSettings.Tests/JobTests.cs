@@ -281,6 +281,7 @@ namespace EFaturaSettings.Tests
                 fillFromWebConfig(directory);
                 SelectSite(form, directory);
                 Assert.Equal("DORLEVEL", Get<RadTextBoxControl>(form, "txtSchema").Text);
+                Assert.Equal(new[] { Resources.DatabasePasswordMustBeGiven }, Dialogs(() => Invoke(form, "SetNewConnectionInfo", "Data Source=db;Initial Catalog=DORLEVEL;Integrated Security=true")));
 
                 Get<RadCheckBox>(form, "chkTest").Checked = true;
                 Get<RadSpinEditor>(form, "spnBranchCode").Value = 7;

@@ -192,10 +192,16 @@ namespace EFaturaSettings
             var prevDbType = _virtualDirectory.ConnectionStringBuilder.ContainsKey("initial catalog") ? DbType.SqlServer : DbType.Oracle;
             var newDbType = newConnStrBuilder.ContainsKey("initial catalog") ? DbType.SqlServer : DbType.Oracle;
 
+            if (!newConnStrBuilder.ContainsKey("password"))
+            {
+                RadMessageBox.Show(Resources.DatabasePasswordMustBeGiven, Resources.TitleError, MessageBoxButtons.OK, RadMessageIcon.Error);
+                return;
+            }
+
             var newPassword = newConnStrBuilder["password"];
             // The password from the dialog is encrypted before it is shown or stored, so the
             // connection string text never carries it in plain form. If the new string has no
-            // "password" key, the indexer read above throws before anything is changed.
+            // "password" key, an error is shown above before anything is changed.
             newPassword = NCipherUtility.Encrypt<AesManaged>(newPassword.ToString());
             newConnStrBuilder["password"] = newPassword;
             this.txtConnectionString.Text = newConnStrBuilder.ConnectionString;
