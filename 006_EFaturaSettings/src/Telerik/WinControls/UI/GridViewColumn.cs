@@ -70,7 +70,7 @@ namespace Telerik.WinControls.UI
 			typeof(GridViewColumn), new RadElementPropertyMetadata(false));
 
 		public static RadProperty AllowResizeProperty = RadProperty.Register("AllowResize", typeof(bool),
-			typeof(GridViewColumn), new RadElementPropertyMetadata(false));
+			typeof(GridViewColumn), new RadElementPropertyMetadata(true));
 
 		public static RadProperty AllowHideProperty = RadProperty.Register("AllowHide", typeof(bool),
 			typeof(GridViewColumn), new RadElementPropertyMetadata(true));
@@ -1345,8 +1345,8 @@ namespace Telerik.WinControls.UI
 				return false;
 			}
 
-			// This assumes an owner; CanGroup only checks the template flags when one is set.
-			if (this.IsVisible && this.CanGroup && this.ownerTemplate.AllowDragToGroup && !this.IsGrouped)
+			// A column without an owner cannot be dragged; CanGroup only checks the template flags when one is set.
+			if (this.ownerTemplate != null && this.IsVisible && this.CanGroup && this.ownerTemplate.AllowDragToGroup && !this.IsGrouped)
 			{
 				return this.ownerTemplate.EnableGrouping;
 			}
@@ -1701,9 +1701,9 @@ namespace Telerik.WinControls.UI
 			{
 				int maxWidth = (int)e.NewValue;
 
-				// A MaxWidth of 0 means no limit elsewhere, yet here setting it below the width
-				// shrinks the column toward it; the width range check may still cancel that.
-				if (this.Width > maxWidth)
+				// A MaxWidth of 0 means no limit; a positive MaxWidth below the width shrinks the
+				// column toward it; the width range check may still cancel that.
+				if (maxWidth > 0 && this.Width > maxWidth)
 				{
 					this.Width = maxWidth;
 				}
