@@ -32,6 +32,7 @@ namespace Telerik.WinControls.UI
         protected override void DisposeManagedResources()
         {
             this.MouseLeave -= new EventHandler(this.RadCalculatorButton_MouseLeave);
+            base.DisposeManagedResources();
         }
 
         #region Event Handling
