@@ -434,7 +434,7 @@ namespace SetupUI.Views
                 return dbStatus;
             }).ContinueWith(t =>
             {
-                if (t.Result)
+                if (t.Exception == null && t.Result)
                 {
                     if (mainWindow?.PanelCloseCommand.CanExecute(null) == true)
                         mainWindow?.PanelCloseCommand.Execute(null);
