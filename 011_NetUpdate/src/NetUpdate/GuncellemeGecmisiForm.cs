@@ -29,7 +29,15 @@ namespace NetUpdate
         private async void GuncellemeGecmisiForm_Load(object sender, EventArgs e)
         {
             // The request is awaited, so the form is already shown before the grid fills.
-            _updateHistoryList = await GetUpdateHistories();
+            try
+            {
+                _updateHistoryList = await GetUpdateHistories();
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                return;
+            }
             _updateHistoryGridDT = Utils.ToDataTable(_updateHistoryList);
 
             updateHistoryGridView.DataSource = _updateHistoryGridDT;
@@ -146,6 +154,10 @@ namespace NetUpdate
         {
             // This handler runs for every cell on every repaint, so the row object is read before
             // the column check.
+            if (e.RowIndex < 0)
+            {
+                return;
+            }
             var rowData = updateHistoryGridView.Rows[e.RowIndex].Cells["_data"].Value;
             if (rowData != null)
             {
