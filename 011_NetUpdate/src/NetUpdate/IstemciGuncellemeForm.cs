@@ -307,8 +307,8 @@ namespace NetUpdate
                 return;
 
             // The timer is stopped during the push so polls do not run against lists while they
-            // are being changed. After a failure it stays stopped, so polling ends until the next
-            // successful push.
+            // are being changed. It is started again once the push ends, whether or not it
+            // succeeded.
             checkClientsStatusTimer.Stop();
 
             try
@@ -320,7 +320,7 @@ namespace NetUpdate
             catch (Exception ex)
             {
                 MessageBox.Show(ex.Message);
-                checkClientsStatusTimer.Stop();
+                checkClientsStatusTimer.Start();
             }
         }
 
@@ -464,8 +464,7 @@ namespace NetUpdate
         }
 
         /// <summary>
-        /// Async void: the rethrown exception cannot reach a caller and is raised on the UI context
-        /// instead.
+        /// Async void: a failure cannot reach a caller, so it is shown to the user here.
         /// </summary>
         private async void PostHaricTut(Client selectedClient, bool HaricValue)
         {
@@ -491,7 +490,7 @@ namespace NetUpdate
             }
             catch (Exception ex)
             {
-                throw ex;
+                MessageBox.Show(ex.Message);
             }
 
         }
@@ -914,7 +913,7 @@ namespace NetUpdate
                     }
 
                     // Clients are marked as updating before the send request. If the send fails
-                    // they stay in the list, so a later press skips them.
+                    // they are taken out of the list again, so a later press retries them.
                     _updatingClients.AddRange(selectedAndNotInUpdatingList);
 
                     // The service receives only each client's key and IP.
@@ -960,9 +959,11 @@ namespace NetUpdate
                             }
                         }
                     }
-                    catch (HttpRequestException ex)
+                    catch (Exception)
                     {
-                        throw ex;
+                        _updatingClients.RemoveAll(c => selectedAndNotInUpdatingList.Any(s => s.INCKEYNO == c.INCKEYNO));
+                        RefreshUpdatingStatus();
+                        throw;
                     }
                 }
             }
