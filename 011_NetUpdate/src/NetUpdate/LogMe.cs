@@ -53,7 +53,7 @@ namespace NetUpdate
             fileTarget.Layout = "${longdate} ${level} ${message}  ${exception}";
             config.AddTarget(fileTarget);
             EventLogTarget logEventTarget = new EventLogTarget();
-            logEventTarget.Source = "";
+            logEventTarget.Source = "NetUpdate";
             logEventTarget.Log = "NetUpdate";
             logEventTarget.Name = "eventlog";
             logEventTarget.Layout = "${message}${newline}${exception:format=ToString}";
