@@ -170,8 +170,8 @@ namespace NetUpdate
                 ":dele" + Environment.NewLine +
                 "del /F /Q \"" + Application.ExecutablePath + "\"" + Environment.NewLine +
                 "if Exist \"" + Application.ExecutablePath + "\" GOTO dele" + Environment.NewLine +
-                "copy " + Source + " " + Target + Environment.NewLine +
-                Application.ExecutablePath + " " + LoginInfo + Environment.NewLine +
+                "copy \"" + Source + "\" \"" + Target + "\"" + Environment.NewLine +
+                "\"" + Application.ExecutablePath + "\" " + LoginInfo + Environment.NewLine +
                 "del %0";
 
             // Out bat file
