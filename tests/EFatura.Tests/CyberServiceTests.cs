@@ -64,6 +64,8 @@ namespace EFatura.Tests
         {
             string received = Guid.NewGuid().ToString(), sent = Guid.NewGuid().ToString();
             _inbox.Enqueue(Document(received, "INVOICE", RepositoryTests.NewInvoice()));
+            // A document that cannot be filed is not acknowledged, so the service keeps it.
+            _inbox.Enqueue(new documentType { binaryData = new byte[] { 1, 2, 3 }, fileName = "BAD.zip" });
             _responses[sent] = Document(Guid.NewGuid().ToString(), "APPLICATIONRESPONSE", EnvelopeTests.Response("1300", sent));
             string code = null, description = null;
 

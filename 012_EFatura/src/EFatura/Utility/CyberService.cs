@@ -204,7 +204,7 @@ namespace EFatura.Utility
                 // exception message.
                 responseCode = "-1";
                 var faultException = ex.CreateMessageFault();
-                responseDesc = faultException.HasDetail ? ex.CreateMessageFault().GetDetail<FaultException>().Reason.ToString() : ex.Message;
+                responseDesc = faultException.HasDetail ? ex.Reason.ToString() : ex.Message;
             }
             catch (Exception ex)
             {
@@ -258,6 +258,7 @@ namespace EFatura.Utility
             {
 
                 EFaturaRepository.InsertLog(string.Format("Exception on LogoService.ProcessDocument:{0}", ex), LogEDocType.ldtEInvoice);
+                throw;
             }
         }
 
@@ -339,7 +340,8 @@ namespace EFatura.Utility
             }
 
             // Loops until the service reports no more documents. Each one is filed and then
-            // acknowledged, and a failure on one is logged so the loop goes on to the next.
+            // acknowledged. A failure is logged and ends the loop, leaving the document
+            // unacknowledged for a later run.
             while (fClient.receiveDocument(_sessionId, out documentType))
             {
 
@@ -351,9 +353,8 @@ namespace EFatura.Utility
                     ProcessDocument(documentType, _signatureSettings.INTEGRATOR_BRANCH != null ? (short)_signatureSettings.INTEGRATOR_BRANCH : envelope.SUBE_KODU, _signatureSettings.INTEGRATOR_OLDDATA);
 
 
-                    // Acknowledgement comes only after filing. ProcessDocument logs its own errors
-                    // instead of throwing, so the document is acknowledged even when filing
-                    // failed.
+                    // Acknowledgement comes only after filing. ProcessDocument logs and rethrows
+                    // its errors, so a document that failed to file is not acknowledged.
                     ReceiveDone(documentType.fileName);
                     EFaturaRepository.InsertLog(string.Format("Receive Done Send:{0}", documentType.fileName), LogEDocType.ldtEInvoice);
 
@@ -361,6 +362,7 @@ namespace EFatura.Utility
                 catch (Exception ex)
                 {
                     EFaturaRepository.InsertLog(string.Format("Exception on Receive First:{0}", ex), LogEDocType.ldtEInvoice);
+                    break;
                 }
             }
         }
