@@ -174,8 +174,11 @@ namespace fenmeLia.Process
                 // series and number.
                 formTypeNo = 11;
                 var dekoTraDetail = GetDekoTra(accountSummaryItem.ErpFicheNoNew).FirstOrDefault();
-                parameterList.Add(dekoTraDetail.SeriNo);
-                parameterList.Add(dekoTraDetail.DekontNo.ToString());
+                if (dekoTraDetail != null)
+                {
+                    parameterList.Add(dekoTraDetail.SeriNo);
+                    parameterList.Add(dekoTraDetail.DekontNo.ToString());
+                }
             }
             else if (accountSummaryItem.VoucherType == 4)
             {
@@ -464,7 +467,7 @@ namespace fenmeLia.Process
                                 ProjectCode = reader["PROJE_KODU"].ToString(),
                                 MuhRefCode = reader["REFKOD"].ToString(),
                                 SeriNo = reader["CEKSERI"].ToString(),
-                                DovTutar = Convert.ToDouble(reader["DOVTUT"]) == 0 ? Convert.ToDouble(reader["TUTAR"]) : Convert.ToDouble(reader["DOVTUT"]),
+                                DovTutar = reader["DOVTUT"] == DBNull.Value || Convert.ToDouble(reader["DOVTUT"]) == 0 ? Convert.ToDouble(reader["TUTAR"]) : Convert.ToDouble(reader["DOVTUT"]),
                                 Currency = "TL",
                                 DovCinsi = Enum.GetName(typeof(LogoApp.Enums.CurrencyType), (LogoApp.Enums.CurrencyType)GetCurrencyNumberFromDorlevelNumber(Convert.ToInt32(reader["DOVTIP"])))
                             });
