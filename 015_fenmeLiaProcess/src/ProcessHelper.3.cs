@@ -123,9 +123,11 @@ namespace fenmeLia.Process
 
             finally
             {
-                // Only the recordset and company objects are released in this method.
+                // The recordset, company and kernel objects are released, and the library is freed.
                 if (rs != null) Marshal.ReleaseComObject(rs);
                 if (sirket != null) Marshal.ReleaseComObject(sirket);
+                if (kernel != null) kernel.FreeDorlevelLibrary();
+                if (kernel != null) Marshal.ReleaseComObject(kernel);
             }
 
         }
@@ -188,7 +190,7 @@ namespace fenmeLia.Process
                 foreach (DorlevelAccountSummaryData accountSummaryItem in accountSummaryItems)
                 {
                     // Every branch below overwrites AccTotalExp, so GenExp never reaches the
-                    // lines. A null Description reaches the Length check and throws.
+                    // lines. A null Description becomes an empty explanation.
                     string AccTotalExp = GenExp;
                     if (!string.IsNullOrEmpty(accountSummaryItem.GeneralExplanation))
                     {
@@ -196,7 +198,7 @@ namespace fenmeLia.Process
                     }
                     else
                     {
-                        AccTotalExp = accountSummaryItem.Description;
+                        AccTotalExp = accountSummaryItem.Description ?? string.Empty;
                     }
 
                     string exp2 = "";
