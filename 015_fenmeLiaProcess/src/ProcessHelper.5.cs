@@ -222,9 +222,9 @@ namespace fenmeLia.Process
         {
             Log.Write("Method çağrıldı.", LogStatus.Info);
 
-            // The filter can match both the branch -1 row and the firm's branch row, and the query
-            // has no ORDER BY, so TOP 1 does not fix which of them is read.
-            var sqlCommand = $"SELECT TOP 1 YEDEK11 FROM TBLPARAM WHERE SUBE_KODU=-1 OR SUBE_KODU={AppSettings.FirmInfo.Branch}";
+            // The filter can match both the branch -1 row and the firm's branch row; the ORDER BY
+            // makes TOP 1 read the firm's branch row when it exists.
+            var sqlCommand = $"SELECT TOP 1 YEDEK11 FROM TBLPARAM WHERE SUBE_KODU=-1 OR SUBE_KODU={AppSettings.FirmInfo.Branch} ORDER BY CASE WHEN SUBE_KODU=-1 THEN 1 ELSE 0 END";
             var yedek11 = string.Empty;
             using (var connection = new SqlConnection(AppSettings.DbInfo.Connection))
             {
@@ -280,7 +280,7 @@ namespace fenmeLia.Process
         {
             Log.Write("Method çağrıldı.", LogStatus.Info);
 
-            var sqlCommand = $"SELECT TOP 1 PLASIYER_VAR FROM TBLPARAM WHERE SUBE_KODU=-1 OR SUBE_KODU={AppSettings.FirmInfo.Branch}";
+            var sqlCommand = $"SELECT TOP 1 PLASIYER_VAR FROM TBLPARAM WHERE SUBE_KODU=-1 OR SUBE_KODU={AppSettings.FirmInfo.Branch} ORDER BY CASE WHEN SUBE_KODU=-1 THEN 1 ELSE 0 END";
             var plasiyerVar = string.Empty;
             using (var connection = new SqlConnection(AppSettings.DbInfo.Connection))
             {
