@@ -297,10 +297,11 @@ namespace fenmeLia.Process
                 }
 
                 // A total below 2 means both sides of the transfer were not found by amount. A
-                // second pass then matches on the dekont number instead of the amount. Its counts
-                // are added to the first pass, so the result can exceed 2.
+                // second pass then matches on the dekont number instead of the amount. The larger
+                // of the two pass totals is kept.
                 if (count < 2 && !string.IsNullOrEmpty(dekontNo))
                 {
+                    int dekontCount = 0;
                     foreach (var item in transferListQuery)
                     {
                         using (var connection = new SqlConnection(AppSettings.DbInfo.Connection))
@@ -318,10 +319,11 @@ namespace fenmeLia.Process
                                 command.Parameters.AddWithValue("voucherType", voucherType);
 
                                 int countResult = (int)command.ExecuteScalar();
-                                count += countResult;
+                                dekontCount += countResult;
                             }
                         }
                     }
+                    count = Math.Max(count, dekontCount);
                 }
             }
             catch (Exception ex)
@@ -513,11 +515,11 @@ namespace fenmeLia.Process
 
                         fisAnaDetay.DovizTipi = currencyValueDorlevel;
                         // CurrencyRate must have a value for foreign currency lines. For example,
-                        // Amount 100 at rate 30.5 gives DovizTut 100 and Tutar 3050. The sign of
-                        // Amount is kept here.
+                        // Amount 100 at rate 30.5 gives DovizTut 100 and Tutar 3050. The absolute
+                        // value of Amount is booked, because direction comes from BorcAlacak.
                         var curVal = itemFiche.CurrencyRate.Value;
-                        fisAnaDetay.DovizTut = itemFiche.Amount;
-                        fisAnaDetay.Tutar = itemFiche.Amount * curVal;
+                        fisAnaDetay.DovizTut = Math.Abs(itemFiche.Amount);
+                        fisAnaDetay.Tutar = Math.Abs(itemFiche.Amount) * curVal;
                         fisAnaDetay.Dovizli = true;
                     }
                     else
@@ -545,8 +547,8 @@ namespace fenmeLia.Process
 
                         fisAnaDetay.DovizTipi = currencyValueDorlevel;
                         var curVal = itemFiche.CurrencyRate.Value;
-                        fisAnaDetay.DovizTut = itemFiche.Amount;
-                        fisAnaDetay.Tutar = itemFiche.Amount * curVal;
+                        fisAnaDetay.DovizTut = Math.Abs(itemFiche.Amount);
+                        fisAnaDetay.Tutar = Math.Abs(itemFiche.Amount) * curVal;
                         fisAnaDetay.Dovizli = true;
                     }
                     else
