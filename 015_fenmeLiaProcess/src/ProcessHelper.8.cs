@@ -115,6 +115,9 @@ namespace fenmeLia.Process
                 // This holds the rate of the last foreign line written. Each foreign line sets it
                 // again before use, so TL lines never read it.
                 double currencyValue = 1;
+                // First transaction id of each bank-side (C_M = 'B') line, in the order the lines
+                // are added.
+                List<string> bankLineIds = new List<string>();
 
                 //Banka İşlemleri
                 var bnkHesAcc = bankPosTransactions.Where(w => w.grossAmount.ToDouble() != 0).GroupBy(g => new { g.merchantNumber, g.currency }).Select(s => new { s.Key.merchantNumber, Datas = s.ToList() }).ToList();
@@ -132,6 +135,7 @@ namespace fenmeLia.Process
                         dekont = dekomas.KalemEkle(model.transmissionType == 2 ? NetOpenX50.TDekontTip.dekKrediKarti : NetOpenX50.TDekontTip.dekCari);
                         dekont.Kod = model.transmissionType == 2 ? model.erpBankCodeForPos : model.erpCustomerCode;
                         dekont.C_M = model.transmissionType == 2 ? "B" : "C";
+                        if (model.transmissionType == 2) bankLineIds.Add(Convert.ToString(model.posTransactionId));
                         // A positive net is written as A and a negative one as B, with the amount
                         // itself made positive. The bank collection lines below use the opposite
                         // side for the same sign.
@@ -188,6 +192,7 @@ namespace fenmeLia.Process
                     dekont = dekomas.KalemEkle(NetOpenX50.TDekontTip.dekBanka);
                     dekont.Kod = model.erpBankCode;
                     dekont.C_M = "B";
+                    bankLineIds.Add(Convert.ToString(model.posTransactionId));
                     dekont.B_A = amount > 0 ? "B" : "A";
                     dekont.ValorGun = 0;
                     dekont.ValorTrh = model.historyOfValor.Date;
@@ -286,13 +291,13 @@ namespace fenmeLia.Process
                 }
 
                 var i = 0;
-                // Rows are paired with transactions by position. The i-th returned key gets the
-                // i-th transaction id, and keys past the batch length get an empty value because
-                // the id is null.
+                // Rows are paired with bank-side lines by position. The i-th returned key gets the
+                // first transaction id of the i-th bank-side line, and keys past the line count
+                // get an empty value because the id is null.
                 foreach (var item in fiches)
                 {
                     string commandText1 = string.Empty;
-                    commandText1 = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(bankPosTransactions.Skip(i).FirstOrDefault()?.posTransactionId) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(item) + "'";
+                    commandText1 = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(bankLineIds.Skip(i).FirstOrDefault()) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(item) + "'";
                     netRs.Calistir(commandText1);
                     i++;
                 }

@@ -117,7 +117,7 @@ namespace fenmeLia.Process.Tests
             var lines = Rows("TBLDEKOTRA");
             Assert.Equal(new[] { "B|KKB01|A|1500.5", "B|BNK01|B|980", "B|BNK01|B|490", "M|653.01|B|30.5" }, lines.Select(l => $"{l["C_M"]}|{l["KOD"]}|{l["B_A"]}|{Text(l["TUTAR"])}"));
             Assert.Equal(Day.Date, (DateTime)lines[0]["VALORTRH"]);
-            Assert.Equal(new[] { "T1", "T2", "" }, Rows("TBLBNKHESTRA").Select(r => (string)r["YEDEK15"]));
+            Assert.Equal(new[] { "T1", "T1", "T2" }, Rows("TBLBNKHESTRA").Select(r => (string)r["YEDEK15"]));
         }
 
         [Fact]
