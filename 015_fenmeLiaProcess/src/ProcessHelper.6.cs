@@ -474,8 +474,8 @@ namespace fenmeLia.Process
 
                         while (reader.Read())
                         {
-                            // A NULL in VADETRH, TUTAR, DOVTUT or DOVTIP throws, loading stops
-                            // there and the rows already added remain. A zero foreign amount falls
+                            // A NULL in VADETRH, TUTAR or DOVTIP throws, loading stops there and
+                            // the rows already added remain. A NULL or zero foreign amount falls
                             // back to the local amount: DOVTUT 0 with TUTAR 1500 gives DovTutar
                             // 1500. Enum.GetName returns null when the converted number is not a
                             // defined CurrencyType member.
@@ -488,7 +488,7 @@ namespace fenmeLia.Process
                                 ProjectCode = reader["PROJE_KODU"].ToString(),
                                 MuhRefCode = reader["REFKOD"].ToString(),
                                 SeriNo = reader["CEKSERI"].ToString(),
-                                DovTutar = Convert.ToDouble(reader["DOVTUT"]) == 0 ? Convert.ToDouble(reader["TUTAR"]) : Convert.ToDouble(reader["DOVTUT"]),
+                                DovTutar = reader["DOVTUT"] == DBNull.Value || Convert.ToDouble(reader["DOVTUT"]) == 0 ? Convert.ToDouble(reader["TUTAR"]) : Convert.ToDouble(reader["DOVTUT"]),
                                 Currency = "TL",
                                 DovCinsi = Enum.GetName(typeof(fenmeLia.LogoApp.Enums.CurrencyType), (fenmeLia.LogoApp.Enums.CurrencyType)GetCurrencyNumberFromDorlevelNumber(Convert.ToInt32(reader["DOVTIP"]))),
                                 ScYeri = reader["SC_YERI"].ToString(),
