@@ -222,6 +222,8 @@ namespace EFaturaSettings
             var sb = new StringBuilder();
             if (string.IsNullOrEmpty(txtPassword.Text)) sb.Append(Resources.PasswordMustBeProvided).Append(Environment.NewLine);
             if (string.IsNullOrEmpty(txtLibrary.Text)) sb.Append(Resources.ProviderDllShouldBeSelected).Append(Environment.NewLine);
+            short branch;
+            if (pgvIntegrator.Enabled && !string.IsNullOrEmpty(txtIntegratorBranch.Text) && !short.TryParse(txtIntegratorBranch.Text, out branch)) sb.Append(Resources.BranchNumberIsInvalid).Append(Environment.NewLine);
             if (sb.Length > 0)
             {
                 Telerik.WinControls.RadMessageBox.Show(sb.ToString(), Resources.TitleError, MessageBoxButtons.OK, Telerik.WinControls.RadMessageIcon.Error);
