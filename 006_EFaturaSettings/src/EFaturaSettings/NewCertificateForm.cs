@@ -441,7 +441,7 @@ namespace EFaturaSettings
                 {
                     EImzaRepository repo = new EImzaRepository();
 
-                    // EMANTAR-2081:Aynı isme sahip birden fazla bilgisayarın kurulu olduğu sunucular için bilgisayarın isminden dolayı hata alınıyor.
+                    // Aynı isme sahip birden fazla bilgisayarın kurulu olduğu sunucular için bilgisayarın isminden dolayı hata alınıyor.
                     _eImzaReg.COMPUTERNAME = string.IsNullOrEmpty(txtComputerName.Text) ? Environment.MachineName : txtComputerName.Text;
                     _eImzaReg.SIRKET = sirket.SIRKET;
                     _eImzaReg.ISLETME_KODU = isletme.ISLETME_KODU;
