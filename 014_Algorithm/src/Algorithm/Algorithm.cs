@@ -131,9 +131,8 @@ namespace Algorithm
                     BaseUtility.PlanMaintenanceOfOutOfLifetimeOfProdResource = BaseUtility.GetOptionValueAsString(ScheduleOptionList, "OmruBitenKaynaginBakimPlaniYapilsin", "E") == "E";
                     BaseUtility.SetuptimeControl = BaseUtility.GetOptionValueAsString(ScheduleOptionList, "HazirlikSuresi", "H") == "E";
                     BaseUtility.ProdResourcePolicy = BaseUtility.ParseEnum<EProdResourcePolicy>(BaseUtility.GetOptionValueAsString(ScheduleOptionList, "Kaynaklar", "H"));
-                    // Resource control is on for every policy whose underlying value is non-zero.
-                    // The zero-valued member disables it.
-                    BaseUtility.ProdResourceControl = (uint)BaseUtility.ProdResourcePolicy != 0;
+                    // Resource control is on for every policy but H, which disables it.
+                    BaseUtility.ProdResourceControl = BaseUtility.ProdResourcePolicy != EProdResourcePolicy.H;
                     BaseUtility.LotValuePolicy = BaseUtility.ParseEnum<ELotValuePolicy>(BaseUtility.GetOptionValueAsString(ScheduleOptionList, "GecisMiktariPolitikasi", ELotValuePolicy.lvDisable.ToString()));
                     BaseUtility.JobSplittingPolicy = BaseUtility.ParseEnum<EJobSplittingPolicy>(BaseUtility.GetOptionValueAsString(ScheduleOptionList, "IsBolmePolitikasi", EJobSplittingPolicy.jsDisable.ToString()));
                     BaseUtility.InventoryOnhandControl = BaseUtility.GetOptionValueAsString(ScheduleOptionList, "StokBakiyeleriDikkateAlinsin", "E") == "E";
@@ -205,11 +204,11 @@ namespace Algorithm
                 BaseUtility.isPreRequirementDoneControl(MachineList, true);
                 while (Utils.ContainsUnScheduledJob(JobList))
                 {
-                    List<BaseOperationProdResourceMachineInfo> RemainingLifetimeNotEnoughScheduleList = new List<BaseOperationProdResourceMachineInfo>();
+                    List<BaseOperationProdResourceMachineInfo> candidateOperationProdResourceMachineInfoList = new List<BaseOperationProdResourceMachineInfo>();
                     bool isSchedulingWasDoneAtTheLoop = false;
                     // A null result means no machine is available. Nothing is scheduled and the
                     // loop ends.
-                    Machine firstAvailableMachine = (Machine)utility.FindFirstAvailableMachine(MachineList, PassiveMachineAndNewAvailabledatetimeDic,ref RemainingLifetimeNotEnoughScheduleList);
+                    Machine firstAvailableMachine = (Machine)utility.FindFirstAvailableMachine(MachineList, PassiveMachineAndNewAvailabledatetimeDic,ref candidateOperationProdResourceMachineInfoList);
                     if (firstAvailableMachine != null)
                     {
                         // Fixed operations count as due once their fixed start is at or before the
@@ -227,12 +226,12 @@ namespace Algorithm
                             // argument supplies the non-fixed candidates for the free choice. It
                             // is split again below into those whose resources last long enough and
                             // those that do not.
-                            List<BaseOperationProdResourceMachineInfo> operationProdResourceMachineInfoList = RemainingLifetimeNotEnoughScheduleList.Where(x => !x.OperationItem.isFixed).ToList();
+                            List<BaseOperationProdResourceMachineInfo> operationProdResourceMachineInfoList = candidateOperationProdResourceMachineInfoList.Where(x => !x.OperationItem.isFixed).ToList();
                             OperationProdResourceMachineInfo selectedOperationProdResourceMachineInfo = null;
-                            List<BaseOperationProdResourceMachineInfo> operationProdResourceMachineInfoListDurumKontrolluz = new List<BaseOperationProdResourceMachineInfo>();
+                            List<BaseOperationProdResourceMachineInfo> remainingLifetimeNotEnoughScheduleList = new List<BaseOperationProdResourceMachineInfo>();
                             // The second list is filled by the callee. It stays empty when
                             // resource control is off.
-                            operationProdResourceMachineInfoList = SelectJustProdResourcesRemainingLifetimeEnoughToSchedule(operationProdResourceMachineInfoList, operationProdResourceMachineInfoListDurumKontrolluz);
+                            operationProdResourceMachineInfoList = SelectJustProdResourcesRemainingLifetimeEnoughToSchedule(operationProdResourceMachineInfoList, remainingLifetimeNotEnoughScheduleList);
                             if (operationProdResourceMachineInfoList.Count > 0)
                             {
                                 switch (BaseUtility.JobSplittingPolicy)
@@ -294,7 +293,7 @@ namespace Algorithm
                                 // operations that need it. Either way the next pass sees different
                                 // data, so the pass counts as progress. If this list is empty, the
                                 // flag stays false and the loop ends.
-                                foreach (var selectedOprmi in operationProdResourceMachineInfoListDurumKontrolluz)
+                                foreach (var selectedOprmi in remainingLifetimeNotEnoughScheduleList)
                                 {
                                     foreach (var prodResourceItem in selectedOprmi.ProdResourceItems)
                                     {

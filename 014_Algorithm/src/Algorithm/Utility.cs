@@ -49,20 +49,20 @@ namespace Algorithm
                 {
                     foreach (BaseOperationProdResourceMachineInfo item in OperationProdResourceMachineInfoList)
                     {
-                        AvailableTimeClass class2 = item.IntersectAvailableTimeOfMachineAndProdResources(item.MinStartTime, TScheduleInfoType.sitSetupTime);
-                        if (class2 != null)
+                        AvailableTimeClass setupWindow = item.IntersectAvailableTimeOfMachineAndProdResources(item.MinStartTime, TScheduleInfoType.sitSetupTime);
+                        if (setupWindow != null)
                         {
-                            item.MinStartTimeForMachineAvailablity.UpdateValue(class2.StartTime, false);
+                            item.MinStartTimeForMachineAvailablity.UpdateValue(setupWindow.StartTime, false);
                             // Attached and detached setup are summed, for example 600000 + 300000
                             // gives 900000 ms. A detached value of zero or less leaves the
                             // attached value as it is.
-                            double num = item.CalculateSetupTimeAsMilliSeconds(false, TSetupTimeType.sttAttached, item.MinStartTime);
-                            double num2 = item.CalculateSetupTimeAsMilliSeconds(false, TSetupTimeType.sttDetached, item.MinStartTime);
-                            if (num2 > 0.0)
+                            double setupTimeAsMilliSeconds = item.CalculateSetupTimeAsMilliSeconds(false, TSetupTimeType.sttAttached, item.MinStartTime);
+                            double detachedSetupTimeAsMilliSeconds = item.CalculateSetupTimeAsMilliSeconds(false, TSetupTimeType.sttDetached, item.MinStartTime);
+                            if (detachedSetupTimeAsMilliSeconds > 0.0)
                             {
-                                num += num2;
+                                setupTimeAsMilliSeconds += detachedSetupTimeAsMilliSeconds;
                             }
-                            item.SetupTimeAsMilliSecond = num;
+                            item.SetupTimeAsMilliSecond = setupTimeAsMilliSeconds;
                             continue;
                         }
                         // This throw sits inside the loop, so the first item with no common window
@@ -175,7 +175,7 @@ namespace Algorithm
         /// </summary>
         public bool prepareOrderSelectAndScheduleOperationProdResourceMachineInfo(Dictionary<string, Job> JobList, List<BaseMachine> MachineList, Dictionary<BaseMachine, DateTime> PassiveMachineAndNewAvailabledatetimeDic, BaseMachine firstAvailableMachine, List<BaseOperationProdResourceMachineInfo> OperationProdResourceMachineInfoList, bool isFixedJobScheduling, Hashtable preqProdOrderHt, Hashtable itemProdOrderHt, Dictionary<string, List<BaseMachine>> InlineMachineDic, BaseOperationProdResourceMachineInfo selectedOprmi = null)
         {
-            bool flag;
+            bool isSchedulingDone;
             try
             {
                 OperationProdResourceMachineInfo item = null;
@@ -221,18 +221,18 @@ namespace Algorithm
                     // method with selectedOprmi set, so the chain goes on until no matching
                     // candidate or next operation is found.
                     ScheduleFlowShopWorkCenterMachines(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, firstAvailableMachine, OperationProdResourceMachineInfoList, isFixedJobScheduling, preqProdOrderHt, itemProdOrderHt, item, selectedOprmi, InlineMachineDic);
-                    flag = true;
+                    isSchedulingDone = true;
                 }
                 else
                 {
-                    flag = false;
+                    isSchedulingDone = false;
                 }
             }
             catch (Exception e)
             {
                 throw new BaseAlgorithmException("En uygun makine olarak seçilen " + firstAvailableMachine.SampleMachine.MachineInfo.Code + " makinesi üzerinde yapılabilecek işlerin sıralanıp, bir işin seçilip, çizelgelenmesi ve gerekli güncelleme işlemlerinin yapılması sırasında hata", "prepareOrderSelectAndScheduleOperationProdResourceMachineInfo", e);
             }
-            return flag;
+            return isSchedulingDone;
         }
 
         private void ScheduleFlowShopWorkCenterMachines(Dictionary<string, Job> JobList, List<BaseMachine> MachineList, Dictionary<BaseMachine, DateTime> PassiveMachineAndNewAvailabledatetimeDic, BaseMachine firstAvailableMachine, List<BaseOperationProdResourceMachineInfo> OperationProdResourceMachineInfoList, bool isFixedJobScheduling, Hashtable preqProdOrderHt, Hashtable itemProdOrderHt, OperationProdResourceMachineInfo OperationProdResourceMachineInfoItem, BaseOperationProdResourceMachineInfo selectedOprmi, Dictionary<string, List<BaseMachine>> InlineMachineDic)
@@ -247,25 +247,25 @@ namespace Algorithm
                 {
                     // Taken before the loop, so later reassignment of
                     // OperationProdResourceMachineInfoItem does not change the filter below.
-                    string ScheduledPONumner = OperationProdResourceMachineInfoItem.Job.ProductionOrder.Number;
+                    string scheduledPONumber = OperationProdResourceMachineInfoItem.Job.ProductionOrder.Number;
                     // When this was the job's last operation, related production orders on the
                     // other inline machines are scheduled. Otherwise the job's next operation is.
                     if (OperationProdResourceMachineInfoItem.isLastOprOnJobOperationList)
                     {
-                        List<BaseMachine> list7 = null;
+                        List<BaseMachine> inlineMachines = null;
                         if (workCenter.FlowShopStartMachineCode > 0)
                         {
                             // The inline list is keyed by the start machine code when that code is
                             // positive, and by "I##" plus the work center code when it is not. A
                             // missing key throws KeyNotFoundException, which is reported through
                             // the catch below.
-                            list7 = InlineMachineDic[workCenter.FlowShopStartMachineCode.ToString()];
+                            inlineMachines = InlineMachineDic[workCenter.FlowShopStartMachineCode.ToString()];
                         }
                         else
                         {
-                            list7 = InlineMachineDic["I##" + workCenter.Code];
+                            inlineMachines = InlineMachineDic["I##" + workCenter.Code];
                         }
-                        foreach (BaseMachine machine in list7)
+                        foreach (BaseMachine machine in inlineMachines)
                         {
                             // The machine just scheduled is skipped.
                             if (machine.code != firstAvailableMachine.code)
@@ -274,7 +274,7 @@ namespace Algorithm
                                     // preqProdOrderHt maps an order number to a Hashtable of
                                     // related order numbers. When there is no entry, this machine
                                     // gets no candidates.
-                                    return preqProdOrderHt.ContainsKey(ScheduledPONumner) && ((Hashtable) preqProdOrderHt[ScheduledPONumner]).ContainsKey(x.Job.ProductionOrder.Number);
+                                    return preqProdOrderHt.ContainsKey(scheduledPONumber) && ((Hashtable) preqProdOrderHt[scheduledPONumber]).ContainsKey(x.Job.ProductionOrder.Number);
                                 }).ToList<BaseOperationProdResourceMachineInfo>();
                                 if (source.Count > 0)
                                 {
@@ -302,32 +302,32 @@ namespace Algorithm
                         });
                         if (currentOperation != null)
                         {
-                            int num = OperationProdResourceMachineInfoItem.Job.OperationList.IndexOf(currentOperation);
+                            int currentIndex = OperationProdResourceMachineInfoItem.Job.OperationList.IndexOf(currentOperation);
                             // Nothing follows when the operation is the job's last one or is not
                             // in its list.
-                            if ((num > -1) && ((num + 1) < OperationProdResourceMachineInfoItem.Job.OperationList.Count))
+                            if ((currentIndex > -1) && ((currentIndex + 1) < OperationProdResourceMachineInfoItem.Job.OperationList.Count))
                             {
-                                Operation nextOperation = OperationProdResourceMachineInfoItem.Job.OperationList[num + 1];
-                                List<BaseMachine> list4 = null;
+                                Operation nextOperation = OperationProdResourceMachineInfoItem.Job.OperationList[currentIndex + 1];
+                                List<BaseMachine> inlineMachines = null;
                                 if (workCenter.FlowShopStartMachineCode > 0)
                                 {
-                                    list4 = InlineMachineDic[workCenter.FlowShopStartMachineCode.ToString()];
+                                    inlineMachines = InlineMachineDic[workCenter.FlowShopStartMachineCode.ToString()];
                                 }
                                 else
                                 {
-                                    list4 = InlineMachineDic["I##" + workCenter.Code];
+                                    inlineMachines = InlineMachineDic["I##" + workCenter.Code];
                                 }
-                                foreach (BaseMachine machine2 in list4)
+                                foreach (BaseMachine inlineMachine in inlineMachines)
                                 {
                                     // Unlike the last-operation branch, this one also requires the
                                     // machine to be in the same work center.
-                                    if ((machine2.code != firstAvailableMachine.code) && (string.Compare(machine2.SampleMachine.WorkCenterCode, workCenter.Code) == 0))
+                                    if ((inlineMachine.code != firstAvailableMachine.code) && (string.Compare(inlineMachine.SampleMachine.WorkCenterCode, workCenter.Code) == 0))
                                     {
-                                        List<BaseOperationProdResourceMachineInfo> list5 = machine2.OperationProdResourceMachineInfos.Where<BaseOperationProdResourceMachineInfo>(x => x.OperationItem == nextOperation).ToList<BaseOperationProdResourceMachineInfo>();
-                                        if (list5.Count > 0)
+                                        List<BaseOperationProdResourceMachineInfo> nextOperationCandidates = inlineMachine.OperationProdResourceMachineInfos.Where<BaseOperationProdResourceMachineInfo>(x => x.OperationItem == nextOperation).ToList<BaseOperationProdResourceMachineInfo>();
+                                        if (nextOperationCandidates.Count > 0)
                                         {
-                                            OperationProdResourceMachineInfoItem = (OperationProdResourceMachineInfo) list5.First<BaseOperationProdResourceMachineInfo>();
-                                            prepareOrderSelectAndScheduleOperationProdResourceMachineInfo(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, machine2, OperationProdResourceMachineInfoList, isFixedJobScheduling, preqProdOrderHt, itemProdOrderHt, InlineMachineDic, OperationProdResourceMachineInfoItem);
+                                            OperationProdResourceMachineInfoItem = (OperationProdResourceMachineInfo) nextOperationCandidates.First<BaseOperationProdResourceMachineInfo>();
+                                            prepareOrderSelectAndScheduleOperationProdResourceMachineInfo(JobList, MachineList, PassiveMachineAndNewAvailabledatetimeDic, inlineMachine, OperationProdResourceMachineInfoList, isFixedJobScheduling, preqProdOrderHt, itemProdOrderHt, InlineMachineDic, OperationProdResourceMachineInfoItem);
                                         }
                                     }
                                 }
