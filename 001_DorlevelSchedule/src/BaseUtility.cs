@@ -416,8 +416,8 @@ namespace Dorlevel.Schedule
         /// </summary>
         public static void isPreRequirementDoneControl(List<BaseOperationProdResourceMachineInfo> OperationProdResourceMachineInfos, bool controlAgain = false)
         {
-            bool bntmp = false;
-            while (!bntmp)
+            bool completed = false;
+            while (!completed)
             {
                 try
                 {
@@ -441,7 +441,7 @@ namespace Dorlevel.Schedule
                             }
                         }
                     }
-                    bntmp = true;
+                    completed = true;
                 }
                 catch (BaseAlgorithmWarnings e)
                 {
@@ -1148,39 +1148,39 @@ namespace Dorlevel.Schedule
                             }
                             else
                             {
-                                BaseMachine machinePair = MachineList.Where(x => x.code == machine.Code).Select(x => x).FirstOrDefault();
-                                if (machinePair != null)
+                                BaseMachine baseMachine = MachineList.FirstOrDefault(x => x.code == machine.Code);
+                                if (baseMachine != null)
                                 {
                                     List<CandidateUsageClass> candidateJobUsageList = BaseUtility.GetLotValueListUtility(prevOprmi.ScheduleData, prevOprmi.Job.JobItem, prevOprmi.Operation, prevOprmi.Job.Product, false, prevOprmi.Job.ProductionOrder.Number);
                                     if (candidateJobUsageList != null && candidateJobUsageList.Count > 0)
                                     {
                                         DateTime availabilityTimeofPrereq = candidateJobUsageList.First().EndDate;
-                                        if (DateTime.Compare(machinePair.availableTime, availabilityTimeofPrereq) == 1)
+                                        if (DateTime.Compare(baseMachine.availableTime, availabilityTimeofPrereq) == 1)
                                         {
                                             IAvailableTime nextATD = null;
                                             try
                                             {
-                                                nextATD = machinePair.AvailableTimeList.GetNextAvailableTimeAfterTime(availabilityTimeofPrereq);
+                                                nextATD = baseMachine.AvailableTimeList.GetNextAvailableTimeAfterTime(availabilityTimeofPrereq);
                                             }
                                             catch (Exception e)
                                             {
-                                                throw new BaseAlgorithmException(machinePair.SampleMachine.MachineInfo.Code + " makinesi için " + availabilityTimeofPrereq.ToString() + " zamanından sonraki uygun zamanın bulunması işleminde hata", "AfterSchedule", e);
+                                                throw new BaseAlgorithmException(baseMachine.SampleMachine.MachineInfo.Code + " makinesi için " + availabilityTimeofPrereq.ToString() + " zamanından sonraki uygun zamanın bulunması işleminde hata", "AfterSchedule", e);
                                             }
 
                                             if (nextATD != null)
                                             {
-                                                IOperation opr = machinePair.SampleMachine.OperationAfterTime(nextATD.StartTime);
+                                                IOperation opr = baseMachine.SampleMachine.OperationAfterTime(nextATD.StartTime);
                                                 while (opr != null && nextATD != null)
                                                 {
-                                                    IJobScheduleInfo iJobScheduleInfo = Utils.GetLastScheduleInfoOnMachine(opr.ScheduleInfoList, machinePair.code, false);
+                                                    IJobScheduleInfo iJobScheduleInfo = Utils.GetLastScheduleInfoOnMachine(opr.ScheduleInfoList, baseMachine.code, false);
                                                     if (iJobScheduleInfo != null)
                                                     {
-                                                        nextATD = machinePair.AvailableTimeList.GetNextAvailableTimeAfterTime(iJobScheduleInfo.EndDate);
-                                                        opr = machinePair.SampleMachine.OperationAfterTime(nextATD.StartTime);
+                                                        nextATD = baseMachine.AvailableTimeList.GetNextAvailableTimeAfterTime(iJobScheduleInfo.EndDate);
+                                                        opr = baseMachine.SampleMachine.OperationAfterTime(nextATD.StartTime);
                                                     }
                                                     else break;
                                                 }
-                                                if (nextATD != null) machinePair.availableTime = nextATD.StartTime;
+                                                if (nextATD != null) baseMachine.availableTime = nextATD.StartTime;
                                             }
                                         }
                                     }
@@ -1260,9 +1260,8 @@ namespace Dorlevel.Schedule
                         // Orders drawing on the same item codes are re-checked with controlAgain,
                         // even if they were already marked done, because what this operation
                         // consumed can change what is left for them.
-                        foreach (var usedItemTmp in oprmi.OperationItem.UsedItemCodeAndRefCount.Keys)
+                        foreach (string ScheduledItemCode in oprmi.OperationItem.UsedItemCodeAndRefCount.Keys)
                         {
-                            string ScheduledItemCode = usedItemTmp;
                             foreach (BaseMachine mac in MachineList)
                             {
                                 List<BaseOperationProdResourceMachineInfo> oprmis;
@@ -1330,15 +1329,15 @@ namespace Dorlevel.Schedule
         public static void RemoveOutOfLifetimeOprmis(string pProdResourceCode, List<BaseMachine> MachineList)
         {
             ProdResource prod = (ProdResource)Utils.prodResourceOprmiListHash[pProdResourceCode];
-            List<BaseOperationProdResourceMachineInfo> emptyTimeOprmis = prod.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled).ToList();
-            foreach (BaseOperationProdResourceMachineInfo oprmiTmp in emptyTimeOprmis)
+            List<BaseOperationProdResourceMachineInfo> outOfLifetimeOprmis = prod.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled).ToList();
+            foreach (BaseOperationProdResourceMachineInfo oprmiTmp in outOfLifetimeOprmis)
             {
                 prod.OperationProdResourceMachineInfos.Remove(oprmiTmp);
             }
             foreach (BaseMachine machine in MachineList)
             {
-                List<BaseOperationProdResourceMachineInfo> macEmptyTimeOprmis = machine.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled).ToList();
-                foreach (BaseOperationProdResourceMachineInfo oprmiTmp in macEmptyTimeOprmis)
+                List<BaseOperationProdResourceMachineInfo> macOutOfLifetimeOprmis = machine.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled).ToList();
+                foreach (BaseOperationProdResourceMachineInfo oprmiTmp in macOutOfLifetimeOprmis)
                 {
                     string prodResName = oprmiTmp.ProdResourceItems.FirstOrDefault(prx => prx.ProdResourceCode == pProdResourceCode).ProdResource.ProductionResourceInfo.Name;
                     machine.OperationProdResourceMachineInfos.Remove(oprmiTmp);
@@ -1357,8 +1356,8 @@ namespace Dorlevel.Schedule
         public static void CheckProductionResourceExpirationDate(string pProdResourceCode, List<BaseMachine> MachineList)
         {
             ProdResource prod = (ProdResource)Utils.prodResourceOprmiListHash[pProdResourceCode];
-            List<BaseOperationProdResourceMachineInfo> emptyTimeOprmis = prod.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled && x.MinStartTimeForProdResourcesAvailablity.value > prod.ProductionResourceInfo.ExpirationDate).ToList();
-            foreach (BaseOperationProdResourceMachineInfo oprmiTmp in emptyTimeOprmis)
+            List<BaseOperationProdResourceMachineInfo> expiredOprmis = prod.OperationProdResourceMachineInfos.Where(x => x.ProdResourceItems.Exists(prx => prx.ProdResourceCode == pProdResourceCode) && !x.Operation.IsScheduled && x.MinStartTimeForProdResourcesAvailablity.value > prod.ProductionResourceInfo.ExpirationDate).ToList();
+            foreach (BaseOperationProdResourceMachineInfo oprmiTmp in expiredOprmis)
             {
                 prod.OperationProdResourceMachineInfos.Remove(oprmiTmp);
             }
@@ -1408,8 +1407,7 @@ namespace Dorlevel.Schedule
                     if (oprmi.CheckProdResourcesRemainingLifetimeEnoughToSchedule(prodRes.ProdResourceCode)) return true;
                 }
             }
-            if (result) return true;
-            return false;
+            return result;
         }
 
         /// <summary>
@@ -1581,8 +1579,8 @@ namespace Dorlevel.Schedule
                     {
                         int x = int.Parse(oprmi.MachineItem.Machine.Code);
                         int y = int.Parse(oprmiInner.MachineItem.Machine.Code);
-                        bool canNotProducedTogether = oprmi.Operation.CanProducedTogether(x, oprmiInner.Operation.Code, y, oprmiInner.Job.Product.Code, oprmiInner.Job.Product.ConfigCode);
-                        if (!canNotProducedTogether)
+                        bool canProduceTogether = oprmi.Operation.CanProducedTogether(x, oprmiInner.Operation.Code, y, oprmiInner.Job.Product.Code, oprmiInner.Job.Product.ConfigCode);
+                        if (!canProduceTogether)
                         {
                             oprmi.AddToUpdatedCanProducibleTogetherOprmiDic(oprmiInner, oprmiInner.MinStartTimeForCanProducibleTogether.value);
                             oprmiInner.MinStartTimeForCanProducibleTogether.UpdateValue(oprmi.CompletionTime, false);
@@ -1794,11 +1792,10 @@ namespace Dorlevel.Schedule
             try
             {
                 bool result = false;
-                IOperation beforeOp = null;
-                beforeOp = Machine.OperationAfterTime(startDate);
-                if (beforeOp != null)
+                IOperation afterOp = Machine.OperationAfterTime(startDate);
+                if (afterOp != null)
                 {
-                    IJobScheduleInfo iJobSchInfo = Utils.GetLastScheduleInfoOnMachine(beforeOp.ScheduleInfoList, Machine.Code, true);
+                    IJobScheduleInfo iJobSchInfo = Utils.GetLastScheduleInfoOnMachine(afterOp.ScheduleInfoList, Machine.Code, true);
                     if (iJobSchInfo != null && iJobSchInfo.EndDateForAvailability < endDate)
                     {
                         result = true;
@@ -1901,8 +1898,7 @@ namespace Dorlevel.Schedule
         /// </summary>
         private static DateTime GetNextDateOfSubContractor(IMachine pMachine, IAvailableTimeList pAvailableTimeList, DateTime pDate, ISubcontractorLogistic nextSubContractorLogistic)
         {
-            DateTime result = pDate;
-            result =GetDateFromSubContractorLogisticAfterTime(nextSubContractorLogistic,pDate);
+            DateTime result = GetDateFromSubContractorLogisticAfterTime(nextSubContractorLogistic,pDate);
             IAvailableTime iAvailableTime = pAvailableTimeList.GetNextAvailableTimeAfterTime(result);
             if (iAvailableTime != null)
             {
@@ -1914,9 +1910,7 @@ namespace Dorlevel.Schedule
 
         private static DateTime GetPrevDateOfSubContractor(IMachine pMachine, IAvailableTimeList pAvailableTimeList, DateTime pDate, ISubcontractorLogistic preSubContractorLogistic)
         {
-            DateTime result = pDate;
-
-            result = GetDateFromSubContractorLogisticAfterTime(preSubContractorLogistic, pDate);
+            DateTime result = GetDateFromSubContractorLogisticAfterTime(preSubContractorLogistic, pDate);
             IAvailableTime iAvailableTime = pAvailableTimeList.GetNextAvailableTimeAfterTime(result);
             if (iAvailableTime != null)
             {
