@@ -61,12 +61,12 @@ namespace Dorlevel.Schedule
 
         /// <summary>
         /// Quantity of a slice on a continuous machine. The first part (the fill time,
-        /// quOfFirstPartUndetached) yields nothing; remainingFirstPart is what of it is still left
+        /// firstPartTime) yields nothing; remainingFirstPart is what of it is still left
         /// when this slice starts. The rest of the slice yields output at the rate of the second
         /// part, secondPartTime for the whole quantity (one unit less when the first unit comes out
         /// with the first part).
         /// </summary>
-        public void SetQuantity2(double secondPartTime, double quOfFirstPartUndetached, double pQuantity, bool forFirstPartOfContinuous, double remainingFirstPart)
+        public void SetQuantity2(double secondPartTime, double firstPartTime, double pQuantity, bool forFirstPartOfContinuous, double remainingFirstPart)
         {
             double producingTime = Math.Max(0, TotalMilliSeconds - Math.Max(0, remainingFirstPart));
             double secondPartQuantity = forFirstPartOfContinuous ? pQuantity - 1 : pQuantity;

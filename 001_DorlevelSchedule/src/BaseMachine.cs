@@ -166,7 +166,7 @@ namespace Dorlevel.Schedule
             {
                 if (eprsl.ProdResourceSetCount > 0)
                 {
-                    bool NoProdResourceSet = true;
+                    bool allPairsHaveResources = true;
                     bool HasPairedProdResourceSet = false;
                     List<BaseAlgorithmException> ProdError = new List<BaseAlgorithmException>();
                     for (int i = 0; i < (eprsl.ProdResourceSetCount); i++)
@@ -223,7 +223,7 @@ namespace Dorlevel.Schedule
                                                 }
                                             }
                                             else
-                                                NoProdResourceSet = false;
+                                                allPairsHaveResources = false;
 
                                             if (!eErrorOccurred)
                                             {
@@ -255,7 +255,7 @@ namespace Dorlevel.Schedule
                     }
                     
                     // Raised outside the loop, so every set is processed first.
-                    if (!NoProdResourceSet)
+                    if (!allPairsHaveResources)
                         throw new BaseAlgorithmException("Eşleştirilen kaynak silinmiş veya durumu pasif yapılmış", "AddToOperationProdResourceMachineInfosWithProdResources");
 
                     if (!HasPairedProdResourceSet)
@@ -446,15 +446,15 @@ namespace Dorlevel.Schedule
         /// Listx [A,A,B] taken two at a time gives AA, AB, AB. AB appears twice, so the later AB is
         /// dropped, leaving AA and AB.
         /// </summary>
-        private void DistinctOfCombination(List<List<ProdResourceClass>> OpmiList)
+        private void DistinctOfCombination(List<List<ProdResourceClass>> combinations)
         {
             List<List<ProdResourceClass>> tobe_removed = new List<List<ProdResourceClass>>();
-            for (int i = 0; i < (OpmiList.Count); i++)
+            for (int i = 0; i < (combinations.Count); i++)
             {
-                List<ProdResourceClass> itmI = OpmiList[i];
-                for (int j = i + 1; j < (OpmiList.Count); j++)
+                List<ProdResourceClass> itmI = combinations[i];
+                for (int j = i + 1; j < (combinations.Count); j++)
                 {
-                    List<ProdResourceClass> itmJ = OpmiList[j];
+                    List<ProdResourceClass> itmJ = combinations[j];
                     int commonCount =
                         itmI.GroupBy(prc => prc.ProdResource.ProductionResourceInfo.Code)
                     .Select(group => new { Key = group.Key, Count = group.Count() })
@@ -472,7 +472,7 @@ namespace Dorlevel.Schedule
 
                 foreach (List<ProdResourceClass> itmR in tobe_removed)
                 {
-                    OpmiList.Remove(itmR);
+                    combinations.Remove(itmR);
                 }
             }
         }

@@ -683,18 +683,9 @@ namespace Dorlevel.Schedule
                 AvailableTimeClass tmpAvailableTime = IntersectAvailableTimeOfMachineAndProdResources(tmpTime, ScheduleInfoType);
                 if (tmpAvailableTime != null)
                 {
-                    if (avtimeItems.Count > 0)
-                    {
-                        totalTime += tmpAvailableTime.TotalMilliSeconds;
-                        avtimeItems.Add(tmpAvailableTime);
-                        tmpTime = tmpAvailableTime.EndTime;
-                    }
-                    else
-                    {
-                        totalTime += tmpAvailableTime.TotalMilliSeconds;
-                        avtimeItems.Add(tmpAvailableTime);
-                        tmpTime = tmpAvailableTime.EndTime;
-                    }
+                    totalTime += tmpAvailableTime.TotalMilliSeconds;
+                    avtimeItems.Add(tmpAvailableTime);
+                    tmpTime = tmpAvailableTime.EndTime;
                 }
                 else
                     throw new BaseAlgorithmException("Makine ve kaynaklar için ortak uygun zaman bulunamadı", "FindIntersectAvailableTimesOfRuntimeForSubContractor");
@@ -712,8 +703,7 @@ namespace Dorlevel.Schedule
 
         /// <summary>
         /// After the usual collect-and-trim, splits the run into a first part and the second-part
-        /// time given by the continuous-machine formula. Despite its name, QuOfFirstPartContinouos
-        /// holds that second-part run time in milliseconds. When forFirstPartOfContinuousFlag is
+        /// time given by the continuous-machine formula. When forFirstPartOfContinuousFlag is
         /// set, the second part is computed for one unit less.
         /// </summary>
         internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForContinuousOvenMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
@@ -738,14 +728,14 @@ namespace Dorlevel.Schedule
             {
                 AvailableTimeClass tmpAvailableTime1 = avtimeItems.Last<AvailableTimeClass>();
                 tmpAvailableTime1.EndTime = tmpAvailableTime1.EndTime.AddMilliseconds(-1 * (totalTime - RunTimeAsMilliSecond));
-                double QuOfFirstPartContinouos = 0;
+                double secondPartRunTimeAsMilliSecond = 0;
                 if (forFirstPartOfContinuousFlag)
-                    QuOfFirstPartContinouos = Utils.GetJobOperationRunTimeOfSecondpartofCountinouosMachineForQuantityAsMilliSeconds(Job.JobItem, Operation, MachineItem.Machine, Quantity - 1);
+                    secondPartRunTimeAsMilliSecond = Utils.GetJobOperationRunTimeOfSecondpartofCountinouosMachineForQuantityAsMilliSeconds(Job.JobItem, Operation, MachineItem.Machine, Quantity - 1);
                 else
-                    QuOfFirstPartContinouos = Utils.GetJobOperationRunTimeOfSecondpartofCountinouosMachineForQuantityAsMilliSeconds(Job.JobItem, Operation, MachineItem.Machine, Quantity);
-                double quOfFirstPartUndetached = RunTimeAsMilliSecond - QuOfFirstPartContinouos;
+                    secondPartRunTimeAsMilliSecond = Utils.GetJobOperationRunTimeOfSecondpartofCountinouosMachineForQuantityAsMilliSeconds(Job.JobItem, Operation, MachineItem.Machine, Quantity);
+                double firstPartRunTimeAsMilliSecond = RunTimeAsMilliSecond - secondPartRunTimeAsMilliSecond;
 
-                double totaltime = quOfFirstPartUndetached;
+                double remainingFirstPart = firstPartRunTimeAsMilliSecond;
                 // Only schedule windows share the first-part time. It is handed out in window
                 // order and never goes below 0; setup windows get quantity 0. Example: a first
                 // part of 1 h over schedule windows of 0.5 h and 2 h passes 1 h to the first
@@ -754,9 +744,9 @@ namespace Dorlevel.Schedule
                 {
                     if (tmpAvtItem.ScheduleInfoType == TScheduleInfoType.sitSchedule)
                     {
-                        tmpAvtItem.SetQuantity2(QuOfFirstPartContinouos, quOfFirstPartUndetached, Quantity, forFirstPartOfContinuousFlag, totaltime);
-                        totaltime -= tmpAvtItem.TotalMilliSeconds;
-                        totaltime = Math.Max(0, totaltime);
+                        tmpAvtItem.SetQuantity2(secondPartRunTimeAsMilliSecond, firstPartRunTimeAsMilliSecond, Quantity, forFirstPartOfContinuousFlag, remainingFirstPart);
+                        remainingFirstPart -= tmpAvtItem.TotalMilliSeconds;
+                        remainingFirstPart = Math.Max(0, remainingFirstPart);
                     }
                     else
                         tmpAvtItem.Quantity = 0;
@@ -1040,7 +1030,7 @@ namespace Dorlevel.Schedule
                 // be set before the call.
                 AvailableTimeClass returnValue = new AvailableTimeClass(BaseTime, BaseTime, ScheduleInfoType, MachineItem.Machine.ProcessorCount);
                 bool flag = false;
-                while (flag == false)
+                while (!flag)
                 {
                     flag = true;
                     atlForMachine = MachineItem.AvailableTimeList;
@@ -1481,7 +1471,7 @@ namespace Dorlevel.Schedule
                 if (Utils.ilkOperasyonmu(this))
                 {
                     List<PreRequirement> prList = Job.PreRequirementList;
-                    if (Utils.CompareValue(prList.Count, 0, Utils.cnsCompareEpsilonValue) == 0)
+                    if (prList.Count == 0)
                     {
                         if (!pIsPreReqControl)
                         {
@@ -1546,12 +1536,10 @@ namespace Dorlevel.Schedule
                 {
                     List<CandidateUsageClass> cjuNearestList = new List<CandidateUsageClass>();
                     DateTime tmpNewStartTime = ScheduleData.StartDate;
-                    // Despite its name, operationAfter is this operation's own entry in the job's
-                    // list.
-                    Operation operationAfter = Job.OperationList.FirstOrDefault(y => y.OperationItem == Operation);
-                    if (operationAfter != null)
+                    Operation currentOperation = Job.OperationList.FirstOrDefault(y => y.OperationItem == Operation);
+                    if (currentOperation != null)
                     {
-                        int index = Job.OperationList.IndexOf(operationAfter);
+                        int index = Job.OperationList.IndexOf(currentOperation);
                         // Index 0 has no predecessor, and isPreRequirementDone is left as it is.
                         if (index > 0 && index - 1 < Job.OperationList.Count)
                         {
@@ -1680,12 +1668,12 @@ namespace Dorlevel.Schedule
         /// True when the candidates together hold at least the needed quantity, within epsilon. An
         /// empty list holds 0.
         /// </summary>
-        private bool ValidationOfavailableQuantityOfCandidateJob(double availableQuantityOfCandidateJob, List<CandidateUsageClass> tmpLotValueList)
+        private bool ValidationOfavailableQuantityOfCandidateJob(double requiredQuantity, List<CandidateUsageClass> tmpLotValueList)
         {
             double tmpAvailableQuantityOfCandidateJob = 0;
             if (tmpLotValueList.Count > 0)
                 tmpAvailableQuantityOfCandidateJob = tmpLotValueList.Sum<CandidateUsageClass>(x => x.Quantity);
-            return (Utils.CompareValue(tmpAvailableQuantityOfCandidateJob, availableQuantityOfCandidateJob, Utils.cnsCompareEpsilonValue) >= 0);
+            return (Utils.CompareValue(tmpAvailableQuantityOfCandidateJob, requiredQuantity, Utils.cnsCompareEpsilonValue) >= 0);
         }
 
         public void CalculateFuzzyValues(Dictionary<TFuzzyValueFor, List<FuzzyParameter>> FuzzyParametersDic)
@@ -1946,8 +1934,7 @@ namespace Dorlevel.Schedule
             try
             {
                 AvailableTimeItems = FindCandidateJobUsageAndAvailableTimes(true, preReqCandidateJobUsageDic);
-                DateTime tmpTime = CompressAvailableTimeAndFindNewStartTime(AvailableTimeItems);
-                return tmpTime;
+                return CompressAvailableTimeAndFindNewStartTime(AvailableTimeItems);
             }
             catch (Exception ex)
             {
@@ -2091,7 +2078,7 @@ namespace Dorlevel.Schedule
                 Dictionary<PreRequirementInfo, CandidateUsageClass> preReqNearestCanjobUsageItemDic = new Dictionary<PreRequirementInfo, CandidateUsageClass>();
                 bool isItInScheduledJobFlag = false;
                 bool forFirstTimeFlag = true;
-                bool continueLoopFlag; ;
+                bool continueLoopFlag;
                 do
                 {
                     continueLoopFlag = false;
@@ -2429,8 +2416,7 @@ namespace Dorlevel.Schedule
 
                     // The arguments shift position: first becomes the lower bound, fromtime the
                     // start to test, and BaseTime the upper end.
-                    DateTime resultDateTime = InternalFindNewStarTimeByDetachedSetup(first, fromtime, last, atlForNext, atlForPrev);
-                    return resultDateTime;
+                    return InternalFindNewStarTimeByDetachedSetup(first, fromtime, last, atlForNext, atlForPrev);
                 }
                 else
                     throw new BaseAlgorithmException(activeJobOperationMachine.MachineInfo.Code + " makinesinin uygunluk zamanları listesinin oluşturulmasında hata", "FindNewStarTimeByDetachedSetup");
@@ -2747,7 +2733,7 @@ namespace Dorlevel.Schedule
                 Dictionary<PreRequirementInfo, CandidateUsageClass> preReqNearestCanjobUsageItemDic = new Dictionary<PreRequirementInfo, CandidateUsageClass>();
                 bool isItInScheduledJobFlag = false;
                 bool forFirstTimeFlag = true;
-                bool notEqualRunTimeFlag = true;
+                bool isFirstPartOfContinuous = true;
                 bool continueLoopFlag;
                 do
                 {
@@ -2821,7 +2807,7 @@ namespace Dorlevel.Schedule
 
                         producibleQuantity = Math.Min(tmprProductionOperationQuantity, producibleQuantity);
                         double tmpRunTimeAsMilliSecond = 0;
-                        if (notEqualRunTimeFlag)
+                        if (isFirstPartOfContinuous)
                         {
                             tmpRunTimeAsMilliSecond = Utils.GetJobOperationRunTimeForQuantityAsMilliSeconds(job, activeJobOperation, activeJobOperationMachine, product, producibleQuantity);
                         }
@@ -2839,8 +2825,8 @@ namespace Dorlevel.Schedule
                             }
                         }
                         isItInScheduledJobFlag = false;
-                        List<AvailableTimeClass> tmpAvailableTimeItems = FindIntersectAvailableTimesOfRuntime(tmpRunTimeAsMilliSecond, producibleQuantity, ref tmpBaseTime, forFirstTimeFlag, ref isItInScheduledJobFlag, TScheduleInfoType.sitSchedule, notEqualRunTimeFlag);
-                        notEqualRunTimeFlag = false;
+                        List<AvailableTimeClass> tmpAvailableTimeItems = FindIntersectAvailableTimesOfRuntime(tmpRunTimeAsMilliSecond, producibleQuantity, ref tmpBaseTime, forFirstTimeFlag, ref isItInScheduledJobFlag, TScheduleInfoType.sitSchedule, isFirstPartOfContinuous);
+                        isFirstPartOfContinuous = false;
                         if (!isItInScheduledJobFlag)
                         {
                             if (forFirstTimeFlag)
@@ -3278,9 +3264,9 @@ namespace Dorlevel.Schedule
                         // Example: 30 h of run time at a current count of 1 with 10 h of working
                         // time left gives ceil(3) = 3, capped at MaxProdResourceCount. With no
                         // working time left the value stays 1.
-                        double raceLeft = MachineItem.GetTotalWorkingTimeBetweenDates(MinStartTime, Job.ProductionOrder.Clc_DeliveryDate.Date.AddDays(1));
-                        if (raceLeft > 0)
-                            maxMachineProcessorCount = Math.Ceiling((RunTimeAsMilliSecond * MachineItem.Machine.ProcessorCount) / raceLeft);
+                        double workingTimeLeft = MachineItem.GetTotalWorkingTimeBetweenDates(MinStartTime, Job.ProductionOrder.Clc_DeliveryDate.Date.AddDays(1));
+                        if (workingTimeLeft > 0)
+                            maxMachineProcessorCount = Math.Ceiling((RunTimeAsMilliSecond * MachineItem.Machine.ProcessorCount) / workingTimeLeft);
                         maxMachineProcessorCount = Math.Min(MachineItem.Machine.MaxProdResourceCount, maxMachineProcessorCount);
                     }
                     avlMachineProcessorCount = Math.Min(avlMachineProcessorCount, maxMachineProcessorCount);
@@ -3289,19 +3275,19 @@ namespace Dorlevel.Schedule
                         // Required counts are reset first. SetRequiredProdResourceCount below
                         // multiplies the value left by this reset.
                         tmpProdResItem.ResetRequiredProdResourceCount();
-                        double QuantityNeed = 0;
+                        double availableResourceCount = 0;
                         if (MinStartTime > Job.ProductionOrder.Clc_DeliveryDate.Date.AddDays(1))
-                            QuantityNeed = tmpProdResItem.ProdResource.HowManyAvailableBetween(MinStartTime, ScheduleData.EndDate);
+                            availableResourceCount = tmpProdResItem.ProdResource.HowManyAvailableBetween(MinStartTime, ScheduleData.EndDate);
                         else
-                            QuantityNeed = tmpProdResItem.ProdResource.HowManyAvailableBetween(MinStartTime, Job.ProductionOrder.Clc_DeliveryDate.Date.AddDays(1));
+                            availableResourceCount = tmpProdResItem.ProdResource.HowManyAvailableBetween(MinStartTime, Job.ProductionOrder.Clc_DeliveryDate.Date.AddDays(1));
                         // Each resource must supply required count × processors over the period.
                         // If it cannot, the count drops to what it can serve, never below 1.
                         // Example: 2 per processor and 4 processors needs 8; with 6 available the
                         // count becomes floor(6 / 2) = 3. After the delivery day the period runs
                         // to the schedule's end date.
-                        if (tmpProdResItem.RequiredProdResourceCount * avlMachineProcessorCount > QuantityNeed)
+                        if (tmpProdResItem.RequiredProdResourceCount * avlMachineProcessorCount > availableResourceCount)
                         {
-                            avlMachineProcessorCount = Math.Max(1, Math.Floor(QuantityNeed / tmpProdResItem.RequiredProdResourceCount));
+                            avlMachineProcessorCount = Math.Max(1, Math.Floor(availableResourceCount / tmpProdResItem.RequiredProdResourceCount));
                         }
                     }
                     // The new count is applied only if it is higher than the previous attempt's (0
@@ -3334,7 +3320,7 @@ namespace Dorlevel.Schedule
                 List<AvailableTimeClass> avtList = null;
                 // Place again when there is no previous attempt or the count changed. Otherwise
                 // the previous attempt stands.
-                if (pAvtList == null || processorCountUpdated == true)
+                if (pAvtList == null || processorCountUpdated)
                     avtList = FindCandidateJobUsageAndAvailableTimesForSingleMachine(candidateUsage, preReqCandidaJobUsageDic_);
                 else
                     return pAvtList;
@@ -3612,9 +3598,9 @@ namespace Dorlevel.Schedule
                     {
                         tmpWillBeUsedQuantity = 0;
                         CandidateUsageClass tmpCandidateUsageItem = CandidateUsageItemList[i];
-                        double WhatYouNeedUsedQuantity = HowManyCanProduced(activeJobOperation, preReqNearestCanjobUsageItemList.Key, tmpCandidateUsageItem.RemainingQuantity);
+                        double producibleFromCandidate = HowManyCanProduced(activeJobOperation, preReqNearestCanjobUsageItemList.Key, tmpCandidateUsageItem.RemainingQuantity);
                         // Exact fit: this candidate is taken whole and the prerequisite is done.
-                        if (Utils.CompareValue(preReqCandidaJobTotalQuantity + WhatYouNeedUsedQuantity, ProducibleQuantity, Utils.cnsCompareEpsilonValue) == 0)
+                        if (Utils.CompareValue(preReqCandidaJobTotalQuantity + producibleFromCandidate, ProducibleQuantity, Utils.cnsCompareEpsilonValue) == 0)
                         {
                             tmpWillBeUsedQuantity = tmpCandidateUsageItem.RemainingQuantity;
                             tmpCandidateUsageItem.UsedQuantity += tmpCandidateUsageItem.RemainingQuantity;
@@ -3623,18 +3609,18 @@ namespace Dorlevel.Schedule
                             AddCandidateJobUsageToListAndFindMainAvtItem(AvailableTimeItemsTmp, tmpCandidateUsageItem, tmpWillBeUsedQuantity);
                             break;
                         }
-                        else if (Utils.CompareValue(preReqCandidaJobTotalQuantity + WhatYouNeedUsedQuantity, ProducibleQuantity, Utils.cnsCompareEpsilonValue) == 1)
+                        else if (Utils.CompareValue(preReqCandidaJobTotalQuantity + producibleFromCandidate, ProducibleQuantity, Utils.cnsCompareEpsilonValue) == 1)
                         {
-                            if (Utils.CompareValue(WhatYouNeedUsedQuantity, 0, Utils.cnsCompareEpsilonValue) == 1)
+                            if (Utils.CompareValue(producibleFromCandidate, 0, Utils.cnsCompareEpsilonValue) == 1)
                             {
-                                tmpWillBeUsedQuantity = (tmpCandidateUsageItem.RemainingQuantity * (ProducibleQuantity - preReqCandidaJobTotalQuantity)) / WhatYouNeedUsedQuantity;
+                                tmpWillBeUsedQuantity = (tmpCandidateUsageItem.RemainingQuantity * (ProducibleQuantity - preReqCandidaJobTotalQuantity)) / producibleFromCandidate;
                                 tmpCandidateUsageItem.UsedQuantity += tmpWillBeUsedQuantity;
                                 AddCandidateJobUsageToListAndFindMainAvtItem(AvailableTimeItemsTmp, tmpCandidateUsageItem, tmpWillBeUsedQuantity);
                             }
                             break;
                         }
                         tmpWillBeUsedQuantity = tmpCandidateUsageItem.RemainingQuantity;
-                        preReqCandidaJobTotalQuantity += WhatYouNeedUsedQuantity;
+                        preReqCandidaJobTotalQuantity += producibleFromCandidate;
                         tmpCandidateUsageItem.UsedQuantity += tmpCandidateUsageItem.RemainingQuantity;
                         tmpCandidateUsageItem.Used = true;
                         UsedCandidateJobList.Add(tmpCandidateUsageItem);
