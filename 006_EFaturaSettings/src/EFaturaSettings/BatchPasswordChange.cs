@@ -58,14 +58,14 @@ namespace EFaturaSettings
             // BaseResult and shows the outcome. Text box values are read from inside the worker.
             CreateBackgroundWorker<BaseResult>(() =>
             {
-                EImzaRepository textFileLogger = new EImzaRepository();
+                EImzaRepository repository = new EImzaRepository();
                 try
                 {
                     // Line breaks are stripped before encrypting, so a password pasted with a
                     // trailing newline or split over lines is stored as one joined string. A
                     // password made only of line breaks becomes empty here even though it passed
                     // the filled-in check.
-                    textFileLogger.UpdateAllPasswords(txtIntegratorUser.Text, NCipherUtility.Encrypt<AesManaged>(string.Join("", txtIntegratorPassword.Text.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))));
+                    repository.UpdateAllPasswords(txtIntegratorUser.Text, NCipherUtility.Encrypt<AesManaged>(string.Join("", txtIntegratorPassword.Text.Split(new char[] { '\n', '\r' }, StringSplitOptions.RemoveEmptyEntries))));
                     return new BaseResult { ResultCode = ResultCodes.Success, ResultMessage = Resources.SettingsSavedSuccesfully };
                 }
                 catch (Exception ex)

@@ -31,13 +31,13 @@ namespace EFaturaSettings
         void LoadCompanies()
         {
             // Label is split on underscores with empty parts dropped, so "A__B" gives ["A","B"];
-            // an empty or underscore-only label leaves no element and mySerials[0] throws.
-            var mySerials = _existingSettings.Label.Split("_".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
+            // an empty or underscore-only label leaves no element and labelParts[0] throws.
+            var labelParts = _existingSettings.Label.Split("_".ToCharArray(), StringSplitOptions.RemoveEmptyEntries);
 
             var data = new CompanyRepository();
             // The first label segment is compared with SIRKET to leave the source company out of
             // the targets; the comparison is case-sensitive and ordinal.
-            var companies = data.GetSirketler30().Where(t => !t.SIRKET.Equals(mySerials[0]));
+            var companies = data.GetSirketler30().Where(t => !t.SIRKET.Equals(labelParts[0]));
             ddlCompany.DisplayMember = "SIRKET";
             ddlCompany.DataSource = companies;
         }

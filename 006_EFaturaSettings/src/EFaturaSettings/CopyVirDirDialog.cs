@@ -56,7 +56,7 @@ namespace EFaturaSettings
             chkTest.Checked = sourceVirtualDirectory.IsEFaturaTest;
             // The spinner's maximum is 10000, so a larger branch code on the source would not fit
             // the control.
-            spnBranchCode.Value = Convert.ToInt32(sourceVirtualDirectory.BranchCode);
+            spnBranchCode.Value = sourceVirtualDirectory.BranchCode;
         }
 
         private void btnSave_Click(object sender, EventArgs e)
@@ -118,12 +118,12 @@ namespace EFaturaSettings
                             {
                                 return;
                             }
-                            VirtualDirectory existingSite = webSite.VirtualDirectories.First(t => t.Name.Equals(newVirDir.Name, StringComparison.InvariantCultureIgnoreCase));
+                            VirtualDirectory existingVirDir = webSite.VirtualDirectories.First(t => t.Name.Equals(newVirDir.Name, StringComparison.InvariantCultureIgnoreCase));
                             // Runs off the UI thread. DialogResult is set only on success, so
                             // after an error the dialog stays open and the user can try again.
                             CreateBackgroundWorker<BaseResult>(() =>
                             {
-                                return NIISConfigurator.CopyOnlyDlls(webSite.Id, _sourceVirtualDirectory, existingSite);
+                                return NIISConfigurator.CopyOnlyDlls(webSite.Id, _sourceVirtualDirectory, existingVirDir);
                             }, response =>
                             {
                                 if (response.ResultCode == ResultCodes.Error)

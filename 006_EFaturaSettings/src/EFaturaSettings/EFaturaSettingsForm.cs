@@ -179,8 +179,8 @@ namespace EFaturaSettings
         /// </summary>
         private string RegisterEFaturaDll(string path)
         {
-            var microDirectory = GetFrameworkDirectory();
-            if (string.IsNullOrEmpty(microDirectory))
+            var frameworkDirectory = GetFrameworkDirectory();
+            if (string.IsNullOrEmpty(frameworkDirectory))
             {
                 // Returned as the result text rather than thrown, so the completion dialog shows
                 // it.
@@ -189,7 +189,7 @@ namespace EFaturaSettings
 
             // regasm reads this config beside its own executable, so the file must sit in the same
             // framework directory as the regasm.exe started below.
-            var configPath = Path.Combine(microDirectory, "regasm.exe.config");
+            var configPath = Path.Combine(frameworkDirectory, "regasm.exe.config");
             if (!File.Exists(configPath))
             {
                 // The embedded regasm_exe resource is written as the complete config content.
@@ -223,13 +223,13 @@ namespace EFaturaSettings
                 }
             }
 
-            var regasmPath = Path.Combine(microDirectory, "regasm.exe");
+            var regasmPath = Path.Combine(frameworkDirectory, "regasm.exe");
             var result = "";
 
             // /codebase records the DLL's own path in the registration, so the DLL must stay at
             // this path after it is registered. The path is quoted because the program directory
             // may contain spaces.
-            using (var rgstr = Process.Start(new ProcessStartInfo(regasmPath, "\"" + path + "\" /codebase")
+            using (var regasmProcess = Process.Start(new ProcessStartInfo(regasmPath, "\"" + path + "\" /codebase")
             {
                 ErrorDialog = false,
                 UseShellExecute = false,
@@ -242,8 +242,8 @@ namespace EFaturaSettings
             {
                 // Only standard output is read. Standard error is redirected but never read, so
                 // regasm's error text never reaches the message shown to the user.
-                result = rgstr.StandardOutput.ReadToEnd();
-                rgstr.Close();
+                result = regasmProcess.StandardOutput.ReadToEnd();
+                regasmProcess.Close();
             }
 
             // An empty output is the only failure signal checked here. Any non-empty output,
@@ -260,9 +260,9 @@ namespace EFaturaSettings
         {
             // The registry view follows the OS bitness, not the process bitness. On a 64-bit OS
             // this reads the 64-bit InstallRoot even from a 32-bit process.
-            var myLocalPath = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
+            var localMachineKey = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine,
                 Environment.Is64BitOperatingSystem ? RegistryView.Registry64 : RegistryView.Registry32);
-            var myKey = myLocalPath.OpenSubKey(@"Software\Microsoft\.NetFramework", false);
+            var myKey = localMachineKey.OpenSubKey(@"Software\Microsoft\.NetFramework", false);
             if (myKey != null)
             {
                 var instPath = myKey.GetValue("InstallRoot").ToString();
@@ -368,13 +368,13 @@ namespace EFaturaSettings
         /// </summary>
         private string RegisterEDefterDll(string path)
         {
-            var microDirectory = GetFrameworkDirectory();
-            if (string.IsNullOrEmpty(microDirectory))
+            var frameworkDirectory = GetFrameworkDirectory();
+            if (string.IsNullOrEmpty(frameworkDirectory))
             {
                 return Properties.Resources.FrameworkPathCouldNotBeFound;
             }
 
-            var configPath = Path.Combine(microDirectory, "regasm.exe.config");
+            var configPath = Path.Combine(frameworkDirectory, "regasm.exe.config");
             if (!File.Exists(configPath))
             {
                 File.WriteAllText(configPath, Properties.Resources.regasm_exe);
@@ -399,10 +399,10 @@ namespace EFaturaSettings
                 }
             }
 
-            var regasmPath = Path.Combine(microDirectory, "regasm.exe");
+            var regasmPath = Path.Combine(frameworkDirectory, "regasm.exe");
             var result = "";
 
-            using (var rgstr = Process.Start(new ProcessStartInfo(regasmPath, "\"" + path + "\" /codebase")
+            using (var regasmProcess = Process.Start(new ProcessStartInfo(regasmPath, "\"" + path + "\" /codebase")
             {
                 ErrorDialog = false,
                 UseShellExecute = false,
@@ -413,8 +413,8 @@ namespace EFaturaSettings
                 Verb = "runas"
             }))
             {
-                result = rgstr.StandardOutput.ReadToEnd();
-                rgstr.Close();
+                result = regasmProcess.StandardOutput.ReadToEnd();
+                regasmProcess.Close();
             }
 
             return string.IsNullOrEmpty(result) ? Properties.Resources.RegisterEDefterDllFailed : result;

@@ -83,7 +83,7 @@ namespace EFaturaSettings
             ddlSettings.DataSource = settings.OrderBy(t => t.Label);
             // Copy, file selection, save and delete are enabled only when a setup is selected
             // after binding.
-            btnCopy.Enabled = btnSelectFile.Enabled = btnSave.Enabled = btnDelete.Enabled = !(ddlSettings.SelectedIndex == -1);
+            btnCopy.Enabled = btnSelectFile.Enabled = btnSave.Enabled = btnDelete.Enabled = ddlSettings.SelectedIndex != -1;
             btnValidate.Enabled = EnableValidate();
         }
 
@@ -276,9 +276,8 @@ namespace EFaturaSettings
 
                 // GetDeviceInfo takes a string, so the serialized settings are passed to it as
                 // Base64 text.
-                var responseData = Convert.ToBase64String(Helpers.ObjectToByteArray(settings));
-                var response = DeviceProvider.GetDeviceInfo(responseData);
-                return response;
+                var settingsData = Convert.ToBase64String(Helpers.ObjectToByteArray(settings));
+                return DeviceProvider.GetDeviceInfo(settingsData);
             }, (response) =>
             {
                 if (response.ResultCode == EFaturaContracts.Result.ResultCodes.Error)

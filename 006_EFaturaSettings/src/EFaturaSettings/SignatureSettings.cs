@@ -62,15 +62,15 @@ namespace EFaturaSettings
                 int.TryParse(splitted[1], out branchCode);
                 var company = splitted[0];
 
-                var timeStampSettings = MapRegistryToTable(efaturaRegistryInfo, company, branchCode);
+                var signatureSettings = MapRegistryToTable(efaturaRegistryInfo, company, branchCode);
 
-                repo.Save(timeStampSettings);
+                repo.Save(signatureSettings);
             }
         }
 
         static TBLEIMZAREG MapRegistryToTable(NEFaturaRegistryInfo registryInfo, string company, int entity)
         {
-            var timeStampSettings = new TBLEIMZAREG
+            var signatureSettings = new TBLEIMZAREG
             {
                 COMPUTERNAME = Environment.MachineName,
                 SIRKET = company,
@@ -90,7 +90,7 @@ namespace EFaturaSettings
                 INTEGRATOR_VERSION = registryInfo.IntegratorVersion
             };
 
-            return timeStampSettings;
+            return signatureSettings;
         }
 
         public static List<TBLEIMZAREG> GetEImzaRegList()
@@ -127,22 +127,19 @@ namespace EFaturaSettings
         public static List<TBLEIMZAREG> GetEArchiveRegList()
         {
             var repo = new EImzaRepository();
-            var result = repo.GetAllByComputer("EARCHIVESETTINGS");
-            return result;
+            return repo.GetAllByComputer("EARCHIVESETTINGS");
         }
 
         public static List<TBLEIMZAREG> GetEMustRegList()
         {
             var repo = new EImzaRepository();
-            var result = repo.GetAllByComputer("EMUSTSETTINGS");
-            return result;
+            return repo.GetAllByComputer("EMUSTSETTINGS");
         }
 
         public static List<TBLEIMZAREG> GetReconRegList()
         {
             var repo = new EImzaRepository();
-            var result = repo.GetAllByComputer("ERECONCILIATIONSETTINGS");
-            return result;
+            return repo.GetAllByComputer("ERECONCILIATIONSETTINGS");
         }
 
         public static void Initialize()
