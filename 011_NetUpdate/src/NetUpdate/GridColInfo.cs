@@ -9,16 +9,16 @@ namespace NetUpdate
     [AttributeUsage(AttributeTargets.Property)]
     public class GridColInfo : Attribute
     {
-        public GridColInfo(string tittle, Type colType, bool visible, int colWidth, bool readOnly)
+        public GridColInfo(string title, Type colType, bool visible, int colWidth, bool readOnly)
         {
-            Tittle = tittle;
+            Title = title;
             ColType = colType;
             Visible = visible;
             ColWidth = colWidth;
             ReadOnly = readOnly;
         }
 
-        public string Tittle { get; }
+        public string Title { get; }
         public Type ColType { get; }
         public bool Visible { get; }
         public int ColWidth { get; }

@@ -773,7 +773,7 @@ namespace NetUpdate
         {
             // Columns are made writable for the write and then reset from the GridColInfo
             // attributes, because read-only DataColumns reject assignment.
-            ChangeColumnsReadOnyl(false);
+            ChangeColumnsReadOnly(false);
             // The row is matched by reference to the _data object, so a Client instance that is
             // not in the table leaves crRow null and only the read-only states are toggled.
             DataRow crRow = _clientsGridDT.AsEnumerable().SingleOrDefault(r => r.Field<Client>("_data") == client);
@@ -812,7 +812,7 @@ namespace NetUpdate
                 // "_data" column the handlers read.
                 crRow[visibleColumnIndexes.Count] = client; // add the main obj (_data) to the last index
             }
-            ChangeColumnsReadOnyl(true);
+            ChangeColumnsReadOnly(true);
         }
 
         private Client GetSelectedClient()
@@ -1080,7 +1080,7 @@ namespace NetUpdate
         /// tümünün aynı yazılacağı durum</param>
         /// <param name="pReadOnly">pFromAttribute false olduğunda,tablonun kolonlarına atanacak readonly değeri
         /// pFromAttribute true olduğunda göz ardı edilir</param>
-        private void ChangeColumnsReadOnyl(bool pFromAttribute, bool pReadOnly = false)
+        private void ChangeColumnsReadOnly(bool pFromAttribute, bool pReadOnly = false)
         {
             if (pFromAttribute)
             {
@@ -1096,7 +1096,7 @@ namespace NetUpdate
                         {
                             // Columns are looked up by the attribute's title. This requires the
                             // DataTable column names to equal the GridColInfo titles.
-                            _clientsGridDT.Columns[gridColumnInfo.Tittle].ReadOnly = gridColumnInfo.ReadOnly;
+                            _clientsGridDT.Columns[gridColumnInfo.Title].ReadOnly = gridColumnInfo.ReadOnly;
                         }
                     }
                 }
@@ -1162,8 +1162,8 @@ namespace NetUpdate
                     Client crClnt = (Client)dataCell;
                     // A missing result is treated as success, so only a recorded failure opens the
                     // error window.
-                    var issue = crClnt.SONGUNCELLEMEISSUCCESS.GetValueOrDefault(true);
-                    if (!issue)
+                    var succeeded = crClnt.SONGUNCELLEMEISSUCCESS.GetValueOrDefault(true);
+                    if (!succeeded)
                     {
                         // A missing transaction id is passed as 0.
                         var issueForm = new IstemciGuncellemeHataForm(crClnt.SONGUNCELLEMETRAID.GetValueOrDefault(0));

@@ -19,7 +19,7 @@ namespace NetUpdate
 
         private int ItemCount = 0;
 
-        public PatchLocationType PacthType { get; set; }
+        public PatchLocationType PatchType { get; set; }
 
         public string DorlevelDirectory = "";
 
@@ -34,12 +34,12 @@ namespace NetUpdate
         };
 
         private List<DorlevelPatch> SelectedPatchListToCompress = new List<DorlevelPatch>();
-        private List<string> OwerrideAlwaysList { get; set; }
+        private List<string> OverrideAlwaysList { get; set; }
         public string TemelsetVersion = "";
         public string PersonelVersion = "";
 
         private bool SSoUpdateExists = false;
-        private bool DbUpateExists = false;
+        private bool DbUpdateExists = false;
         private bool RegKontrolExists = false;
         private bool WINGSExists = false;
         private bool NETSRV90Exists = false;
@@ -90,12 +90,12 @@ namespace NetUpdate
         /// <summary>
         /// The flag decides whether the patch source dialog is skipped at start-up.
         /// </summary>
-        public MainForm(bool v)
+        public MainForm(bool ignoreFtpForm)
         {
-            IgnoreFTPForm = v;
+            IgnoreFTPForm = ignoreFtpForm;
             // Files listed here are copied on every update even when the installed copy is as new.
             // Entries are upper-cased ShortPath + FileName.
-            OwerrideAlwaysList = new List<string>()
+            OverrideAlwaysList = new List<string>()
             {
                 "NavSmart\\settings.json".ToUpperInvariant()
             };
@@ -380,14 +380,14 @@ namespace NetUpdate
             FTPForm frmOpen = new FTPForm();
             frmOpen.PatchCount = GetPatches2();
             var q = frmOpen.ShowDialog();
-            this.PacthType = frmOpen.PatchType;
+            this.PatchType = frmOpen.PatchType;
 
             if (q != DialogResult.OK)
             {
                 Environment.Exit(0);
                 return;
             }
-            if (this.PacthType == PatchLocationType.CustomFolder)
+            if (this.PatchType == PatchLocationType.CustomFolder)
                 this.DorlevelDirectory = frmOpen.CustomFolder;
         }
 
@@ -494,7 +494,7 @@ namespace NetUpdate
                     // Normally the target is resolved into the installation layout. With a custom
                     // source folder the files are copied relative to the parent of the tool's own
                     // folder, because DorlevelDirectory then points at the chosen source.
-                    if (this.PacthType != PatchLocationType.CustomFolder)
+                    if (this.PatchType != PatchLocationType.CustomFolder)
                     {
                         nf.TargetPath = ProcessTargetPath(nf.ShortPath, nf.FileName);
                     }
@@ -893,7 +893,7 @@ namespace NetUpdate
                     NetFile.TargetVersion = "Mevcut Değil";
                 }
 
-                if (NetFile.SourceDate <= NetFile.TargetDate && NetFile.SourceVer <= NetFile.TargetVer && !OwerrideAlwaysList.Contains((NetFile.ShortPath + NetFile.FileName).ToUpperInvariant()))
+                if (NetFile.SourceDate <= NetFile.TargetDate && NetFile.SourceVer <= NetFile.TargetVer && !OverrideAlwaysList.Contains((NetFile.ShortPath + NetFile.FileName).ToUpperInvariant()))
                 {
                     NetFile.Status = "Güncel";
                     NetFile.IsAlreadyUpdated = true;
@@ -1194,7 +1194,7 @@ namespace NetUpdate
                     // three services are stopped and restarted whenever installed, regardless of
                     // selection. On Retry the flags from the first run are kept.
                     SSoUpdateExists = ((Program.IsLocalSSO && chkSSO.Checked) || (!Program.IsLocalSSO)) && this.PatchList.SelectMany(s => s.FileList).Any(c => c.Selected && c.FileName.ToUpperInvariant().Contains("SSOSETUP.EXE"));
-                    DbUpateExists = chkDbUpdate.Checked;
+                    DbUpdateExists = chkDbUpdate.Checked;
                     RegKontrolExists = chkRegKontrol.Checked;
                     WINGSExists = chkWINGS.Checked && (this.ServiceExists("ThinfinityVUISvcMgr") || this.ServiceExists("DorlevelWings")) && this.PatchList.SelectMany(s => s.FileList).Any(c => c.Selected && c.ShortPath.ToUpperInvariant().Contains("VUI"));
                     NETSRV90Exists = chkKullSer.Checked && this.ServiceExists("NetSrv90") && this.PatchList.SelectMany(s => s.FileList).Any(c => c.Selected && c.FileName.ToUpperInvariant().Contains("NETSRV90.EXE"));
@@ -1223,7 +1223,7 @@ namespace NetUpdate
         {
             // The warning applies only after a Retry, when post-update steps are pending and not
             // yet completed.
-            if (SSoUpdateExists || DbUpateExists || RegKontrolExists || WINGSExists || NETSRV90Exists || NotificationExists || EntegratorExists || AgentExists || RestExists || HealthCheckExists || NetUpdateServiceExists)
+            if (SSoUpdateExists || DbUpdateExists || RegKontrolExists || WINGSExists || NETSRV90Exists || NotificationExists || EntegratorExists || AgentExists || RestExists || HealthCheckExists || NetUpdateServiceExists)
             {
                 if (DoNotChangeButtons && !Completed)
                     e.Cancel = MessageBox.Show(this, "Güncelleme Sonrası işlemleri yapılmadı. Çıkış yapmak istediğinize emin misiniz ?", "Dikkat!", MessageBoxButtons.YesNo) == DialogResult.No;
@@ -1540,7 +1540,7 @@ namespace NetUpdate
             #endregion
 
             #region DbUpdate
-            if (DbUpateExists)
+            if (DbUpdateExists)
                 StartDbUpdate();
             #endregion
 

@@ -66,8 +66,8 @@ namespace NetUpdate
                     // "srv01:2023/DorlevelSsoService" gives "SRV01". Only a host matching
                     // localhost, the machine name or the local IPv4 address lets GetClient try
                     // starting the local service.
-                    var tmp = SsoServicePath.Split(':')[0].ToUpperInvariant();
-                    if (tmp == "localhost".ToUpperInvariant() || tmp == Environment.MachineName.ToUpperInvariant() || tmp == GetLocalIPAddress())
+                    var ssoHost = SsoServicePath.Split(':')[0].ToUpperInvariant();
+                    if (ssoHost == "localhost".ToUpperInvariant() || ssoHost == Environment.MachineName.ToUpperInvariant() || ssoHost == GetLocalIPAddress())
                     {
                         IsLocalSSO = IsLocalServiceExist();
                     }

@@ -68,10 +68,10 @@ namespace NetUpdate
 			try
 			{
 				var path = @"../";
-				var xf = GetDorlevelProgramDizin();
-				path = System.IO.Path.Combine(xf, path);
-				string fil = xf + @"/ephesus.exe";
-				string version = FileVersionInfo.GetVersionInfo(fil).FileVersion;
+				var programDirectory = GetDorlevelProgramDizin();
+				path = System.IO.Path.Combine(programDirectory, path);
+				string ephesusPath = programDirectory + @"/ephesus.exe";
+				string version = FileVersionInfo.GetVersionInfo(ephesusPath).FileVersion;
 				// Parse is called only to reject a missing or malformed FileVersion; the result is
 				// discarded and any failure falls back to this program's own version.
 				Version.Parse(version);
@@ -102,7 +102,7 @@ namespace NetUpdate
 						// A property gets one column per visible GridColInfo it carries, and its
 						// index is recorded so row values line up with these columns in the same
 						// order.
-						table.Columns.Add(att.Tittle, att.ColType).ReadOnly = att.ReadOnly;
+						table.Columns.Add(att.Title, att.ColType).ReadOnly = att.ReadOnly;
 						props_index.Add(i);
 					}
 				}
@@ -149,10 +149,10 @@ namespace NetUpdate
 					if (att != null && att.Visible)
 					{
 						if (att.ColWidth > 0)
-							dataGridView.Columns[att.Tittle].Width = att.ColWidth;
+							dataGridView.Columns[att.Title].Width = att.ColWidth;
 
 						if (att.ColType == typeof (DateTime))
-							dataGridView.Columns[att.Tittle].DefaultCellStyle.Format = dtf;
+							dataGridView.Columns[att.Title].DefaultCellStyle.Format = dtf;
 					}
 				}
 			}
