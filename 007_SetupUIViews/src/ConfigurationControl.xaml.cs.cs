@@ -158,9 +158,9 @@ namespace SetupUI.Views
 
                 if (configuration.AppSettings.Settings["ProxyAddress"] != null)
                 {
-                    var tmp = new Uri(configuration.AppSettings.Settings["ProxyAddress"].Value);
-                    _model.ProxyAddress = tmp.Scheme + "://" + tmp.Host;
-                    _model.ProxyPort = tmp.Port.ToString();
+                    var proxyUri = new Uri(configuration.AppSettings.Settings["ProxyAddress"].Value);
+                    _model.ProxyAddress = proxyUri.Scheme + "://" + proxyUri.Host;
+                    _model.ProxyPort = proxyUri.Port.ToString();
 
                 }
             }
@@ -315,16 +315,16 @@ namespace SetupUI.Views
                 }
                 else
                 {
-                    var dbb = new DbConnectionStringBuilder { ConnectionString = _model.ConnectionString };
+                    var connectionStringBuilder = new DbConnectionStringBuilder { ConnectionString = _model.ConnectionString };
 
                     // The keys are copied out so they can be matched without regard to case.
-                    var keys = new string[dbb.Keys.Count];
-                    dbb.Keys.CopyTo(keys, 0);
+                    var keys = new string[connectionStringBuilder.Keys.Count];
+                    connectionStringBuilder.Keys.CopyTo(keys, 0);
 
                     // Only strings that name a catalog are checked. The catalog must equal the
                     // expected name, ignoring case.
                     if (keys.Any(k => k.Equals("Initial Catalog", StringComparison.InvariantCultureIgnoreCase)) &&
-                        !dbb["Initial Catalog"].ToString().Equals("DORLEVEL", StringComparison.InvariantCultureIgnoreCase))
+                        !connectionStringBuilder["Initial Catalog"].ToString().Equals("DORLEVEL", StringComparison.InvariantCultureIgnoreCase))
                     {
                         sb.Append("* Veritabanı olarak DORLEVEL seçilmelidir").Append(Environment.NewLine);
                     }
@@ -440,7 +440,7 @@ namespace SetupUI.Views
                         mainWindow?.PanelCloseCommand.Execute(null);
 
                     var navigationService = ServiceLocator.Current.GetInstance<IModernNavigationService>();
-                    navigationService.NavigateTo("InstallView");
+                    navigationService.NavigateTo(ViewModelLocator.InstallPageKey);
                 }
                 else
                 {

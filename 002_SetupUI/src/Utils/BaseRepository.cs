@@ -33,9 +33,9 @@ namespace SetupUI.Utils
             // The presence of an "Initial Catalog" key in any letter case selects SQL Server. For
             // example, "Data Source=srv;Initial Catalog=db" uses SqlClient, while "Data
             // Source=orcl;User Id=u" uses OracleClient.
-            var isDorlevel = keys.Any(t => t.Equals("Initial Catalog", StringComparison.InvariantCultureIgnoreCase));
-            var providerName = isDorlevel ? "System.Data.SqlClient" : "System.Data.OracleClient";
-            DbProvider = isDorlevel ? DbProviderType.SqlServer : DbProviderType.Oracle;
+            var isSqlServer = keys.Any(t => t.Equals("Initial Catalog", StringComparison.InvariantCultureIgnoreCase));
+            var providerName = isSqlServer ? "System.Data.SqlClient" : "System.Data.OracleClient";
+            DbProvider = isSqlServer ? DbProviderType.SqlServer : DbProviderType.Oracle;
 
             _providerFactory = DbProviderFactories.GetFactory(providerName);
 

@@ -24,10 +24,10 @@ namespace SetupUI.Utils
             // Non-bool inputs, such as bindings that have no value yet, fall back to Visible
             // instead of failing the casts below.
             if (!(values[0] is bool) || !(values[1] is bool)) return Visibility.Visible;
-            var dd1 = !(bool)values[0];
+            var firstIsFalse = !(bool)values[0];
             // Only the pair (true, false) is Visible; a true second value or a false first value
             // collapses.
-            return ((bool)values[1] || dd1) ? Visibility.Collapsed : Visibility.Visible;
+            return ((bool)values[1] || firstIsFalse) ? Visibility.Collapsed : Visibility.Visible;
         }
 
         public object[] ConvertBack(object value, Type[] targetTypes, object parameter, System.Globalization.CultureInfo culture)

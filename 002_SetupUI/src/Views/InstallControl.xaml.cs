@@ -77,7 +77,7 @@ namespace SetupUI.Views
 
             if (error.ErrorList.Any())
             {
-                _navigationService.NavigateTo("ErrorView");
+                _navigationService.NavigateTo(ViewModelLocator.ErrorPageKey);
             }
             else
             {
@@ -85,18 +85,18 @@ namespace SetupUI.Views
                 {
                     case MsiInstallationModes.Install:
                     case MsiInstallationModes.Upgrade:
-                        _navigationService.NavigateTo("FinishView");
+                        _navigationService.NavigateTo(ViewModelLocator.FinishPageKey);
                         break;
                     case MsiInstallationModes.Uninstall:
                         Setup.IsCurrentlyInstalled = false;
-                        _navigationService.NavigateTo("FinishView");
+                        _navigationService.NavigateTo(ViewModelLocator.FinishPageKey);
                         break;
                     // A reinstall is an uninstall followed by a fresh install: properties are
                     // reset and the wizard restarts as Install from the configuration page.
                     case MsiInstallationModes.Reinstall:
                         MsiProps.ReInitialize();
                         _modeViewModel.SelectedMode = MsiInstallationModes.Install;
-                        _navigationService.NavigateTo("ConfigurationView");
+                        _navigationService.NavigateTo(ViewModelLocator.ConfigurationPageKey);
                         break;
                 }
             }
@@ -168,12 +168,12 @@ namespace SetupUI.Views
             switch (_modeViewModel.SelectedMode)
             {
                 case MsiInstallationModes.Install:
-                    _navigationService.NavigateTo("ConfigurationView");
+                    _navigationService.NavigateTo(ViewModelLocator.ConfigurationPageKey);
                     break;
                 case MsiInstallationModes.Reinstall:
                 case MsiInstallationModes.Uninstall:
                 case MsiInstallationModes.Upgrade:
-                    _navigationService.NavigateTo("ModeView");
+                    _navigationService.NavigateTo(ViewModelLocator.ModePageKey);
                     break;
             }
         }
@@ -211,7 +211,7 @@ namespace SetupUI.Views
             {
                 var error = ServiceLocator.Current.GetInstance<ErrorViewModel>();
                 error.ErrorList.Add(ex.ToString());
-                _navigationService.NavigateTo("ErrorView");
+                _navigationService.NavigateTo(ViewModelLocator.ErrorPageKey);
             }
         }
 

@@ -44,13 +44,13 @@ namespace SetupUI.Views
         private void BtnReInstall_Click(object sender, RoutedEventArgs e)
         {
             _mode.SelectedMode = MsiInstallationModes.Reinstall;
-            _navigationService.NavigateTo("InstallView");
+            _navigationService.NavigateTo(ViewModelLocator.InstallPageKey);
         }
 
         private void BtnUnInstall_OnClick(object sender, RoutedEventArgs e)
         {
             _mode.SelectedMode = MsiInstallationModes.Uninstall;
-            _navigationService.NavigateTo("InstallView");
+            _navigationService.NavigateTo(ViewModelLocator.InstallPageKey);
         }
 
         /// <summary>
@@ -60,7 +60,7 @@ namespace SetupUI.Views
         private void BtnUpgrade_OnClick(object sender, RoutedEventArgs e)
         {
             _mode.SelectedMode = MsiInstallationModes.Upgrade;
-            _navigationService.NavigateTo("ConfigurationView");
+            _navigationService.NavigateTo(ViewModelLocator.ConfigurationPageKey);
         }
     }
 }

@@ -67,11 +67,11 @@ namespace SetupUI.Views
             if (welcomeViewModel.InitialCanRepair || welcomeViewModel.InitialCanUpgrade)
             {
                 // Yükseltme
-                navigationService.NavigateTo("ModeView");
+                navigationService.NavigateTo(ViewModelLocator.ModePageKey);
             }
             else
             {
-                navigationService.NavigateTo("ConfigurationView");
+                navigationService.NavigateTo(ViewModelLocator.ConfigurationPageKey);
             }
         }
 
