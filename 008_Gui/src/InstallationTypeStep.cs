@@ -24,7 +24,7 @@ namespace Gui
            
             // Only a checked offline button disables EFaturaWebService; any other state, including
             // neither button checked, installs it locally.
-            MsiConnection.Instance.Features["EFaturaWebService"].State = radioOffline.Checked == false ? FeatureState.Local : FeatureState.Disabled;
+            MsiConnection.Instance.Features["EFaturaWebService"].State = !radioOffline.Checked ? FeatureState.Local : FeatureState.Disabled;
         }
 
         /// <summary>

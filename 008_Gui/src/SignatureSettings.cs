@@ -32,10 +32,10 @@ namespace Gui
                 // Labels split on underscores with empty parts dropped, so "ABC_3" gives company
                 // "ABC" and entity 3. Labels with fewer than two parts are skipped. A non-numeric
                 // second part leaves entity at 0.
-                var arInfo = registryInfoLine.Label.Split("_".ToArray(), StringSplitOptions.RemoveEmptyEntries);
-                if (arInfo.Length < 2) continue;
-                int.TryParse(arInfo[1], out entity);
-                company = arInfo[0];
+                var labelParts = registryInfoLine.Label.Split("_".ToArray(), StringSplitOptions.RemoveEmptyEntries);
+                if (labelParts.Length < 2) continue;
+                int.TryParse(labelParts[1], out entity);
+                company = labelParts[0];
                 var tblImzaReg = MapRegistryToTable(registryInfoLine, company, entity);
                 DbProvider.SaveEImzaReg(tblImzaReg);
             }
