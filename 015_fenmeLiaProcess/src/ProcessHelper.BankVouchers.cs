@@ -354,47 +354,47 @@ namespace fenmeLia.Process
 
                 Log.Write("Fiş Oluştur:Başarılı", LogStatus.Information, MethodBase.GetCurrentMethod().Name);
 
-                string iasd = string.Empty;
-                string iasd2 = string.Empty;
+                string setFisNoSql = string.Empty;
+                string selectBankLineKeysSql = string.Empty;
 
                 if (!string.IsNullOrEmpty(accountSummaryItems?.FirstOrDefault()?.DekontNo))
                 {
                     // A caller-supplied DekontNo becomes the FISNO of every line. Those lines are
                     // found by the series and number of the last line added, which all lines
                     // share.
-                    iasd = "UPDATE TBLDEKOTRA SET FISNO ='" + EscapeSqlValue(accountSummaryItems?.FirstOrDefault()?.DekontNo) +
+                    setFisNoSql = "UPDATE TBLDEKOTRA SET FISNO ='" + EscapeSqlValue(accountSummaryItems?.FirstOrDefault()?.DekontNo) +
                         "' WHERE SERI_NO='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO='" + dekont.Dekont_No.ToString() + "'";
 
-                    iasd2 = "SELECT ENTEGREFKEY FROM TBLDEKOTRA WHERE FISNO ='" + EscapeSqlValue(accountSummaryItems?.FirstOrDefault()?.DekontNo) +
+                    selectBankLineKeysSql = "SELECT ENTEGREFKEY FROM TBLDEKOTRA WHERE FISNO ='" + EscapeSqlValue(accountSummaryItems?.FirstOrDefault()?.DekontNo) +
                         "' AND C_M = 'B' AND SERI_NO='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO='" + dekont.Dekont_No.ToString() + "'";
                 }
                 else
                 {
-                    iasd = "UPDATE TBLDEKOTRA SET FISNO ='" + EscapeSqlValue(dekont.Seri_No) + dekont.Dekont_No.ToString() + "' WHERE SERI_NO='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO='" + dekont.Dekont_No.ToString() + "'";
+                    setFisNoSql = "UPDATE TBLDEKOTRA SET FISNO ='" + EscapeSqlValue(dekont.Seri_No) + dekont.Dekont_No.ToString() + "' WHERE SERI_NO='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO='" + dekont.Dekont_No.ToString() + "'";
                     // Without DekontNo, FISNO is series plus number, e.g. series "A" with number
                     // 15 gives "A15". This lookup filters on FISNO and C_M only.
-                    iasd2 = "SELECT ENTEGREFKEY FROM TBLDEKOTRA WHERE FISNO ='" + EscapeSqlValue(dekont.Seri_No) + dekont.Dekont_No.ToString() + "' AND C_M = 'B' ";
+                    selectBankLineKeysSql = "SELECT ENTEGREFKEY FROM TBLDEKOTRA WHERE FISNO ='" + EscapeSqlValue(dekont.Seri_No) + dekont.Dekont_No.ToString() + "' AND C_M = 'B' ";
                 }
 
-                rs.Calistir(iasd);
+                rs.Calistir(setFisNoSql);
 
                 // Only bank-side lines (C_M 'B') are read back, one per item.
-                rs.Ac(iasd2);
+                rs.Ac(selectBankLineKeysSql);
 
-                List<string> lstFicheId = new List<string>();
+                List<string> bankLineKeys = new List<string>();
                 while (!rs.EOF)
                 {
-                    lstFicheId.Add(rs.FieldByName("ENTEGREFKEY").AsString);
+                    bankLineKeys.Add(rs.FieldByName("ENTEGREFKEY").AsString);
                     rs.SonrakiK();
                 }
                 int recordNo = 0;
-                foreach (string ficheId in lstFicheId)
+                foreach (string bankLineKey in bankLineKeys)
                 {
                     // Keys are matched to items by position. The query has no ORDER BY, so the
                     // pairing relies on the row order the database returns. Extra keys beyond the
                     // item count get a null UniqueId.
-                    string asdc = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(accountSummaryItems.Skip(recordNo).FirstOrDefault()?.UniqueId) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(ficheId) + "'";
-                    rs.Calistir(asdc);
+                    string setUniqueIdSql = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(accountSummaryItems.Skip(recordNo).FirstOrDefault()?.UniqueId) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(bankLineKey) + "'";
+                    rs.Calistir(setUniqueIdSql);
                     recordNo++;
                 }
 
@@ -404,8 +404,8 @@ namespace fenmeLia.Process
                     {
                         // Runs once per qualifying item, but always updates the same whole
                         // voucher, so repeats rewrite identical text.
-                        string iasd3 = "UPDATE TBLDEKOTRA SET  ACIKLAMA1 =CONCAT(SERI_NO,'/', DEKONT_NO)  WHERE SERI_NO ='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO=" + dekont.Dekont_No.ToString();
-                        rs.Calistir(iasd3);
+                        string setDescriptionSql = "UPDATE TBLDEKOTRA SET  ACIKLAMA1 =CONCAT(SERI_NO,'/', DEKONT_NO)  WHERE SERI_NO ='" + EscapeSqlValue(dekont.Seri_No) + "' AND DEKONT_NO=" + dekont.Dekont_No.ToString();
+                        rs.Calistir(setDescriptionSql);
                     }
                 }
 
@@ -632,8 +632,8 @@ namespace fenmeLia.Process
 
                 // Links the posted bank transaction to the source item through its integration
                 // key, which is available only after EvrakKaydet.
-                string asdc = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(accountSummaryItem.UniqueId) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(evrak.Entegrefkey) + "'";
-                net_rs.Calistir(asdc);
+                string setUniqueIdSql = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + EscapeSqlValue(accountSummaryItem.UniqueId) + "' WHERE ENTEGREFKEY='" + EscapeSqlValue(evrak.Entegrefkey) + "'";
+                net_rs.Calistir(setUniqueIdSql);
             }
             catch (Exception ex)
             {

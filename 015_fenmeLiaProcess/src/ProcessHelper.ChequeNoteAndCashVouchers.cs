@@ -344,8 +344,8 @@ namespace fenmeLia.Process
                         var accountBankSabit =
                             BnkHesSabits.FirstOrDefault(f => f.NetHesKodu == accountSummaryItem.NetHesCode);
                         // The layout is the bank name cut to 35 characters, " .KODU:", and the
-                        // account code cut to 18 characters, which totals at most 60. Line 340
-                        // then trims it to 50.
+                        // account code cut to 18 characters, which totals at most 60. Aciklama
+                        // then takes its first 50.
                         masterDesc = (accountBankSabit.Aciklama.Length > 35
                                           ? accountBankSabit.Aciklama.Substring(0, 35)
                                           : accountBankSabit.Aciklama) + " .KODU:" +

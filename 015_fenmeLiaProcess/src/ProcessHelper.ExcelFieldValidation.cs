@@ -40,8 +40,8 @@ namespace fenmeLia.Process
             result.SlipSettings = new SlipSettings();
             // Each of these locals ends in one of three states. An empty string means the lookup
             // found nothing. "Invalid VoucherType" means the field does not apply to this voucher
-            // type. Anything else is the raw ERP value, which is used only by the checks from 272
-            // on.
+            // type. Anything else is the raw ERP value, which is used only by the error checks
+            // below.
             var customerErpIdNumber = string.Empty;
             var bankErpIdNumber = string.Empty;
             var receiptSerialNo = string.Empty;
@@ -64,7 +64,7 @@ namespace fenmeLia.Process
                         (slipSettings.TransactionVoucherType == 6))
                     {
                         // Each input code is lowered, passed through ToEng and lowered again
-                        // before the lookup. A null field throws here, and the catch at 347 then
+                        // before the lookup. A null field throws here, and the method's catch then
                         // ends the whole row check.
                         var values = GetDbSpecificCharecterValue("CARI_KOD", "TBLCASABIT", CommonHelper.ToEng(slipSettings.ErpCustomerCode.ToLower()).ToLower(), "ISLETME_KODU NOT IN (-3)");
                         if (values.Count > 0)
@@ -280,8 +280,8 @@ namespace fenmeLia.Process
                     }
 
                     // A field is checked only when the row filled it, so an empty input is never
-                    // an error. The exception is the receipt serial number, which is required at
-                    // 295. Row index 0 is reported as "Satır: 2" and row 5 as "Satır: 7".
+                    // an error. The exception is the receipt serial number, which is required
+                    // below. Row index 0 is reported as "Satır: 2" and row 5 as "Satır: 7".
                     if (!string.IsNullOrEmpty(slipSettings.ErpCustomerCode))
                     {
                         if (string.IsNullOrEmpty(customerErpIdNumber))
@@ -305,7 +305,7 @@ namespace fenmeLia.Process
                     }
                     else
                     {
-                        // This type set must stay equal to the one at 107. Otherwise a type would
+                        // This type set must stay equal to the serial lookup's above. Otherwise a type would
                         // either need a serial it cannot resolve or skip one it requires.
                         if ((slipSettings.TransactionVoucherType == 3) ||
                            (slipSettings.TransactionVoucherType == 4) ||
@@ -384,7 +384,7 @@ namespace fenmeLia.Process
 
             // Turkish letters in the column are mapped to ASCII before LOWER, so a stored code
             // "ÇAĞ" becomes "cag". The value is then put through CommonHelper.ToEng and lowered
-            // again at 384, the same chain callers apply to tableSearchValue. A caller that skips
+            // again when read, the same chain callers apply to tableSearchValue. A caller that skips
             // that chain gets no match.
             var replaceIndex = "REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(REPLACE(dbo.TRK("
                                 + tableField + "), 'Ğ', 'G'),'Ü', 'U'),'Ş','S'),'İ','I'),'Ö','O'),'Ç','C'),'ğ','g'),'ü','u'),'ş','s'),'ı','i'),'ö','o'),'ç','c')";
@@ -406,15 +406,15 @@ namespace fenmeLia.Process
                 }
                 using (var sqlCommand = new SqlCommand(queryText, sqlConnection))
                 {
-                    using (var sqlDateReader = sqlCommand.ExecuteReader())
+                    using (var sqlDataReader = sqlCommand.ExecuteReader())
                     {
-                        while (sqlDateReader.Read())
+                        while (sqlDataReader.Read())
                         {
                             result.Add(new DbValue
                             {
-                                Value = CommonHelper.ToEng(sqlDateReader["CODE"].ToString().ToLower()).ToLower(), 
-                                RealValue = (sqlDateReader["REALCODE"]).ToString(),
-                                SetValue= (sqlDateReader["SETVALUE"]).ToString()
+                                Value = CommonHelper.ToEng(sqlDataReader["CODE"].ToString().ToLower()).ToLower(), 
+                                RealValue = (sqlDataReader["REALCODE"]).ToString(),
+                                SetValue= (sqlDataReader["SETVALUE"]).ToString()
                             });
                         }
                     }

@@ -577,11 +577,11 @@ namespace fenmeLia.Process
                 {
                     // Only "Credit", "Alacak" and "A" count as the credit side. Any other value,
                     // including null, selects the debit setting: 2 here, 4 for commission.
-                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 1 : 2; //<<<<<<< AlacakPos //<<<<<<< BorcPos   
+                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 1 : 2; // 1 AlacakPos, 2 BorcPos
                 }
                 if (type == (int)TransactionVoucherType.PosCreditCommissionDiscount)
                 {
-                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 3 : 4; //<<<<<<< AlacakPosKomisyon //<<<<<<< BorcPosKomisyon  
+                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 3 : 4; // 3 AlacakPosKomisyon, 4 BorcPosKomisyon
 
                 }
                 var map = VoucherNumberMap.Instance(AppSettings.DbInfo.Connection, Log);
@@ -674,11 +674,11 @@ namespace fenmeLia.Process
                 var settingCode = 1;
                 if (type == (int)TransactionVoucherType.PosCredit)
                 {
-                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 1 : 2; //<<<<<<< AlacakPos //<<<<<<< BorcPos   
+                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 1 : 2; // 1 AlacakPos, 2 BorcPos
                 }
                 if (type == (int)TransactionVoucherType.PosCreditCommissionDiscount)
                 {
-                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 3 : 4; //<<<<<<< AlacakPosKomisyon //<<<<<<< BorcPosKomisyon  
+                    settingCode = (debitOrCredit == "Credit" || debitOrCredit == "Alacak" || debitOrCredit == "A") ? 3 : 4; // 3 AlacakPosKomisyon, 4 BorcPosKomisyon
 
                 }
                 var map = VoucherNumberMap.Instance(AppSettings.DbInfo.Connection, Log);

@@ -39,10 +39,10 @@ namespace fenmeLia
             // both the account number check and the IBAN check fail.
             if (accountInfo.BankCode != "0" && accountInfo.AccountId != "0")
             {
-                var ibanControl = ProcessHelper.ControlAccountNo(accountInfo.AccountNo, accountInfo.Currency);
-                var accountControl = ProcessHelper.ControlIban(accountInfo.Iban, accountInfo.Currency);
+                var accountNoFound = ProcessHelper.ControlAccountNo(accountInfo.AccountNo, accountInfo.Currency);
+                var ibanFound = ProcessHelper.ControlIban(accountInfo.Iban, accountInfo.Currency);
 
-                if (accountControl == ibanControl && !accountControl)
+                if (ibanFound == accountNoFound && !ibanFound)
                 {
                     ProcessHelper.NotificationScreen.ShowScreen("Seçmiş olduğunuz hesaba ait IBAN veya Hesap Numarası tanımı ERP banka hesapları arasında bulunamamıştır. Banka hesap kartlarını kontrolü sonrasında işleminize devam edebilirsiniz.", MessageBoxIcon.Asterisk, MessageBoxButtons.OK);
                     return;
