@@ -138,14 +138,14 @@ namespace fenmeLia.Process
             var dorlevelKernel = new NetOpenX50.Kernel();
             NetOpenX50.Sirket mysirket = null;
             NetOpenX50.DekCekSen cekSenDekont = null;
-            NetOpenX50.NetRS borclanmaFaizineReadOnly = null;
+            NetOpenX50.NetRS netRs = null;
             try
             {
                 var tempUkey = AppHelper.Instance().GetDorlevelTrustedUpkey();
                 dorlevelKernel.HashCode = tempUkey;
                 mysirket =
                                  dorlevelKernel.yeniSirketWithToken(NetOpenX50.TVTTipi.vtMSSQL, AppSettings.DbInfo.DatabaseName, AppSettings.DbInfo.Username, AppSettings.DbInfo.Password, AppSettings.FirmInfo.Username, "", AppSettings.FirmInfo.SSOToken, AppSettings.FirmInfo.Branch, true);
-                borclanmaFaizineReadOnly = dorlevelKernel.yeniNetRS(mysirket);
+                netRs = dorlevelKernel.yeniNetRS(mysirket);
 
                 string cekAciklama = string.Empty; //Çek - Senet insert sonrası güncelleme için
 
@@ -282,8 +282,8 @@ namespace fenmeLia.Process
                 if (cekSenDekont != null)
                     Marshal.ReleaseComObject(cekSenDekont);
 
-                if (borclanmaFaizineReadOnly != null)
-                    Marshal.ReleaseComObject(borclanmaFaizineReadOnly);
+                if (netRs != null)
+                    Marshal.ReleaseComObject(netRs);
 
                 if (mysirket != null)
                     Marshal.ReleaseComObject(mysirket);
@@ -309,30 +309,30 @@ namespace fenmeLia.Process
             Log.Write("Banka:" + accountSummaryItem.AccountBankName + " - Hesap:" + accountSummaryItem.AccountNumber + " - Tarih:" + accountSummaryItem.Date + " - Tutar:" + accountSummaryItem.StringAmount + " - Fiş Türü:" + EnumHelper.GetDescription((TransactionVoucherType)accountSummaryItem.VoucherType), LogStatus.INFO, "KasaFisiOlustur");
             var dorlevelKernel = new NetOpenX50.Kernel();
             NetOpenX50.Sirket mysirket = null;
-            NetOpenX50.Kasa bankHvlReadOnly = null;
-            NetOpenX50.NetRS borclanmaFaizineReadOnly = null;
+            NetOpenX50.Kasa kasa = null;
+            NetOpenX50.NetRS netRs = null;
             try
             {
                 var tempUkey = AppHelper.Instance().GetDorlevelTrustedUpkey();
                 dorlevelKernel.HashCode = tempUkey;
                 mysirket =
                                  dorlevelKernel.yeniSirketWithToken(NetOpenX50.TVTTipi.vtMSSQL, AppSettings.DbInfo.DatabaseName, AppSettings.DbInfo.Username, AppSettings.DbInfo.Password, AppSettings.FirmInfo.Username, "", AppSettings.FirmInfo.SSOToken, AppSettings.FirmInfo.Branch, true);
-                borclanmaFaizineReadOnly = dorlevelKernel.yeniNetRS(mysirket);
+                netRs = dorlevelKernel.yeniNetRS(mysirket);
 
                 string masterDesc = string.Empty, kayitAciklama = string.Empty;
 
                 //Banka bordrosu asenkron besleme için banka hareketinin belge no bilgisi alınması
-                string bankaBordroBelgeNo = string.Empty;
+                string bankaAciklama = string.Empty;
                 // The bank slip text uses, in order: CariBankaAciklama, then a fixed cash in/out
                 // label when the bank description is passed, then the raw description.
                 if (!string.IsNullOrEmpty(accountSummaryItem.CariBankaAciklama))
-                    bankaBordroBelgeNo = accountSummaryItem.CariBankaAciklama;
+                    bankaAciklama = accountSummaryItem.CariBankaAciklama;
                 else
                 {
                     if (accountSummaryItem.TransactionSlipSettings != null && accountSummaryItem.TransactionSlipSettings.IsPassDescriptionFromBank)
-                        bankaBordroBelgeNo = accountSummaryItem.Amount > 0 ? "NAKİT YATIRILAN" : "NAKİT ÇEKİLEN";
+                        bankaAciklama = accountSummaryItem.Amount > 0 ? "NAKİT YATIRILAN" : "NAKİT ÇEKİLEN";
                     else
-                        bankaBordroBelgeNo = accountSummaryItem.Description;
+                        bankaAciklama = accountSummaryItem.Description;
                 }
 
 
@@ -373,50 +373,50 @@ namespace fenmeLia.Process
                     string.IsNullOrEmpty(accountSummaryItem.YevmiyeAciklama)))
                     kayitAciklama = accountSummaryItem.Description;
 
-                bankHvlReadOnly = dorlevelKernel.yeniKasa(mysirket);
-                bankHvlReadOnly.KsMas_Kod = accountSummaryItem.ErpSafeDepositCode;
+                kasa = dorlevelKernel.yeniKasa(mysirket);
+                kasa.KsMas_Kod = accountSummaryItem.ErpSafeDepositCode;
                 // Bank debit "B" is recorded as a kasa entry "G"; anything else is recorded as
                 // "C". The bank-side row updated below has the opposite BA.
-                bankHvlReadOnly.IO = accountSummaryItem.DebitOrCredit == "B"
+                kasa.IO = accountSummaryItem.DebitOrCredit == "B"
                                          ? "G"
                                          : "C";
-                bankHvlReadOnly.Tip = "B";
-                bankHvlReadOnly.Kod = accountSummaryItem.ErpBankCode;
-                bankHvlReadOnly.Tutar = accountSummaryItem.Amount < 0 ? accountSummaryItem.Amount * -1 : accountSummaryItem.Amount;
+                kasa.Tip = "B";
+                kasa.Kod = accountSummaryItem.ErpBankCode;
+                kasa.Tutar = accountSummaryItem.Amount < 0 ? accountSummaryItem.Amount * -1 : accountSummaryItem.Amount;
                 // The voucher number is generated here so that the follow-up updates can find the
                 // posted rows by BELGENO.
-                bankHvlReadOnly.Fisno = GenerateFisNoForSafeDeposit(accountSummaryItem.DebitOrCredit == "B");
+                kasa.Fisno = GenerateFisNoForSafeDeposit(accountSummaryItem.DebitOrCredit == "B");
                 if (accountSummaryItem.Currency != "TL" && accountSummaryItem.Currency!="TRY")
                 {
                     var cur =
                         ProcessHelper.GetDorlevelCurrencyNumber((int)(LogoApp.Enums.CurrencyType)Enum.Parse(typeof(LogoApp.Enums.CurrencyType), accountSummaryItem.Currency));
-                    bankHvlReadOnly.DovizTipi = (short)cur;
+                    kasa.DovizTipi = (short)cur;
 
                     var tempKur = accountSummaryItem.CurrencyRate.Value;
                     // The foreign amount is kept in DovizTut and Tutar is converted to local
                     // currency. For example, 100 at rate 30 gives Tutar 3000. The order matters:
                     // DovizTut must be copied before the multiplication.
-                    bankHvlReadOnly.DovizTut = bankHvlReadOnly.Tutar;
-                    bankHvlReadOnly.Tutar *= tempKur;
-                    bankHvlReadOnly.Kur = tempKur;
+                    kasa.DovizTut = kasa.Tutar;
+                    kasa.Tutar *= tempKur;
+                    kasa.Kur = tempKur;
                 }
-                bankHvlReadOnly.Plasiyer_Kodu = accountSummaryItem.PlasiyerCode;
-                bankHvlReadOnly.Proje_Kodu = accountSummaryItem.ProjectCode;
-                bankHvlReadOnly.ReferansKodu = accountSummaryItem.MuhRefCode;
-                bankHvlReadOnly.Aciklama = masterDesc.Length > 50 ? masterDesc.Substring(0, 50) : masterDesc;
-                bankHvlReadOnly.BankaAciklama = bankaBordroBelgeNo.Length > 50 ? bankaBordroBelgeNo.Substring(0, 50) : bankaBordroBelgeNo;
-                bankHvlReadOnly.BankaYevmiyeAciklama = kayitAciklama.Length > 50 ? kayitAciklama.Substring(0, 50) : kayitAciklama;
-                bankHvlReadOnly.Tarih = accountSummaryItem.Date.Date;
-                bankHvlReadOnly.BankaEfektifTarih = accountSummaryItem.Date;
-                bankHvlReadOnly.Islem(NetOpenX50.TKasaIslem.tkBankaHareket);
+                kasa.Plasiyer_Kodu = accountSummaryItem.PlasiyerCode;
+                kasa.Proje_Kodu = accountSummaryItem.ProjectCode;
+                kasa.ReferansKodu = accountSummaryItem.MuhRefCode;
+                kasa.Aciklama = masterDesc.Length > 50 ? masterDesc.Substring(0, 50) : masterDesc;
+                kasa.BankaAciklama = bankaAciklama.Length > 50 ? bankaAciklama.Substring(0, 50) : bankaAciklama;
+                kasa.BankaYevmiyeAciklama = kayitAciklama.Length > 50 ? kayitAciklama.Substring(0, 50) : kayitAciklama;
+                kasa.Tarih = accountSummaryItem.Date.Date;
+                kasa.BankaEfektifTarih = accountSummaryItem.Date;
+                kasa.Islem(NetOpenX50.TKasaIslem.tkBankaHareket);
                 Log.Write("Fiş Oluştur:Başarılı", LogStatus.INFO, "KasaFisiOlustur");
 
                 // This tags the bank movement row (HARTURU 4, opposite side, same document number)
                 // with the imported transaction id, so the entry can be matched back later. It
                 // must run after Islem has posted.
-                string sqlText2 = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + Convert.ToString(accountSummaryItem.UniqueId)?.Replace("'", "''") + "' WHERE HARTURU = 4 AND BA='" + (accountSummaryItem.DebitOrCredit == "B" ? "A" : "B") + "' AND BELGENO='" + Convert.ToString(bankHvlReadOnly.Fisno)?.Replace("'", "''") + "'";
+                string sqlText2 = "UPDATE TBLBNKHESTRA SET YEDEK15 ='" + Convert.ToString(accountSummaryItem.UniqueId)?.Replace("'", "''") + "' WHERE HARTURU = 4 AND BA='" + (accountSummaryItem.DebitOrCredit == "B" ? "A" : "B") + "' AND BELGENO='" + Convert.ToString(kasa.Fisno)?.Replace("'", "''") + "'";
 
-                borclanmaFaizineReadOnly.Calistir(sqlText2);
+                netRs.Calistir(sqlText2);
 
                 // This only applies when the journal text ends in an FNO label. The voucher number
                 // is appended to both the journal lines and the header, which are found by the
@@ -424,12 +424,12 @@ namespace fenmeLia.Process
                 if (!string.IsNullOrEmpty(kayitAciklama) && kayitAciklama.Contains("FNO"))
                 {
                     string sqlText3 = "UPDATE TBLMUHAGEC SET ACIKLAMA = ACIKLAMA + '"
-                                      + Convert.ToString(bankHvlReadOnly.Fisno)?.Replace("'", "''") + "' WHERE ENTEGREFKEY='" + Convert.ToString(bankHvlReadOnly.Entegrefkey)?.Replace("'", "''") + "'";
-                    borclanmaFaizineReadOnly.Calistir(sqlText3);
+                                      + Convert.ToString(kasa.Fisno)?.Replace("'", "''") + "' WHERE ENTEGREFKEY='" + Convert.ToString(kasa.Entegrefkey)?.Replace("'", "''") + "'";
+                    netRs.Calistir(sqlText3);
 
-                    string sqlText4 = "UPDATE TBLMUHFIS SET ACIKLAMA = ACIKLAMA + '" + Convert.ToString(bankHvlReadOnly.Fisno)?.Replace("'", "''")
-                                      + "' WHERE ENTEGREFKEY='" + Convert.ToString(bankHvlReadOnly.Entegrefkey)?.Replace("'", "''") + "'";
-                    borclanmaFaizineReadOnly.Calistir(sqlText4);
+                    string sqlText4 = "UPDATE TBLMUHFIS SET ACIKLAMA = ACIKLAMA + '" + Convert.ToString(kasa.Fisno)?.Replace("'", "''")
+                                      + "' WHERE ENTEGREFKEY='" + Convert.ToString(kasa.Entegrefkey)?.Replace("'", "''") + "'";
+                    netRs.Calistir(sqlText4);
 
                 }
             }
@@ -442,11 +442,11 @@ namespace fenmeLia.Process
             finally
             {
 
-                if (bankHvlReadOnly != null)
-                    Marshal.ReleaseComObject(bankHvlReadOnly);
+                if (kasa != null)
+                    Marshal.ReleaseComObject(kasa);
 
-                if (borclanmaFaizineReadOnly != null)
-                    Marshal.ReleaseComObject(borclanmaFaizineReadOnly);
+                if (netRs != null)
+                    Marshal.ReleaseComObject(netRs);
 
                 if (mysirket != null)
                     Marshal.ReleaseComObject(mysirket);
