@@ -80,24 +80,23 @@ namespace UIBoilerplate.Semantic
         public static HtmlTag DisplayTable<TModel, TValue>(this HtmlHelper<TModel> html, System.Linq.Expressions.Expression<System.Func<TModel, IEnumerable<TValue>>> propertyExpression) where TModel : class
         {
             // The expression is compiled again on every call.
-            var objs = propertyExpression.Compile().Invoke(html.ViewData.Model);
+            var items = propertyExpression.Compile().Invoke(html.ViewData.Model);
             TableTag tableTag = new TableTag();
-            if (objs == null)
+            if (items == null)
             {
                 return new NoTag();
             }
 
-            int i = 0;
-            foreach (var value in objs)
+            foreach (var item in items)
             {
                 // Properties come from each item's runtime type, so a derived item also
                 // contributes its extra properties.
-                PropertyInfo[] properties = value.GetType().GetProperties();
-                string fullName = value.GetType().FullName;
+                PropertyInfo[] properties = item.GetType().GetProperties();
+                string fullName = item.GetType().FullName;
                 for (int j = 0; j < properties.Length; j++)
                 {
                     var propertyInfo = properties[j];
-                    var item = propertyInfo.GetValue(value, null);
+                    var propertyValue = propertyInfo.GetValue(item, null);
                     // The key has the form "<type full name>.<property>". For example, Total on
                     // Shop.Order gives "Shop.Order.Total".
                     var modelName = fullName + '.' + propertyInfo.Name;
@@ -105,14 +104,13 @@ namespace UIBoilerplate.Semantic
                     if (!isHidden)
                     {
                         // Null property values produce no paragraph.
-                        if (item != null)
+                        if (propertyValue != null)
                         {
-                            tableTag.Append(new HtmlTag("p").Text(item.ToString()));
+                            tableTag.Append(new HtmlTag("p").Text(propertyValue.ToString()));
                         }
                     }
                 }
 
-                i++;
             }
 
             return tableTag;

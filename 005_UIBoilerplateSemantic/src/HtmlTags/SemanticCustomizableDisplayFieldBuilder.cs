@@ -53,21 +53,19 @@ namespace UIBoilerplate.Semantic.HtmlTags
 					store.Set(key, metadata);
 				}
 
-				// localDiv is the same tag as div, not a copy.
-				var localDiv = div;
 				if(metadata.Required)
 				{
-					localDiv.AddClass("required");
+					div.AddClass("required");
 				}
 
 				if(metadata.Hidden)
 				{
 					// For writers a hidden field stays on the page, disabled, so it can be
 					// switched back.
-					localDiv.Disabled();
+					div.Disabled();
 				}
 
-				var checkbox = new HtmlTag("a")
+				var settingsLink = new HtmlTag("a")
 					.BooleanAttr("customizablehidden")
 					.Attr("href", "#")
 					.Data("key", metadata.Key)
@@ -79,7 +77,7 @@ namespace UIBoilerplate.Semantic.HtmlTags
 							.AddClass("icon")
 					);
 
-				div.Append(checkbox);
+				div.Append(settingsLink);
 			}
 			else
 			{

@@ -52,20 +52,19 @@ namespace UIBoilerplate.Semantic.HtmlTags
 					store.Set(key, metadata);
 				}
 
-				var localDiv = div;
 				if(metadata.Required)
 				{
-					localDiv.AddClass("required");
+					div.AddClass("required");
 				}
 
 				if(metadata.Hidden)
 				{
-					localDiv.Disabled();
+					div.Disabled();
 				}
 
 				// Unlike the display variant, the link also carries the required flag as a data
 				// attribute.
-				var checkbox = new HtmlTag("a")
+				var settingsLink = new HtmlTag("a")
 					.BooleanAttr("customizable")
 					.Attr("href", "#")
 					.Data("key", metadata.Key)
@@ -78,7 +77,7 @@ namespace UIBoilerplate.Semantic.HtmlTags
 							.AddClass("icon")
 					);
 
-				div.Append(checkbox);
+				div.Append(settingsLink);
 			}
 
 			// Users without write rights get the bare wrapper, and stored flags are not applied in
