@@ -80,7 +80,7 @@ namespace EFatura.Utility
             // Set Tranport Proxy Credential type
             binding.Security.Transport.ProxyCredentialType = HttpProxyCredentialType.None;
             XmlDictionaryReaderQuotas WSQuota = new XmlDictionaryReaderQuotas();
-            WSQuota.MaxStringContentLength = 2147483647;
+            WSQuota.MaxStringContentLength = Int32.MaxValue;
             WSQuota.MaxArrayLength = Int32.MaxValue;
             WSQuota.MaxBytesPerRead = Int32.MaxValue;
             WSQuota.MaxDepth = Int32.MaxValue;
@@ -112,15 +112,15 @@ namespace EFatura.Utility
             using (var sourceFile = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 var content = new byte[sourceFile.Length];
-                int num;
-                int readBytes = (int)sourceFile.Length;
+                int bytesRead;
+                int bytesRemaining = (int)sourceFile.Length;
                 var totalReadBytes = 0;
                 // Read may return fewer bytes than asked, so it repeats until the buffer is full
                 // or the stream ends. The int cast limits files to under 2 GB.
-                while (readBytes > 0 && (num = sourceFile.Read(content, totalReadBytes, readBytes)) != 0)
+                while (bytesRemaining > 0 && (bytesRead = sourceFile.Read(content, totalReadBytes, bytesRemaining)) != 0)
                 {
-                    totalReadBytes += num;
-                    readBytes -= num;
+                    totalReadBytes += bytesRead;
+                    bytesRemaining -= bytesRead;
                 }
                 var binaryData = new base64Binary { Value = content, contentType = Contenttype };
                 return SendDocument(binaryData, fileName, md5Hash);
@@ -133,13 +133,13 @@ namespace EFatura.Utility
             using (var sourceFile = new FileStream(fileName, FileMode.Open, FileAccess.Read))
             {
                 var content = new byte[sourceFile.Length];
-                int num;
-                int readBytes = (int)sourceFile.Length;
+                int bytesRead;
+                int bytesRemaining = (int)sourceFile.Length;
                 int totalReadBytes = 0;
-                while (readBytes > 0 && (num = sourceFile.Read(content, totalReadBytes, readBytes)) != 0)
+                while (bytesRemaining > 0 && (bytesRead = sourceFile.Read(content, totalReadBytes, bytesRemaining)) != 0)
                 {
-                    totalReadBytes += num;
-                    readBytes -= num;
+                    totalReadBytes += bytesRead;
+                    bytesRemaining -= bytesRead;
                 }
                 var binaryData = new base64Binary { Value = content, contentType = Contenttype };
                 return SendInvoice(binaryData, fileName, md5Hash, alias);
@@ -175,11 +175,11 @@ namespace EFatura.Utility
             try
             {
 
-                var test = fClient.getApplicationResponse(instanceIdentifier, _sessionId, out documentType);
+                var found = fClient.getApplicationResponse(instanceIdentifier, _sessionId, out documentType);
 
                 // On a false result, no document or a non-response element, the ref values are
                 // left as the caller passed them.
-                if (!test)
+                if (!found)
                     return;
 
                 if (documentType == null)
@@ -203,8 +203,8 @@ namespace EFatura.Utility
                 // "-1" marks a failed lookup. responseDesc carries the fault reason or the
                 // exception message.
                 responseCode = "-1";
-                var faultException = ex.CreateMessageFault();
-                responseDesc = faultException.HasDetail ? ex.Reason.ToString() : ex.Message;
+                var messageFault = ex.CreateMessageFault();
+                responseDesc = messageFault.HasDetail ? ex.Reason.ToString() : ex.Message;
             }
             catch (Exception ex)
             {
@@ -291,13 +291,13 @@ namespace EFatura.Utility
                 using (var sourceFile = new FileStream(fileName, FileMode.Open, FileAccess.Read))
                 {
                     var content = new byte[sourceFile.Length];
-                    int num;
-                    int readBytes = (int)sourceFile.Length;
+                    int bytesRead;
+                    int bytesRemaining = (int)sourceFile.Length;
                     var totalReadBytes = 0;
-                    while (readBytes > 0 && (num = sourceFile.Read(content, totalReadBytes, readBytes)) != 0)
+                    while (bytesRemaining > 0 && (bytesRead = sourceFile.Read(content, totalReadBytes, bytesRemaining)) != 0)
                     {
-                        totalReadBytes += num;
-                        readBytes -= num;
+                        totalReadBytes += bytesRead;
+                        bytesRemaining -= bytesRead;
                     }
 
                     fClient.sendApplicationResponse(new documentType { binaryData = content, fileName = Path.GetFileName(fileName), hash = md5Hash }, receiverGb, _sessionId);

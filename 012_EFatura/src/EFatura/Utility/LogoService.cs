@@ -46,14 +46,14 @@ namespace EFatura.Utility
         {
             _moduleId = moduleId;
            
-            BasicHttpBinding tPasswordBasicHttpBinding = new BasicHttpBinding();
-            tPasswordBasicHttpBinding.Security.Mode = BasicHttpSecurityMode.Transport;
-            tPasswordBasicHttpBinding.Security.Transport.ClientCredentialType = System.ServiceModel.HttpClientCredentialType.Windows;
-            tPasswordBasicHttpBinding.Security.Transport.ProxyCredentialType = System.ServiceModel.HttpProxyCredentialType.None;
-            tPasswordBasicHttpBinding.OpenTimeout = new TimeSpan(0, 5, 0);
-            tPasswordBasicHttpBinding.CloseTimeout = new TimeSpan(0, 5, 0);
-            tPasswordBasicHttpBinding.SendTimeout = new TimeSpan(0, 5, 0);
-            tPasswordBasicHttpBinding.ReceiveTimeout = new TimeSpan(0, 5, 0);
+            BasicHttpBinding binding = new BasicHttpBinding();
+            binding.Security.Mode = BasicHttpSecurityMode.Transport;
+            binding.Security.Transport.ClientCredentialType = System.ServiceModel.HttpClientCredentialType.Windows;
+            binding.Security.Transport.ProxyCredentialType = System.ServiceModel.HttpProxyCredentialType.None;
+            binding.OpenTimeout = new TimeSpan(0, 5, 0);
+            binding.CloseTimeout = new TimeSpan(0, 5, 0);
+            binding.SendTimeout = new TimeSpan(0, 5, 0);
+            binding.ReceiveTimeout = new TimeSpan(0, 5, 0);
             XmlDictionaryReaderQuotas quota = new XmlDictionaryReaderQuotas();
 
             quota.MaxStringContentLength = int.MaxValue;
@@ -62,15 +62,15 @@ namespace EFatura.Utility
             quota.MaxDepth = int.MaxValue;
             quota.MaxNameTableCharCount = int.MaxValue;
 
-            tPasswordBasicHttpBinding.GetType().GetProperty("ReaderQuotas").SetValue(tPasswordBasicHttpBinding, quota, null);
-            tPasswordBasicHttpBinding.GetType().GetProperty("MaxReceivedMessageSize").SetValue(tPasswordBasicHttpBinding, Int32.MaxValue, null);
+            binding.GetType().GetProperty("ReaderQuotas").SetValue(binding, quota, null);
+            binding.GetType().GetProperty("MaxReceivedMessageSize").SetValue(binding, Int32.MaxValue, null);
 
             failedDocList = new List<StandardBusinessDocument>();
 
             ServicePointManager.SecurityProtocol = SecurityProtocolType.Tls11 | SecurityProtocolType.Tls12;
-            string tAddressPostFix = IsTestAdress(test) ? "test" : "demo";
+            string tAddressPostFix = IsTestAddress(test) ? "test" : "demo";
             ConfigureProxy(test ? "https://pb-" + tAddressPostFix + ".elogo.com.tr/PostBoxService.svc" : "https://pb.elogo.com.tr/PostBoxService.svc");
-            _fClient = new EFaturaLogoService.PostBoxServiceClient(tPasswordBasicHttpBinding, new System.ServiceModel.EndpointAddress(new System.Uri(test ? "https://pb-" + tAddressPostFix + ".elogo.com.tr/PostBoxService.svc" : "https://pb.elogo.com.tr/PostBoxService.svc")));
+            _fClient = new EFaturaLogoService.PostBoxServiceClient(binding, new System.ServiceModel.EndpointAddress(new System.Uri(test ? "https://pb-" + tAddressPostFix + ".elogo.com.tr/PostBoxService.svc" : "https://pb.elogo.com.tr/PostBoxService.svc")));
             if (_fClient.ClientCredentials != null)
                 _fClient.ClientCredentials.Windows.AllowedImpersonationLevel = System.Security.Principal.TokenImpersonationLevel.Delegation;
             _signedDocUrl = test ? "https://mobile-demo.elogo.com.tr/earchive.svc/getbysession/{0}/{1}.zip/" : "https://mobile.elogo.com.tr/eArchive.svc/getbysession/{0}/{1}.zip/";
@@ -89,7 +89,7 @@ namespace EFatura.Utility
             }
         }
 
-        private bool IsTestAdress(bool test)
+        private bool IsTestAddress(bool test)
         {
             bool tTest = false;
             if (test && Environment.UserDomainName.Equals("BUILDDOMAIN", StringComparison.InvariantCultureIgnoreCase))
