@@ -374,12 +374,12 @@ namespace NetOpenX.Rest.Client.Sample
             // The join matches on both KSMAS_KOD and SUBE_KODU, so a cash code reused in another
             // branch is not merged. Sums are split by IO as well as by cash box and branch. Only
             // rows dated after the box's KSSONDEV_D are counted.
-            var testQuery2 = "SELECT SUM(KASA.TUTAR) AS TUTAR, KASA.IO,KASA.KSMAS_KOD,MAS.KSMAS_NAME,KASA.SUBE_KODU from TBLKASA KASA\r\n" +
+            var cashTotalsSql = "SELECT SUM(KASA.TUTAR) AS TUTAR, KASA.IO,KASA.KSMAS_KOD,MAS.KSMAS_NAME,KASA.SUBE_KODU from TBLKASA KASA\r\n" +
                 "                JOIN TBLKASAMAS MAS ON MAS.KSMAS_KOD = KASA.KSMAS_KOD AND MAS.SUBE_KODU = KASA.SUBE_KODU\r\n" +
                 "                WHERE KASA.TARIH > MAS.KSSONDEV_D\r\n                " +
                 "group by KASA.IO,KASA.KSMAS_KOD,KASA.SUBE_KODU,MAS.KSMAS_NAME\r\n                " +
                 "ORDER BY KSMAS_KOD\r\n                ";
-            var testQuery3 = _QueryManager.GetInternal(testQuery2);            
+            var cashTotals = _QueryManager.GetInternal(cashTotalsSql);            
             #endregion
 
             // Every manager above was built on this oAuth instance, so all their calls must come
