@@ -58,7 +58,7 @@ namespace Dorlevel.Schedule
 
                 if (this.SampleMachine.Type == TMachineType.mtBoiler)
                 {
-                    dt = this.FindNextAvailbleTimeForBoiler(availableTime, item);
+                    dt = this.FindNextAvailableTimeForBoiler(availableTime, item);
                 }
 
                 // Forced, so a candidate's time can also move earlier when the machine's available
@@ -74,7 +74,7 @@ namespace Dorlevel.Schedule
         /// can join an existing batch. If nothing matches, the end of the last slot is used. If
         /// there are no slots, pAvailableTime is returned unchanged.
         /// </summary>
-        private DateTime FindNextAvailbleTimeForBoiler(DateTime pAvailableTime, BaseOperationProdResourceMachineInfo pOprmi)
+        private DateTime FindNextAvailableTimeForBoiler(DateTime pAvailableTime, BaseOperationProdResourceMachineInfo pOprmi)
         {
             BoilerStartEndDate bsed = BoilerStartEndDateList.Where(x => x.StartDate >= pAvailableTime 
                 && (this.SampleMachine.WorkDifferentProductOnBoiler
@@ -145,12 +145,12 @@ namespace Dorlevel.Schedule
         {
             foreach (BaseOperationProdResourceMachineInfo item in SimultaneouslyProductJobOperationList)
             {
-                this.AddToSchduedOprmiList(item);
+                this.AddToScheduledOprmiList(item);
                 item.Schedule(true);
             }
         }
 
-        private void AddToSchduedOprmiList(BaseOperationProdResourceMachineInfo oprmi)
+        private void AddToScheduledOprmiList(BaseOperationProdResourceMachineInfo oprmi)
         {
             ScheduledOperationProdResourceMachineInfos.Add(oprmi);
         }

@@ -406,10 +406,10 @@ namespace Dorlevel.Schedule
 
         /// <summary>
         /// Dispatches by machine type; types not listed use the single-machine search. BaseTime may
-        /// be moved forward by the search. InteminglingFlag reports a collision with a scheduled
+        /// be moved forward by the search. InterminglingFlag reports a collision with a scheduled
         /// job and must be cleared by the caller beforehand. A run time of 0 or less is rejected.
         /// </summary>
-        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntime(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntime(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
            TScheduleInfoType ScheduleInfoType, bool forFirstPartOfContinuousFlag = false)
         {
             if (RunTimeAsMilliSecond > 0)
@@ -419,22 +419,22 @@ namespace Dorlevel.Schedule
                     switch (this.MachineItem.Machine.Type)
                     {
                         case TMachineType.mtSubcontractor:
-                            return FindIntersectAvailableTimesOfRuntimeForSubContractor(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForSubContractor(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                         case TMachineType.mtContinuousOven:
                         case TMachineType.mtAssemblyLine:
-                            return FindIntersectAvailableTimesOfRuntimeForContinuousOvenMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType, forFirstPartOfContinuousFlag);
+                            return FindIntersectAvailableTimesOfRuntimeForContinuousOvenMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType, forFirstPartOfContinuousFlag);
                         case TMachineType.mtMultipleProcessor:
-                            return FindIntersectAvailableTimesOfRuntimeForMultipleProcessorMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForMultipleProcessorMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                         case TMachineType.mtOven:
-                            return FindIntersectAvailableTimesOfRuntimeForOvenMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForOvenMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                         case TMachineType.mtSingleProcessor:
-                            return FindIntersectAvailableTimesOfRuntimeForSingleMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForSingleMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                         case TMachineType.mtManuelAssembly:
-                            return FindIntersectAvailableTimesOfRuntimeForManuelAssemblyMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForManuelAssemblyMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                         case TMachineType.mtBoiler:
-                            return FindIntersectAvailableTimesOfRuntimeForBoilerMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                            return FindIntersectAvailableTimesOfRuntimeForBoilerMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                     }
-                    return FindIntersectAvailableTimesOfRuntimeForSingleMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InteminglingFlag, ScheduleInfoType);
+                    return FindIntersectAvailableTimesOfRuntimeForSingleMachine(RunTimeAsMilliSecond, Quantity, ref BaseTime, forFirstTimeFlag, ref InterminglingFlag, ScheduleInfoType);
                 }
                 catch (Exception ex)
                 {
@@ -449,10 +449,10 @@ namespace Dorlevel.Schedule
         /// Collects consecutive common windows from BaseTime until the run time is covered, then
         /// trims the last window by the excess. Every step is checked against jobs already on the
         /// machine. If one is hit during the first search of a placement (forFirstTimeFlag), the
-        /// search restarts past it. Otherwise InteminglingFlag is set and the partial list
-        /// returned. Callers must clear InteminglingFlag before calling.
+        /// search restarts past it. Otherwise InterminglingFlag is set and the partial list
+        /// returned. Callers must clear InterminglingFlag before calling.
         /// </summary>
-        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForSingleMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForSingleMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
            TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -481,7 +481,7 @@ namespace Dorlevel.Schedule
                             }
                             else
                             {
-                                InteminglingFlag = true;
+                                InterminglingFlag = true;
                                 return avtimeItems;
                             }
                         }
@@ -500,7 +500,7 @@ namespace Dorlevel.Schedule
                         isItInScheduledJobLastLoopFlag = IsItInScheduledJob(tmpAvailableTime.StartTime, tmpAvailableTime.EndTime, ref BaseTime);
                         if (isItInScheduledJobLastLoopFlag)
                         {
-                            InteminglingFlag = true;
+                            InterminglingFlag = true;
                             return avtimeItems;
                         }
                         else
@@ -525,7 +525,7 @@ namespace Dorlevel.Schedule
                 isItInScheduledJobFlag = AnyScheduledJobBeetwenDatetimes(avtimeItems.First<AvailableTimeClass>().StartTime, avtimeItems.Last<AvailableTimeClass>().EndTime, ref BaseTime);
                 if (isItInScheduledJobFlag)
                 {
-                    InteminglingFlag = true;
+                    InterminglingFlag = true;
                     return avtimeItems;
                 }
                 else
@@ -672,7 +672,7 @@ namespace Dorlevel.Schedule
         /// Collects and trims windows like the single-machine search, but without any check against
         /// jobs already on the machine.
         /// </summary>
-        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForSubContractor(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForSubContractor(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
            TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -706,7 +706,7 @@ namespace Dorlevel.Schedule
         /// time given by the continuous-machine formula. When forFirstPartOfContinuousFlag is
         /// set, the second part is computed for one unit less.
         /// </summary>
-        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForContinuousOvenMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForContinuousOvenMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
            TScheduleInfoType ScheduleInfoType, bool forFirstPartOfContinuousFlag)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -766,7 +766,7 @@ namespace Dorlevel.Schedule
         /// and 100; then userTotal reaches 300, passes 250, and the last load takes the remaining
         /// 50.
         /// </summary>
-        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForOvenMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForOvenMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
             TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -869,7 +869,7 @@ namespace Dorlevel.Schedule
         /// <summary>
         /// Plain collect-and-trim, with no check against scheduled jobs.
         /// </summary>
-        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForMultipleProcessorMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForMultipleProcessorMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
             TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -902,7 +902,7 @@ namespace Dorlevel.Schedule
         /// Plain collect-and-trim, with no check against scheduled jobs. The processor count chosen
         /// for manual assembly is already on the machine when this runs.
         /// </summary>
-        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForManuelAssemblyMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        internal List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForManuelAssemblyMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
            TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -935,7 +935,7 @@ namespace Dorlevel.Schedule
         /// Same loads as the oven search. In addition, each load's first start and trimmed end are
         /// recorded in MyList; AfterUnSchedule removes them through RemoveBoilerStartEndDatesList.
         /// </summary>
-        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForBoilerMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InteminglingFlag,
+        private List<AvailableTimeClass> FindIntersectAvailableTimesOfRuntimeForBoilerMachine(double RunTimeAsMilliSecond, double Quantity, ref DateTime BaseTime, bool forFirstTimeFlag, ref bool InterminglingFlag,
             TScheduleInfoType ScheduleInfoType)
         {
             List<AvailableTimeClass> avtimeItems = new List<AvailableTimeClass>();
@@ -2088,7 +2088,7 @@ namespace Dorlevel.Schedule
                     // are copied. The CandidateUsageClass objects are shared with the caller,
                     // which is why their Used and UsedQuantity fields are put back after the loop.
                     Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic = new Dictionary<PreRequirementInfo, List<CandidateUsageClass>>();
-                    ClonePreReqCadideJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
+                    ClonePreReqCandidateJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
                     while (Utils.CompareValue(tmprProductionOperationQuantity, 0, Utils.cnsCompareEpsilonValue) != 0)
                     {
                         if (forFirstTimeFlag)
@@ -2332,7 +2332,7 @@ namespace Dorlevel.Schedule
         /// Copies each list so that removals during a pass leave the caller's lists untouched. The
         /// items inside stay shared.
         /// </summary>
-        private void ClonePreReqCadideJobUsageDic(Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic, Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic_)
+        private void ClonePreReqCandidateJobUsageDic(Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic, Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic_)
         {
             foreach (KeyValuePair<PreRequirementInfo, List<CandidateUsageClass>> tmpItem in preReqCandidaJobUsageDic_)
             {
@@ -2510,7 +2510,7 @@ namespace Dorlevel.Schedule
                     forFirstTimeFlag = true;
                     double tmprProductionOperationQuantity = ProductionOperationQuantity;
                     Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic = new Dictionary<PreRequirementInfo, List<CandidateUsageClass>>();
-                    ClonePreReqCadideJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
+                    ClonePreReqCandidateJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
                     while (Utils.CompareValue(tmprProductionOperationQuantity, 0, Utils.cnsCompareEpsilonValue) != 0)
                     {
                         if (forFirstTimeFlag)
@@ -2741,7 +2741,7 @@ namespace Dorlevel.Schedule
                     forFirstTimeFlag = true;
                     double tmprProductionOperationQuantity = ProductionOperationQuantity;
                     Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic = new Dictionary<PreRequirementInfo, List<CandidateUsageClass>>();
-                    ClonePreReqCadideJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
+                    ClonePreReqCandidateJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
                     while (Utils.CompareValue(tmprProductionOperationQuantity, 0, Utils.cnsCompareEpsilonValue) != 0)
                     {
 
@@ -2920,7 +2920,7 @@ namespace Dorlevel.Schedule
                         cjuItem.UsedQuantity = 0;
                     }
                 }
-                PrepareUnuseForAvailabilityAndEndDateForAvilablability(globalAvailableTimeItems);
+                PrepareUnuseForAvailabilityAndEndDateForAvailability(globalAvailableTimeItems);
                 return globalAvailableTimeItems;
             }
             catch (Exception ex)
@@ -2940,7 +2940,7 @@ namespace Dorlevel.Schedule
         /// windows of 1.5 h, 1 h and 3 h, the first is kept, the second is cut after 0.5 h, and the
         /// third is excluded.
         /// </summary>
-        private void PrepareUnuseForAvailabilityAndEndDateForAvilablability(List<AvailableTimeClass> pGlobalAvailableTimeItems)
+        private void PrepareUnuseForAvailabilityAndEndDateForAvailability(List<AvailableTimeClass> pGlobalAvailableTimeItems)
         {
             double workingTime = SetupTimeAsMilliSecond + RunTimeAsMilliSecond - Utils.ConvertTimeToMilliSecond(MachineItem.Machine.RunTime, MachineItem.Machine.RunTimeUnit);
             double totalDone = 0;
@@ -3377,7 +3377,7 @@ namespace Dorlevel.Schedule
                     forFirstTimeFlag = true;
                     double tmprProductionOperationQuantity = ProductionOperationQuantity;
                     Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic = new Dictionary<PreRequirementInfo, List<CandidateUsageClass>>();
-                    ClonePreReqCadideJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
+                    ClonePreReqCandidateJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);
                     while (Utils.CompareValue(tmprProductionOperationQuantity, 0, Utils.cnsCompareEpsilonValue) != 0)
                     {
                         if (forFirstTimeFlag)

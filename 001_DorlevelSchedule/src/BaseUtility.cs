@@ -1275,11 +1275,11 @@ namespace Dorlevel.Schedule
                     {
                         if (prodRes.ProdResource.ProductionResourceInfo.ProdResourceType != TProdResourceType.prtEmployee && prodRes.ProdResource.ProductionResourceInfo.HasLifetime)
                         {
-                            double currentRemainigLifetime = prodRes.ProdResource.RemainingLifetime();
+                            double currentRemainingLifetime = prodRes.ProdResource.RemainingLifetime();
                             // A resource with no lifetime left, or with too little for any single
                             // waiting operation, goes to maintenance when that is allowed.
                             // Otherwise it stops being usable for unscheduled work.
-                            if (currentRemainigLifetime == 0 || !KaynaginKalanOmruyleYuzdeyuzYapilabilecekIsVarmi(prodRes))
+                            if (currentRemainingLifetime == 0 || !KaynaginKalanOmruyleYuzdeyuzYapilabilecekIsVarmi(prodRes))
                             {
                                 //Bakıma girebiliyorsa ve maksimum bakım sayısı dolmamışsa bakıma gönder
                                 if (PlanMaintenanceOfOutOfLifetimeOfProdResource && prodRes.ProdResource.ProductionResourceInfo.Maintainable 
