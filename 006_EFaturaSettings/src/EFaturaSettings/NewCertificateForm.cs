@@ -98,8 +98,7 @@ namespace EFaturaSettings
             {
                 CreateBackgroundWorker(() =>
                 {
-                    GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(akisDllPath);
-                    return deviceInfo;
+                    return DeviceProvider.GetDeviceInfoByPassword(akisDllPath);
                 }, response =>
                 {
                     if (response.ResultCode == ResultCodes.Success)
@@ -118,24 +117,20 @@ namespace EFaturaSettings
             {
                 CreateBackgroundWorker(() =>
                 {
-                    GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(lunaDllPath);
-                    return deviceInfo;
+                    return DeviceProvider.GetDeviceInfoByPassword(lunaDllPath);
                 }, response =>
                 {
                     if (response.ResultCode == ResultCodes.Success)
                     {
-                        if (response.ResultCode == ResultCodes.Success)
+                        var device = new ProviderDll
                         {
-                            var device = new ProviderDll
-                            {
-                                Path = lunaDllPath,
-                                ProviderName = response.DeviceInfo.Library.Description
-                            };
+                            Path = lunaDllPath,
+                            ProviderName = response.DeviceInfo.Library.Description
+                        };
 
-                            dllList.Add(device);
-                            _deviceInfoList.Add(device.Path, response.DeviceInfo);
+                        dllList.Add(device);
+                        _deviceInfoList.Add(device.Path, response.DeviceInfo);
 
-                        }
                     }
                 }, Resources.WaitMsgGettingDeviceInfo);
             }
@@ -144,24 +139,20 @@ namespace EFaturaSettings
             {
                 CreateBackgroundWorker(() =>
                 {
-                    GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(lunaDll32BitPath);
-                    return deviceInfo;
+                    return DeviceProvider.GetDeviceInfoByPassword(lunaDll32BitPath);
                 }, response =>
                 {
                     if (response.ResultCode == ResultCodes.Success)
                     {
-                        if (response.ResultCode == ResultCodes.Success)
+                        var device = new ProviderDll
                         {
-                            var device = new ProviderDll
-                            {
-                                Path = lunaDll32BitPath,
-                                ProviderName = response.DeviceInfo.Library.Description
-                            };
+                            Path = lunaDll32BitPath,
+                            ProviderName = response.DeviceInfo.Library.Description
+                        };
 
-                            dllList.Add(device);
-                            _deviceInfoList.Add(device.Path, response.DeviceInfo);
+                        dllList.Add(device);
+                        _deviceInfoList.Add(device.Path, response.DeviceInfo);
 
-                        }
                     }
                 }, Resources.WaitMsgGettingDeviceInfo);
             }
@@ -170,24 +161,20 @@ namespace EFaturaSettings
             {
                 CreateBackgroundWorker(() =>
                 {
-                    GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(lunaDllAltPath);
-                    return deviceInfo;
+                    return DeviceProvider.GetDeviceInfoByPassword(lunaDllAltPath);
                 }, response =>
                 {
                     if (response.ResultCode == ResultCodes.Success)
                     {
-                        if (response.ResultCode == ResultCodes.Success)
+                        var device = new ProviderDll
                         {
-                            var device = new ProviderDll
-                            {
-                                Path = lunaDllAltPath,
-                                ProviderName = response.DeviceInfo.Library.Description
-                            };
+                            Path = lunaDllAltPath,
+                            ProviderName = response.DeviceInfo.Library.Description
+                        };
 
-                            dllList.Add(device);
-                            _deviceInfoList.Add(device.Path, response.DeviceInfo);
+                        dllList.Add(device);
+                        _deviceInfoList.Add(device.Path, response.DeviceInfo);
 
-                        }
                     }
                 }, Resources.WaitMsgGettingDeviceInfo);
             }
@@ -195,24 +182,20 @@ namespace EFaturaSettings
             {
                 CreateBackgroundWorker(() =>
                 {
-                    GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(nCipherDllPath);
-                    return deviceInfo;
+                    return DeviceProvider.GetDeviceInfoByPassword(nCipherDllPath);
                 }, response =>
                 {
                     if (response.ResultCode == ResultCodes.Success)
                     {
-                        if (response.ResultCode == ResultCodes.Success)
+                        var device = new ProviderDll
                         {
-                            var device = new ProviderDll
-                            {
-                                Path = nCipherDllPath,
-                                ProviderName = response.DeviceInfo.Library.Description
-                            };
+                            Path = nCipherDllPath,
+                            ProviderName = response.DeviceInfo.Library.Description
+                        };
 
-                            dllList.Add(device);
-                            _deviceInfoList.Add(device.Path, response.DeviceInfo);
+                        dllList.Add(device);
+                        _deviceInfoList.Add(device.Path, response.DeviceInfo);
 
-                        }
                     }
                 }, Resources.WaitMsgGettingDeviceInfo);
 
@@ -322,8 +305,7 @@ namespace EFaturaSettings
             }
             CreateBackgroundWorker(() =>
             {
-                GetDeviceInfoResult deviceInfo = DeviceProvider.GetDeviceInfoByPassword(libraryPath, txtPassword.Text);
-                return deviceInfo;
+                return DeviceProvider.GetDeviceInfoByPassword(libraryPath, txtPassword.Text);
             }, response =>
            {
                if (response.ResultCode == ResultCodes.Error)
@@ -523,8 +505,7 @@ namespace EFaturaSettings
             if (string.IsNullOrEmpty(txtPassword.Text)) return;
             CreateBackgroundWorker(() =>
             {
-                GetSlotInfoResult slotInfo = DeviceProvider.GetslotInfo(provider.Path, txtPassword.Text, slot.SlotId);
-                return slotInfo;
+                return DeviceProvider.GetslotInfo(provider.Path, txtPassword.Text, slot.SlotId);
             }, response =>
             {
                 if (response.ResultCode == ResultCodes.Error)
