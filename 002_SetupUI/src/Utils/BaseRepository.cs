@@ -94,15 +94,10 @@ namespace SetupUI.Utils
 
         private void AlterOracleSession()
         {
-            var sql = string.Format("ALTER SESSION SET CURRENT_SCHEMA={0}", Schema);
-
+            // Opening the connection runs SetOracleSchemaOnOpen, which sets the session's schema.
             using (var connection = CreateConnection())
             {
-                var command = connection.CreateCommand();
-                command.CommandText = sql;
-                command.CommandType = CommandType.Text;
                 connection.Open();
-                command.ExecuteNonQuery();
             }
         }
 
