@@ -1,9 +1,11 @@
 using System;
 using System.Collections.Generic;
+using System.Diagnostics;
 using System.IO;
 using System.Reflection;
 using System.Linq;
 using System.Security.Cryptography;
+using System.Security.Cryptography.X509Certificates;
 using System.Windows.Forms;
 using Dorlevel.EFatura.DataObjects.Entity;
 using Dorlevel.EFatura.DataObjects.Enums;
@@ -102,6 +104,48 @@ namespace EFaturaSettings.Tests
         }
 
         [Fact]
+        public void NewCertificate_TrustsOnlyTheRootOfTheSavedCertificatesChain()
+        {
+            var folder = Path.Combine(Path.GetTempPath(), "chain-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(folder);
+            File.WriteAllText(Path.Combine(folder, "ext.cnf"), "[req]\ndistinguished_name = dn\n[dn]\n[ca]\nbasicConstraints = critical,CA:TRUE\n[leaf]\nbasicConstraints = CA:FALSE\n");
+            foreach (var command in new[] { "req -config ext.cnf -x509 -extensions ca -newkey rsa:2048 -nodes -days 30 -subj /CN=Kok" + _computer + " -keyout kok.key -out kok.pem",
+                "req -config ext.cnf -new -newkey rsa:2048 -nodes -subj /CN=Ara" + _computer + " -keyout ara.key -out ara.csr",
+                "x509 -req -in ara.csr -CA kok.pem -CAkey kok.key -CAcreateserial -days 30 -extfile ext.cnf -extensions ca -out ara.pem",
+                "req -config ext.cnf -new -newkey rsa:2048 -nodes -subj /CN=Imza -keyout imza.key -out imza.csr",
+                "x509 -req -in imza.csr -CA ara.pem -CAkey ara.key -CAcreateserial -days 30 -extfile ext.cnf -extensions leaf -out imza.pem" })
+                using (var openssl = Process.Start(new ProcessStartInfo("openssl", command) { WorkingDirectory = folder, UseShellExecute = false, RedirectStandardError = true }))
+                {
+                    openssl.StandardError.ReadToEnd();
+                    openssl.WaitForExit();
+                }
+            var root = new X509Certificate2(Path.Combine(folder, "kok.pem"));
+            var intermediate = new X509Certificate2(Path.Combine(folder, "ara.pem"));
+            var issuers = new X509Store(StoreName.CertificateAuthority, StoreLocation.CurrentUser);
+            var trusted = new X509Store(StoreName.Root, StoreLocation.LocalMachine);
+            issuers.Open(OpenFlags.ReadWrite);
+            issuers.AddRange(new X509Certificate2Collection(new[] { root, intermediate }));
+            try
+            {
+                using (var form = new NewCertificateForm())
+                    Invoke(form, "ImportRootCertificates", new X509Certificate2(Path.Combine(folder, "imza.pem")));
+                trusted.Open(OpenFlags.ReadWrite);
+                var thumbprints = trusted.Certificates.Cast<X509Certificate2>().Select(c => c.Thumbprint).ToList();
+                Assert.Contains(root.Thumbprint, thumbprints);
+                Assert.DoesNotContain(intermediate.Thumbprint, thumbprints);
+            }
+            finally
+            {
+                issuers.RemoveRange(new X509Certificate2Collection(new[] { root, intermediate }));
+                trusted.Open(OpenFlags.ReadWrite);
+                trusted.RemoveRange(new X509Certificate2Collection(new[] { root, intermediate }));
+                trusted.Close();
+                issuers.Close();
+                Directory.Delete(folder, true);
+            }
+        }
+
+        [Fact]
         public void NewSettings_SavesARowWithoutCertificate()
         {
             using (var form = Show(new NewSettingsForm()))
@@ -113,6 +157,15 @@ namespace EFaturaSettings.Tests
                 Pick(Get<RadDropDownList>(form, "ddlCompany"), s => ((SIRKETLER30)s).SIRKET == _standIns.Company);
                 Pick(branches, i => ((TBLISLETMELER)i).ISLETME_KODU == 2);
                 Get<RadCheckBox>(form, "chkTest").Checked = false;
+
+                // Behind the licence check, an integrator branch that is no 16-bit number is refused.
+                var integrator = Get<RadGroupBox>(form, "grpIntegrator");
+                integrator.Enabled = true;
+                foreach (var box in new[] { "txtIntegratorUser", "txtIntegratorPassword", "txtIntegratorVersion" })
+                    Get<RadTextBoxControl>(form, box).Text = "x";
+                Get<RadTextBoxControl>(form, "txtIntegratorBranch").Text = "40000";
+                Assert.Equal(new[] { Resources.BranchNumberIsInvalid + Environment.NewLine }, Dialogs(() => Click(form, "btnSave")));
+                integrator.Enabled = false;
 
                 Assert.Equal(new[] { Resources.SettingsSavedSuccesfully }, Dialogs(() => Click(form, "btnSave")));
             }

@@ -143,6 +143,8 @@ namespace EFaturaSettings
                 if (string.IsNullOrEmpty(txtIntegratorUser.Text)) sb.Append(Resources.IntegratorUserMustBeSet).Append(Environment.NewLine);
                 if (string.IsNullOrEmpty(txtIntegratorPassword.Text)) sb.Append(Resources.IntegratorPasswordMustBeSet).Append(Environment.NewLine);
                 if (string.IsNullOrEmpty(txtIntegratorVersion.Text)) sb.Append(Resources.IntegratorVersionMustBeSet).Append(Environment.NewLine);
+                short branch;
+                if (!string.IsNullOrEmpty(txtIntegratorBranch.Text) && !short.TryParse(txtIntegratorBranch.Text, out branch)) sb.Append(Resources.BranchNumberIsInvalid).Append(Environment.NewLine);
             }
 
             if (sb.Length > 0)

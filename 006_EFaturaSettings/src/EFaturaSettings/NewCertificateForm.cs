@@ -412,6 +412,9 @@ namespace EFaturaSettings
                 if (string.IsNullOrEmpty(txtIntegratorVersion.Text))
                     sb.Append(Resources.IntegratorVersionMustBeSet).Append(Environment.NewLine);
             }
+            short branch;
+            if (pgvIntegratorInfo.Enabled && !string.IsNullOrEmpty(txtIntegratorBranch.Text) && !short.TryParse(txtIntegratorBranch.Text, out branch))
+                sb.Append(Resources.BranchNumberIsInvalid).Append(Environment.NewLine);
             if (sb.Length > 0)
             {
                 RadMessageBox.Show(sb.ToString(), Resources.TitleError, MessageBoxButtons.OK, RadMessageIcon.Error);
@@ -564,7 +567,7 @@ namespace EFaturaSettings
             {
                 a,
                 extension
-            }).Where(a => a.extension is X509BasicConstraintsExtension && ((X509BasicConstraintsExtension)a.extension).CertificateAuthority).Select(a => a.a.chainElement.Certificate);
+            }).Where(a => a.extension is X509BasicConstraintsExtension && ((X509BasicConstraintsExtension)a.extension).CertificateAuthority && a.a.chainElement.Certificate.Subject == a.a.chainElement.Certificate.Issuer).Select(a => a.a.chainElement.Certificate);
 
             var array = rootCerts as X509Certificate2[] ?? rootCerts.ToArray();
             //If there are root certificates in the chain

@@ -94,6 +94,10 @@ namespace EFaturaSettings
 
                 if (string.IsNullOrEmpty(txtIntegratorVersion.Text))
                     errorMessage.Append(Properties.Resources.IntegratorVersionMustBeSet).Append(Environment.NewLine);
+
+                short branch;
+                if (!string.IsNullOrEmpty(txtIntegratorBranch.Text) && !short.TryParse(txtIntegratorBranch.Text, out branch))
+                    errorMessage.Append(Properties.Resources.BranchNumberIsInvalid).Append(Environment.NewLine);
             }
 
             // All messages are collected first, so the user sees every missing field in one box.

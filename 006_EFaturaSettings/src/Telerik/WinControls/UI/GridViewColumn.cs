@@ -1635,10 +1635,10 @@ namespace Telerik.WinControls.UI
 				}
 				else // Setting false
 				{
-					// Clearing the flag resets the master's current column, but the flag itself
-					// stays set while a current row exists.
+					// Clearing the flag goes through the master template too; the flag stays set
+					// only when the master kept this column current.
 					template.MasterTemplate.CurrentColumn = null;
-					e.Cancel = template.MasterTemplate.CurrentRow != null;
+					e.Cancel = template.MasterTemplate.CurrentColumn == this;
 				}
 			}
 			else if (e.Property == GridViewColumn.IsVisibleProperty)
