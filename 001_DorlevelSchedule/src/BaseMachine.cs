@@ -530,9 +530,11 @@ namespace Dorlevel.Schedule
                             foreach (List<ProdResourceClass> pr in eLp)
                             {
                                 BaseOperationProdResourceMachineInfo eMc = YeniOprmiOlustur(pJobItem, pOperationItem, new BaseMachineClass(Machine, 1), ScheduleData, StartTime, this);
+                                // Each candidate gets its own copies, so raising a count below
+                                // changes no item shared with the base candidate or a sibling.
                                 foreach (ProdResourceClass pgp in pgl.ProdResourceItems)
                                 {
-                                    eMc.AddToProdResourceItems(pgp);
+                                    eMc.AddToProdResourceItems(new ProdResourceClass(pgp.ProdResource, pgp.RequiredProdResourceCount, pgp.LifetimeConsumption, pgp.Priority, pgp.SetNo));
                                     eMc.MachineItem.Priority = pgp.Priority;
                                 }
 
@@ -544,7 +546,7 @@ namespace Dorlevel.Schedule
                                         prcTmp.SetRequiredProdResourceCount(prcTmp.RequiredProdResourceCount + 1, true);
                                     }
                                     else
-                                        eMc.AddToProdResourceItems(prc);
+                                        eMc.AddToProdResourceItems(new ProdResourceClass(prc.ProdResource, prc.RequiredProdResourceCount, prc.LifetimeConsumption, prc.Priority, prc.SetNo));
 
                                     eMc.MachineItem.Priority = prc.Priority;
                                 }

@@ -1012,8 +1012,8 @@ namespace Dorlevel.Schedule
         /// of every resource overlap, starting at the latest of their starts. When a resource's
         /// next window begins only at or after the current end, the search restarts from that
         /// start. It throws once the restart point passes BaseTime plus EndlessLoopDayRange days.
-        /// The result is never null: with no machine list or no machine window it is a zero-length
-        /// window at BaseTime.
+        /// With no machine list the result is a zero-length window at BaseTime; with no machine
+        /// window left it is null.
         /// </summary>
         public AvailableTimeClass IntersectAvailableTimeOfMachineAndProdResources(DateTime BaseTime, TScheduleInfoType ScheduleInfoType)
         {
@@ -1086,6 +1086,8 @@ namespace Dorlevel.Schedule
                                 }
                             }
                         }
+                        else
+                            return null;
                     }
                 }
                 return returnValue;
@@ -2739,6 +2741,7 @@ namespace Dorlevel.Schedule
                 {
                     continueLoopFlag = false;
                     forFirstTimeFlag = true;
+                    isFirstPartOfContinuous = true;
                     double tmprProductionOperationQuantity = ProductionOperationQuantity;
                     Dictionary<PreRequirementInfo, List<CandidateUsageClass>> preReqCandidaJobUsageDic = new Dictionary<PreRequirementInfo, List<CandidateUsageClass>>();
                     ClonePreReqCandidateJobUsageDic(preReqCandidaJobUsageDic, preReqCandidaJobUsageDic_);

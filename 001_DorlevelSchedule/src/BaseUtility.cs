@@ -805,6 +805,7 @@ namespace Dorlevel.Schedule
                 List<BaseOperationProdResourceMachineInfo> oprmis = baseMachine.OperationProdResourceMachineInfos.Where(x => x.OperationItem == operation).ToList();
                 foreach (BaseOperationProdResourceMachineInfo oprmi in oprmis)
                 {
+                    baseMachine.OperationProdResourceMachineInfos.Remove(oprmi);
                     baseMachine.FixOperationProdResourceMachineInfos.Remove(oprmi);
                     baseMachine.ScheduledOperationProdResourceMachineInfos.Remove(oprmi);
                 }
@@ -1135,7 +1136,8 @@ namespace Dorlevel.Schedule
                                                     if (iJobScheduleInfo != null)
                                                     {
                                                         nextATD = keyValuePair.Key.AvailableTimeList.GetNextAvailableTimeAfterTime(iJobScheduleInfo.EndDate);
-                                                        opr = keyValuePair.Key.SampleMachine.OperationAfterTime(nextATD.StartTime);
+                                                        if (nextATD != null)
+                                                            opr = keyValuePair.Key.SampleMachine.OperationAfterTime(nextATD.StartTime);
                                                     }
                                                     else break;
                                                 }
@@ -1176,7 +1178,8 @@ namespace Dorlevel.Schedule
                                                     if (iJobScheduleInfo != null)
                                                     {
                                                         nextATD = baseMachine.AvailableTimeList.GetNextAvailableTimeAfterTime(iJobScheduleInfo.EndDate);
-                                                        opr = baseMachine.SampleMachine.OperationAfterTime(nextATD.StartTime);
+                                                        if (nextATD != null)
+                                                            opr = baseMachine.SampleMachine.OperationAfterTime(nextATD.StartTime);
                                                     }
                                                     else break;
                                                 }

@@ -13,7 +13,11 @@ namespace Scheduler.Tests
 
         internal static ScheduleData Run(string plan, params string[] options)
         {
-            ScheduleData data = PlanReader.Read(Head + plan);
+            return Run(PlanReader.Read(Head + plan), options);
+        }
+
+        internal static ScheduleData Run(ScheduleData data, params string[] options)
+        {
             ScheduleOptionList list = new ScheduleOptionList();
             foreach (string option in options)
                 list.Select(option.Split('=')[0], option.Split('=')[1]);

@@ -63,6 +63,16 @@ namespace Scheduler.Tests
         }
 
         [Fact]
+        public void ContinuousWorkPlacedAgainForTheNextJobsSetupKeepsItsFirstPartTime()
+        {
+            ScheduleData data = Run("machine 1 type=continuous shift=08:00-16:00\nmachine 2 shift=08:00-16:00\norder X P2 30 2027-01-04T16:00 release=2027-01-04T10:00\nop 10 1:60/10\n" +
+                "order A P1 5 2027-01-06T16:00\nop 10 2:120/5\nop 20 1:60/10\nrule 1 P1 P2 45\n", "HazirlikSuresi=E", "SiralamaKriteri=alEDD");
+
+            JobScheduleInfo placed = Records(data, "A", "20").Single();
+            Assert.Equal(60 + 4 * 6, (placed.EndDate - placed.StartDate).TotalMinutes, 6);
+        }
+
+        [Fact]
         public void ResourceCountsLimitParallelWork()
         {
             const string plan = "machine 1 shift=08:00-16:00\nmachine 2 shift=08:00-16:00\nresource K1 count=1\nresource K2 count=2\n" +
@@ -81,6 +91,27 @@ namespace Scheduler.Tests
             k1.SetRequiredProdResourceCount(2, false);
             k1.ResetRequiredProdResourceCount();
             Assert.Equal(D("04T08:00"), k1.AvailableTimeList.GetNextAvailableTimeAfterTime(D("04T08:00")).StartTime);
+        }
+
+        [Fact]
+        public void ResourceCombinationsKeepTheirCountsApart_AndAFailedOperationLeavesNoCombinations()
+        {
+            ScheduleData data = PlanReader.Read(Head + "machine 1 shift=08:00-16:00\nresource K1 count=2\nresource K2 count=1\n" +
+                "order A P1 4 2027-01-05T12:00\nop 10 1:30 res=K1*1+K1*1\n");
+            Operation op = data.Jobs.Items[0].Operations.Items[0];
+            op.ResourceSets.Items[0].Pairs.Items[1].Resources.Items.Add(data.FindResource("K2"));
+            Dorlevel.Schedule.Job job = new Dorlevel.Schedule.Job(data.Jobs.Items[0]);
+            IMachine machine = op.MachineList.GetMachine(0);
+            List<BaseOperationProdResourceMachineInfo> candidates = new List<BaseOperationProdResourceMachineInfo>();
+            new Algorithm.Machine(data, machine).AddToOperationProdResourceMachineInfosWithProdResources(data, job, job.OperationList[0], machine, candidates, data.StartDate, op.ProdResourceSetList);
+            Assert.Equal(new[] { "K1*2", "K1*1 K2*1" }, candidates.Select(c => string.Join(" ", c.ProdResourceItems.Select(p => p.ProdResourceCode + "*" + p.RequiredProdResourceCount))));
+
+            // An operation whose second machine can't be read fails, and its work on the first machine is dropped too.
+            ScheduleData failed = PlanReader.Read(Head + "machine 1 shift=08:00-16:00\norder A P1 4 2027-01-05T12:00\nop 10 1:30\norder B P2 4 2027-01-06T12:00\nop 10 1:30\n");
+            failed.Jobs.Items[0].Operations.Items[0].Machines.Items.Add(null);
+            Assert.Empty(Records(Run(failed), "A"));
+            Assert.NotEmpty(Records(failed, "B"));
+            Assert.Equal("A", BaseUtility.ErrorList.Single().ProdOrdeNumber);
         }
 
         [Fact]
@@ -120,6 +151,22 @@ namespace Scheduler.Tests
 
             ScheduleData noStock = Run(plan, "StokBakiyeleriDikkateAlinsin=H");
             Assert.Empty(Records(noStock, "C"));
+        }
+
+        [Fact]
+        public void AMachineWithNoTimeLeftEndsTheRunWithItsMessage()
+        {
+            ScheduleData data = PlanReader.Read(Head + "machine 1 shift=08:00-16:00\nmachine 2\norder C P2 8 2027-01-04T16:00\nop 10 2:60\n" +
+                "order A P1 1 2027-01-05T16:00\nop 10 1:60\nop 20 2:30\n");
+            data.FindMachine("2").AvailableTimes = new AvailableTimeList();
+            data.FindMachine("2").AvailableTimes.Add(D("04T08:00"), D("04T16:00"));
+
+            Task<Exception> run = Task.Run(() => Record.Exception(() => Run(data)));
+            Assert.True(run.Wait(20000));
+            Exception innermost = run.Result;
+            while (innermost.InnerException != null)
+                innermost = innermost.InnerException;
+            Assert.Equal("Makine ve kaynaklar için ortak uygun zaman bulunamadı", innermost.Message);
         }
 
         [Fact]
