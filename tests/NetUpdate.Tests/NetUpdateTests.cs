@@ -217,6 +217,19 @@ namespace NetUpdate.Tests
         }
 
         [Fact]
+        public void Listing_LeavesOutAnExeFilesEntryWithoutTarget_AndTakesOnlyNetUpdateExeForTheUpdater()
+        {
+            WritePatches();
+            Write("9_0_40/EXEFILES/oku.txt", "9.0.40");
+            Write("9_0_40/NetUpdate/NetUpdateService.exe", "9.0.40");
+
+            var form = ListPatches();
+
+            Assert.Equal(new[] { "NetUpdateService.exe", "a.txt", "b.txt", "old.txt" }, Files(form).Select(f => f.FileName).OrderBy(n => n, StringComparer.Ordinal));
+            Assert.False(Program.DeleteOnClose);
+        }
+
+        [Fact]
         public void ActiveUsers_ListsTheLoginsAndLogsOneOff()
         {
             object[] authParams;

@@ -455,7 +455,14 @@ namespace NetUpdate
                     // run on a background thread; UI changes from there go through Invoke. The
                     // hidden grid gets its window here, on the UI thread, before that thread uses it.
                     IntPtr gridHandle = dgFiles.Handle;
-                    new System.Threading.Thread(() => { FillFileDetails(); }) { IsBackground = true }.Start();
+                    new System.Threading.Thread(() =>
+                    {
+                        try { FillFileDetails(); }
+                        catch (Exception ex) when (!(ex is System.Threading.ThreadAbortException))
+                        {
+                            this.Invoke(new Action(() => MessageBox.Show(this, "Patch klasörlerinin bulunması sırasında hata:" + Environment.NewLine + ex.Message)));
+                        }
+                    }) { IsBackground = true }.Start();
                 }
 
             }
@@ -503,6 +510,11 @@ namespace NetUpdate
                         nf.TargetPath = Path.GetDirectoryName(Application.StartupPath) + "\\" + nf.ShortPath + nf.FileName;
                     }
                     #endregion
+
+                    // An EXEFILES file that is none of the listed executables has no target and is
+                    // not listed.
+                    if (nf.TargetPath == "")
+                        continue;
 
                     nf.PatchVersion = Patch.PatchVersion;
 
@@ -780,7 +792,7 @@ namespace NetUpdate
             // The updater's own file is checked before anything else. If the patch holds a newer
             // one, Program is told which file to copy where on close, and this run ends before any
             // other file is examined or copied.
-            var npt = lstNetFile.Find(x => x.FileName.ToUpperInvariant().Contains("NETUPDATE"));
+            var npt = lstNetFile.Find(x => x.FileName.ToUpperInvariant() == "NETUPDATE.EXE");
             if (npt != null)
             {
                 UpdateFileDetails(npt, -1);
