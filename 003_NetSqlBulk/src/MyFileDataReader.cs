@@ -140,7 +140,7 @@ namespace NetSqlBulk
                 else if (TypeList[i] == typeof(double))
                     return double.Parse((string)Values2[i]);
                 else if (TypeList[i] == typeof(byte[]))
-                    return (string)Values2[i];
+                    return System.Runtime.Remoting.Metadata.W3cXsd2001.SoapHexBinary.Parse((string)Values2[i]).Value;
                 else
                     return Values2[i];
             }
@@ -166,23 +166,23 @@ namespace NetSqlBulk
         /// </summary>
         public object this[int i] { get { return ((string)Values2[i] == "") ? null : (object)Values2[i]; } }
 
-        public DateTime GetDateTime(int i) { return (DateTime)this[i]; }
+        public DateTime GetDateTime(int i) { return DateTime.Parse(GetString(i)); }
 
-        public decimal GetDecimal(int i) { return (decimal)this[i]; }
+        public decimal GetDecimal(int i) { return decimal.Parse(GetString(i)); }
 
-        public double GetDouble(int i) { return (double)this[i]; }
+        public double GetDouble(int i) { return double.Parse(GetString(i)); }
 
         public Type GetFieldType(int i) { if (TypeList.Count > i) return TypeList[i]; else return (Type)this[i]; }
 
-        public float GetFloat(int i) { return (float)this[i]; }
+        public float GetFloat(int i) { return float.Parse(GetString(i)); }
 
-        public Guid GetGuid(int i) { return (Guid)this[i]; }
+        public Guid GetGuid(int i) { return Guid.Parse(GetString(i)); }
 
-        public Int16 GetInt16(int i) { return (Int16)this[i]; }
+        public Int16 GetInt16(int i) { return Int16.Parse(GetString(i)); }
 
-        public Int32 GetInt32(int i) { return (Int32)this[i]; }
+        public Int32 GetInt32(int i) { return Int32.Parse(GetString(i)); }
 
-        public Int64 GetInt64(int i) { return (Int64)this[i]; }
+        public Int64 GetInt64(int i) { return Int64.Parse(GetString(i)); }
 
         public bool IsDBNull(int i) { return (this[i] is DBNull); }
 

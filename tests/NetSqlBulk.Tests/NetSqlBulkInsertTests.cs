@@ -76,6 +76,31 @@ namespace NetSqlBulk.Tests
         }
 
         [Fact]
+        public void BinaryColumnsTakeHexText_AndTheTypedGettersParseTheFields()
+        {
+            CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
+            Execute("ALTER TABLE " + table + " ADD data bytea");
+            File.WriteAllText(file, "7;a;2.5;2026-01-31;00FF10\n");
+            var options = Options("localhost:5432/dorlevel");
+            options.FieldCount = 5;
+
+            new NetSqlBulkInsert().BulkInsertFromFile(options);
+
+            using (var connection = new NpgsqlConnection(Database))
+            using (var command = new NpgsqlCommand("SELECT data FROM " + table, connection))
+            {
+                connection.Open();
+                Assert.Equal(new byte[] { 0x00, 0xFF, 0x10 }, (byte[])command.ExecuteScalar());
+            }
+            using (var reader = new MyFileDataReader(options, new System.Collections.Generic.List<Type>()))
+            {
+                Assert.True(reader.Read());
+                Assert.Equal(new object[] { 7, (short)7, 7L, 2.5m, 2.5, 2.5f, new DateTime(2026, 1, 31) },
+                    new object[] { reader.GetInt32(0), reader.GetInt16(0), reader.GetInt64(0), reader.GetDecimal(2), reader.GetDouble(2), reader.GetFloat(2), reader.GetDateTime(3) });
+            }
+        }
+
+        [Fact]
         public void BulkInsertFromFile_RejectsATableNameThatFailsTheCheck()
         {
             File.WriteAllText(file, "1;a;1;2026-01-31\n");
