@@ -570,10 +570,9 @@ namespace fenmeLia.Process
                     Log.Write("Fiş Oluştur:Başarılı", LogStatus.Debug, nameof(YevmiyeFisiOlustur));
 
 
-                    // The SIRA values are fetched right after kayitYeni as the newest detaySayisi
-                    // rows by KAYITTARIHI. The GUID tagging below assumes these are exactly this
-                    // voucher's lines.
-                    List<int> ficheDetaSira = GetYevmiyeDetaySira(nsFis.detaySayisi());
+                    // The SIRA values are fetched right after kayitYeni as this voucher's newest
+                    // detaySayisi rows by KAYITTARIHI.
+                    List<int> ficheDetaSira = GetYevmiyeDetaySira(nsFis.Fisno, nsFis.detaySayisi());
 
                     int count = 0;
                     // Runs once per detail line. ficheDetaSira must hold at least detaySayisi
@@ -629,16 +628,17 @@ namespace fenmeLia.Process
         /// <summary>
         /// Fiş oluşturma sonrası hesap özetini ilgili fiş için eşleştirmek adına kayıt fiş kayıt sırasını döner.
         /// </summary>
+        /// <param name="fisNo">Fiş numarası</param>
         /// <param name="detaySayisi">Fiş satır adedi</param>
         /// <returns>Fiş kayıt sıra listesi</returns>
-        public static List<int> GetYevmiyeDetaySira(int detaySayisi)
+        public static List<int> GetYevmiyeDetaySira(string fisNo, int detaySayisi)
         {
             Log.Write("Method çağrıldı.", LogStatus.Debug, nameof(GetYevmiyeDetaySira));
             List<int> orderList = new List<int>();
 
             // TOP takes its size from the parameter. Newest rows come first and are re-sorted
             // ascending by SIRA afterwards.
-            var queryString = @"SELECT TOP (@detaySayisi) SIRA FROM TBLMUHFIS ORDER BY KAYITTARIHI desc";
+            var queryString = @"SELECT TOP (@detaySayisi) SIRA FROM TBLMUHFIS WHERE FISNO = @fisNo ORDER BY KAYITTARIHI desc";
             try
             {
                 using (var connection = new SqlConnection(AppSettings.DbInfo.Connection))
@@ -649,6 +649,7 @@ namespace fenmeLia.Process
                     using (SqlCommand command = new SqlCommand(queryString, connection))
                     {
                         command.Parameters.AddWithValue("detaySayisi", detaySayisi);
+                        command.Parameters.AddWithValue("fisNo", fisNo);
 
                         SqlDataReader dr = command.ExecuteReader();
                         while (dr.Read())

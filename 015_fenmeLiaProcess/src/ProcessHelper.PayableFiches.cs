@@ -28,8 +28,8 @@ namespace fenmeLia.Process
                 // Keeps only comma-separated entries that parse as integers, so the list pasted
                 // into the three IN (...) clauses holds digits and commas only. Example: " 67,
                 // x,12" gives "67,12". If nothing survives, the result is empty and the query
-                // becomes IN (), which SQL Server rejects. The catch below then logs that and an
-                // empty list comes back.
+                // becomes IN (), which SQL Server rejects. The catch below then logs that and
+                // passes it on.
                 string bankCodeList = string.Join(",", (bankCode ?? string.Empty).Split(',').Select(code => code.Trim()).Where(code => { int number; return int.TryParse(code, out number); }));
 
                 // Three outputs are joined with UNION. TYPE 1 is a bank account to customer
@@ -181,9 +181,10 @@ namespace fenmeLia.Process
             catch (Exception ex)
             {
                 // Any failure, in the connection, the update, the select or the mapping of a row,
-                // is logged and swallowed. Callers then get the rows read so far, possibly none,
-                // with no way to tell a failure from an empty result.
+                // is logged and passed on, so that callers never take a partial list for the
+                // whole one.
                 Log.Write("Exception: " + ex.Message + " - " + ex.StackTrace, LogStatus.ERROR, "GetPayableFiches");
+                throw;
             }
 
             return payableFicheList;
