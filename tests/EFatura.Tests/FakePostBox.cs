@@ -102,23 +102,31 @@ namespace EFatura.Tests
         public bool sendInvoice(DocumentType invoice, string alias, string sessionID) { throw new NotSupportedException(); }
         public bool sendApplicationResponse(DocumentType appResp, string alias, string sessionID) { throw new NotSupportedException(); }
         public void getAppRespStatus(out AppRespStatus status, out string statusDescription, out string envelopeIdentifier, string appRespUuid, string sessionID) { throw new NotSupportedException(); }
-        public void getDocumentStatus(out int status, out string statusDescription, out string envelopeIdentifier, int documentType, string uuid, long id, string sessionID) { throw new NotSupportedException(); }
-        public eFaturaWebServiceResultType GetDocumentStatus1(string sessionID, string uuid, string[] paramList, out DocumentStatusType documentStatus) { throw new NotSupportedException(); }
+        public void getDocumentStatus(out int status, out string statusDescription, out string envelopeIdentifier, int documentType, string uuid, long id, string sessionID) { throw NotFound(); }
+        public eFaturaWebServiceResultType GetDocumentStatus1(string sessionID, string uuid, string[] paramList, out DocumentStatusType documentStatus) { throw NotFound(); }
         public eFaturaWebServiceResultType GetDocument(out ElementType document, string sessionID, string[] paramList) { throw new NotSupportedException(); }
         public eFaturaWebServiceResultType GetDocumentDone(string sessionID, string uuid, string[] paramList) { throw new NotSupportedException(); }
         public eFaturaWebServiceResultType GetDocumentData1(string sessionID, string uuid, string[] paramList, out DocumentType document) { throw new NotSupportedException(); }
-        public eFaturaWebServiceResultType GetDocumentList(out Document[] documents, string sessionID, string[] paramList) { throw new NotSupportedException(); }
+        public eFaturaWebServiceResultType GetDocumentList(out Document[] documents, string sessionID, string[] paramList)
+        {
+            documents = null;
+            return new eFaturaWebServiceResultType { resultCode = 0, resultMsg = "Liste alınamadı" };
+        }
         public DocumentType getEnvelope(string instanceIdentifier, string sessionID) { throw new NotSupportedException(); }
         public DocumentType getUserListNew(LoginType login, UserListType listType) { throw new NotSupportedException(); }
         public eFaturaWebServiceResultType SendDocument(out long instanceId, string sessionID, string[] paramList, DocumentType document) { throw new NotSupportedException(); }
         public long sendEArchiveDocument(DocumentType document, EArchiveDocumentTypes documentType, bool signed, string sessionID, string reserved) { throw new NotSupportedException(); }
-        // The first question finds the session expired.
+        // The first question finds the session expired; a document "yok" is not found.
         public eFaturaWebServiceResultType Get5K30KCancelObjectionStatus(string sessionID, string uuid)
         {
             if (sessionID != "S1")
                 throw new FaultException(new FaultReason("Oturum süresi doldu"), new FaultCode("LoginExpired"));
+            if (uuid == "yok")
+                throw NotFound();
             return new eFaturaWebServiceResultType { outputList = new[] { "Code=3", "Description=İptal onaylandı" } };
         }
+
+        private static FaultException NotFound() { return new FaultException(new FaultReason("Belge bulunamadı"), new FaultCode("DocumentNotFound")); }
 
         public eFaturaWebServiceResultType Get2FACode(string sessionID, string reserved) { throw new NotSupportedException(); }
     }

@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using System.Reflection;
 using System.Security.Cryptography;
+using System.ServiceModel;
 using Dorlevel.EFatura.DataObjects.Entity;
 using Dorlevel.EFatura.DataObjects.Repository;
 using Dorlevel.EFatura.MainDoc;
@@ -62,23 +63,25 @@ namespace EFatura.Tests
             Database.Execute("INSERT INTO DORLEVEL.TBLISLETMELER (SIRKET, ISLETME_KODU, ADI) VALUES (:P0, :P1, 'Şube')", "L" + branch, branch);
             string folder = Path.Combine(Path.GetTempPath(), Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(folder);
-            File.WriteAllText(Path.Combine(folder, "branch.config"), "<branches><branch alias=\"urn:mail:defaultpk@sube.com.tr\" code=\"" + branch + "\" /></branches>");
+            File.WriteAllText(Path.Combine(folder, "branch.config"), "<branches><branch alias=\"urn:mail:defaultpk@sube.com.tr\" code=\"" + branch + "\" /><branch alias=\"urn:mail:defaultpk@eski.com.tr\" code=\"yok\" /></branches>");
             var hklm = RegistryKey.OpenBaseKey(RegistryHive.LocalMachine, RegistryView.Registry32);
             using (var key = hklm.CreateSubKey(@"Software\Dorlevel\9.0\Ticari"))
                 key.SetValue("ProgramDizini", folder);
             try
             {
-                string mapped = Guid.NewGuid().ToString(), plain = Guid.NewGuid().ToString(), tooLong = new string('X', 150);
+                string mapped = Guid.NewGuid().ToString(), plain = Guid.NewGuid().ToString(), tooLong = new string('X', 150), unreadable = Guid.NewGuid().ToString();
                 _postBox.Inbox.Enqueue(new DocumentType { binaryData = new base64BinaryData { Value = new byte[] { 1, 2, 3 } }, fileName = "bozuk.zip" });
                 _postBox.Inbox.Enqueue(Document(mapped, "urn:mail:DefaultPK@sube.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
                 _postBox.Inbox.Enqueue(Document(tooLong, "urn:mail:defaultpk@alici.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
                 _postBox.Inbox.Enqueue(Document(plain, "urn:mail:defaultpk@alici.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
+                _postBox.Inbox.Enqueue(Document(unreadable, "urn:mail:defaultpk@eski.com.tr", "INVOICE", RepositoryTests.NewInvoice()));
 
                 Service(false).GetDownloadDocuments(0);
 
                 var repository = new EFatZarfRepository();
-                Assert.Equal(new object[] { branch, (short)7, "1200" }, new object[] { repository.GetEnvelope(mapped).SUBE_KODU, repository.GetEnvelope(plain).SUBE_KODU, repository.GetEnvelope(plain).DURUM });
-                Assert.Equal(new[] { "receiveDone " + mapped + ".zip", "receiveDone " + tooLong + ".zip", "receiveDone " + plain + ".zip", "MarkAsUnreceived " + tooLong + " DOCUMENTTYPE=ENVELOPE" }, _postBox.Calls);
+                // An alias whose code is no branch keeps the default branch.
+                Assert.Equal(new object[] { branch, (short)7, "1200", (short)7 }, new object[] { repository.GetEnvelope(mapped).SUBE_KODU, repository.GetEnvelope(plain).SUBE_KODU, repository.GetEnvelope(plain).DURUM, repository.GetEnvelope(unreadable).SUBE_KODU });
+                Assert.Equal(new[] { "receiveDone " + mapped + ".zip", "receiveDone " + tooLong + ".zip", "receiveDone " + plain + ".zip", "receiveDone " + unreadable + ".zip", "MarkAsUnreceived " + tooLong + " DOCUMENTTYPE=ENVELOPE" }, _postBox.Calls);
             }
             finally
             {
@@ -118,6 +121,19 @@ namespace EFatura.Tests
             Service(false).GetCancelGIBEArchiveStatus(Guid.NewGuid().ToString(), out code, out description);
 
             Assert.Equal(new object[] { 3, "İptal onaylandı", "Login kullanici sifre" }, new object[] { code, description, _postBox.Calls.Single() });
+        }
+
+        [Fact]
+        public void StatusQueries_PassOnAFaultOtherThanAnExpiredSession_AndTheDocumentListItsError()
+        {
+            int code;
+            string description, envelopeId, gibDocNo;
+
+            Assert.Equal("DocumentNotFound", Assert.Throws<FaultException>(() => Service(false).GetCancelGIBEArchiveStatus("yok", out code, out description)).Code.Name);
+            Assert.Equal("DocumentNotFound", Assert.Throws<FaultException>(() => Service(false).GetDocumentStatus(1, "yok", out envelopeId, out code, out description)).Code.Name);
+            Assert.Equal("DocumentNotFound", Assert.Throws<FaultException>(() => Service(false).GetGIBDocumentStatus("yok", out code, out description, out gibDocNo)).Code.Name);
+            Assert.Equal("Liste alınamadı", Assert.Throws<Exception>(() => Service(false).GetDocumentList(DateTime.Today, DateTime.Today, 0, 1)).Message);
+            Assert.Equal("Login kullanici sifre", _postBox.Calls.Single());
         }
 
         [Fact]

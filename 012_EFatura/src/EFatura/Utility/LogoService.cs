@@ -498,9 +498,10 @@ namespace EFatura.Utility
                     XDocument documentXml = XDocument.Load(reader);
                     IEnumerable<string> selectedBranchCode = documentXml.Descendants("branch").Where((b) => b.Attribute("code") != null && b.Attribute("alias") != null && (b.Attribute("alias").Value.ToLower(CultureInfo.InvariantCulture).Equals(receiverAlias.ToLower(CultureInfo.InvariantCulture)))).Select(b => b.Attribute("code").Value);
                     if (!selectedBranchCode.Any()) return defaultBranchCode;
-                    if (short.TryParse(selectedBranchCode.First(), out defaultBranchCode) && EFaturaRepository.BranchExists(defaultBranchCode))
+                    short aliasBranchCode;
+                    if (short.TryParse(selectedBranchCode.First(), out aliasBranchCode) && EFaturaRepository.BranchExists(aliasBranchCode))
                     {
-                        return defaultBranchCode;
+                        return aliasBranchCode;
                     }
                 }
             }
@@ -695,6 +696,11 @@ namespace EFatura.Utility
                     // durumu sorgulamaya tekrar gönder
                     GetCancelGIBEArchiveStatus(UUID, out responseCode, out responseDesc);
                 }
+                else
+                {
+                    EFaturaRepository.InsertLog(string.Format("GetCancelGIBEArchiveStatus:{0}, sessionID:{1}", e, SessionId), LogEDocType.ldtEInvoice);
+                    throw;
+                }
             }
             catch (Exception e)
             {
@@ -820,6 +826,11 @@ namespace EFatura.Utility
                     Login();
                     GetDocumentStatus(id, uuid, out envelopeId, out responseCode, out responseDesc);
                 }
+                else
+                {
+                    EFaturaRepository.InsertLog(string.Format("GetDocumentStatus:{0}, sessionID:{1}", e, SessionId), LogEDocType.ldtEInvoice);
+                    throw;
+                }
             }
             catch (Exception e)
             {
@@ -851,6 +862,11 @@ namespace EFatura.Utility
                     EFaturaRepository.InsertLog(string.Format("GetDocumentStatus:{0}, sessionID:{1}", e, SessionId), LogEDocType.ldtEInvoice);
                     Login();
                     wsResult = _fClient.GetDocumentStatus1(_sessionId, uuid, cParameters, out outputDocType);
+                }
+                else
+                {
+                    EFaturaRepository.InsertLog(string.Format("GetDocumentStatus:{0}, sessionID:{1}", e, SessionId), LogEDocType.ldtEInvoice);
+                    throw;
                 }
             }
             catch (Exception e)
@@ -1273,6 +1289,7 @@ namespace EFatura.Utility
             if (wsResult.resultCode != 1)
             {
                 string StatDesc = wsResult.resultMsg.ToString();   
+                throw new Exception(StatDesc);
             }
             else
             {
